@@ -1,0 +1,163 @@
+namespace DalmeVio.BACnetProperties
+{
+    using System.Collections.Generic;
+    using SolviNor;
+    using DalmeVio.BACnetObjects;
+    using DalmeVio.BACnetProperties._utils;
+    using DalmeVio.Parser;
+    using DalmeVio.Lanverex;
+    using DrasaNo;
+    using DrasaNo.Mapping;
+
+    /// <summary>
+    /// The cov_increment.
+    /// </summary>
+    public class cov_increment : BaseProperty
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="cov_increment"/> class.
+        /// </summary>
+        /// <param name="parentObject">
+        /// The parent Object.
+        /// </param>
+        public cov_increment(BaseObject parentObject)
+            : base(22, "cov-increment", parentObject)
+        {
+        }
+
+        /// <summary>
+        /// Check server side of property
+        /// </summary>
+        /// <param name="bntObject">
+        /// The BNT object.
+        /// </param>
+        /// <param name="strReport">
+        /// </param>
+        /// <returns>
+        /// return 1 if error found
+        /// </returns>
+        public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
+        {
+            BACnetBntProperty bntProperty = PropertyValue.getProperty(bntObject, Id);
+            // Required only when the object supports change-of-value reporting. Absence is
+            // accepted otherwise, and the null test below handles that case.
+            if (!PropertyCheck.VerifyIsRequiredIfSupportCov(bntObject, ref strReport, bntProperty, Name))
+            {
+                return 1;
+            }
+
+            // Absent or empty with no change-of-value support is valid and needs no value check.
+            if (bntProperty == null)
+            {
+                return OK;
+            }
+
+            if (bntProperty.IsEmpty)
+            {
+                return OK;
+            }
+
+            // A media value refers to a data point, so there is no literal REAL to parse.
+            if (PropertyValue.isMedia(bntProperty))
+            {
+                return OK;
+            }
+
+            string errorMsg;
+            // A null result means the text is not a REAL. GetReal explains why in errorMsg.
+            if (PropertyValue.GetReal(bntProperty, out errorMsg) == null)
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, errorMsg));
+                return 1;
+            }
+
+            return OK;
+        }
+
+        /// <summary>
+        /// Check client side of property
+        /// </summary>
+        /// <param name="bntObject">
+        /// The BNT object.
+        /// </param>
+        /// <param name="strReport">
+        /// </param>
+        /// <returns>
+        /// return 1 if error found
+        /// </returns>
+        public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        /// <summary>
+        /// Compile to binary the server side of property
+        /// </summary>
+        /// <param name="bntObject">
+        /// The BNT object.
+        /// </param>
+        /// <param name="bntProperty">
+        /// The BNT property.
+        /// </param>
+        /// <param name="objectBlock">
+        /// The server CBLOCK object.
+        /// </param>
+        /// <param name="output">
+        /// Compile int CBLOCK object
+        /// </param>
+        public override void CompileSrv(BACnetBntObject bntObject, BACnetBntProperty bntProperty, BacServerObjectBlock objectBlock, List<string> output)
+        {
+            // Written as a REAL. This relies on CheckSrv having accepted the text as a number.
+            PropertyUtils.CompileRealValue(Parent.DataEncoder, bntObject, bntProperty, objectBlock, output);
+        }
+
+        /// <summary>
+        /// Compile to binary the client side of property
+        /// </summary>
+        /// <param name="bntObject">
+        /// The BNT object.
+        /// </param>
+        /// <param name="bntProperty">
+        /// The BNT property.
+        /// </param>
+        /// <param name="objectBlock">
+        /// The client CBLOCK object.
+        /// </param>
+        /// <param name="output">
+        /// Compile int CBLOCK object
+        /// </param>
+        public override void CompileCli(BACnetBntObject bntObject, BACnetBntProperty bntProperty, BacClientObjectBlock objectBlock, List<string> output)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        /// <summary>
+        /// Compile to binary the server side of property
+        /// </summary>
+        /// <param name="bntObject">
+        /// The BNT object.
+        /// </param>
+        /// <param name="serverDeviceInstanceNumber">
+        /// </param>
+        /// <param name="clientDeviceInstanceNumber">
+        /// </param>
+        /// <param name="bntProperty">
+        /// The BNT property.
+        /// </param>
+        /// <param name="symbolTable">
+        /// The symbol table.
+        /// </param>
+        /// <param name="mappingList">
+        /// The BNT mapping list
+        /// </param>
+        /// <param name="output">
+        /// Compile int CBLOCK object
+        /// </param>
+        public override void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
+        {
+            // The increment is mapped as an Output data point, so the controller program can
+            // supply it.
+            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.Output, symbolTable, mappingList, output);
+        }
+    }
+}
