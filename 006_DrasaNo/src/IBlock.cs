@@ -43,6 +43,8 @@ namespace DrasaNo {
     /// type and always uses flags 0.
     /// </summary>
     public class BacSimpleClientPropertyBlock : BacBasePropertyBlock {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(BacSimpleClientPropertyBlock));
+
         public BacSimpleClientPropertyBlock(IEncoder dataEncoder, uint propertyId, BacDataType datatype, object value, BacDataType listElementDataType) :
                                           base(dataEncoder, propertyId, datatype, 0, listElementDataType) {
             log.DebugFormat("Create: propertyID={0} datatype={1} listDatatype={2} value={3}", propertyId, datatype, listElementDataType, value);

@@ -47,6 +47,25 @@ namespace SolviNor
         Tdate = 0xA,
         Ttime = 0xB,
         Tobjectidentifier = 0xC,
+
+        // The names the encoder and the compiler use for the same tags.
+        TAG_NULL = Tnull, NULL = Tnull,
+        /// <summary>A value given as explicitly empty: taken as a null tag.</summary>
+        Empty = Tnull,
+        TAG_BOOLEAN = Tboolean,
+        TAG_UNSIGNED = Tunsigned, TAG_UNSIGNED_INT = Tunsigned,
+        TAG_SIGNED = Tsigned, TAG_SIGNED_INT = Tsigned,
+        TAG_REAL = Treal,
+        TAG_DOUBLE = Tdouble,
+        TAG_OCTET_STRING = Toctetstring,
+        TAG_CHAR_STRING = Tcharstring, TAG_CHARACTER_STRING = Tcharstring,
+        TAG_BIT_STRING = Tbitstring,
+        TAG_ENUMERATED = Tenumerated,
+        TAG_DATE = Tdate,
+        TAG_TIME = Ttime,
+        TAG_OBJECT_ID = Tobjectidentifier,
+        /// <summary>No valid tag; lies outside 0 to 12.</summary>
+        TAG_INVALID = 0xF,
     };
 
 }

@@ -10,7 +10,9 @@ namespace DrasaNo.BACEncoder
         public enum choice : UInt32
         {
             REAL = 0,
-            INTEGER = 1
+            INTEGER = 1,
+            c_real_value = REAL,
+            c_int_value = INTEGER
         }
         public float FloatValue { get; set; }
         public int IntValue { get; set; }

@@ -8,7 +8,9 @@ namespace DrasaNo.BACEncoder
         public enum EntryType
         {
             Calendar = 0,
-            ObjectIdentifier = 1
+            ObjectIdentifier = 1,
+            ET_calendar = Calendar,
+            ET_schedule = ObjectIdentifier
         }
 
         public EntryType type { get; private set; }

@@ -1,0 +1,27 @@
+namespace DrasaNo
+{
+    /// <summary>
+    /// The record type word of a block header. The controller's numbers are not derivable from the
+    /// code; these are chosen once and only need to be distinct.
+    /// </summary>
+    public enum RecType : uint
+    {
+        BACNET_HEADER_BLOCK_DESCRIPTION = 1,
+        BacHeader = BACNET_HEADER_BLOCK_DESCRIPTION,
+        BACNET_SERVER_DEVICE_BLOCK = 2,
+        BACNET_SERVER_OBJECT_BLOCK_DESCRIPTOR = 3,
+        BACNET_SERVER_PROPERTY_BLOCK_DESCRIPTOR = 4,
+        BACNET_CLIENT_DEVICE_BLOCK = 5,
+        BACNET_CLIENT_DEVICE_NAME_BINDING_BLOCK_DESCRIPTOR = 6,
+        BACNET_CLIENT_OBJECT_BLOCK_DESCRIPTOR = 7,
+        BACNET_CLIENT_OBJECT_NAME_BINDING_BLOCK_DESCRIPTOR = 8,
+        BACNET_CLIENT_PROPERTY_BLOCK_DESCRIPTOR = 9,
+        BACNET_CLIENT_PROPERTY_SIMPLE_BLOCK_DESCRIPTOR = 10,
+        BACNET_PROPERTY_MAPPING = 11,
+        BACNET_NAME_PROPERTY_MAPPING = 12,
+        BACNET_PROPERTY_ARRAY_MAPPING = 13,
+        BACNET_NAME_PROPERTY_ARRAY_MAPPING = 14,
+        BACNET_PRIO_ARRAY_PROPERTY_MAPPING = 15,
+        BACNET_NAME_PRIO_ARRAY_PROPERTY_MAPPING = 16,
+    }
+}
