@@ -316,5 +316,29 @@ namespace SolviNor
 
         public static readonly Dictionary<string, uint> BACnetFaultTypeRev =
                 BACnetFaultType.ToDictionary(x=>x.Value,x=>x.Key);
+
+        /// <summary>
+        /// Standard property identifiers of the trend-log properties.
+        /// </summary>
+        public const uint LogInterval = 134;
+        public const uint NotificationThreshold = 137;
+        public const uint RecordsSinceNotification = 140;
+        public const uint RecordCount = 141;
+        public const uint StartTime = 142;
+        public const uint StopTime = 143;
+        public const uint StopWhenFull = 144;
+        public const uint TotalRecordCount = 145;
+        public const uint LoggingType = 197;
+
+        /// <summary>
+        /// Standard property identifiers under the names the compiler's property classes use.
+        /// </summary>
+        public static class BACnetPropertyIdentifierEnum
+        {
+            public const uint action = 2;
+            public const uint action_text = 3;
+            public const uint all_writes_successful = 9;
+            public const uint Adjust_Value = 176;
+        }
     }
 }
