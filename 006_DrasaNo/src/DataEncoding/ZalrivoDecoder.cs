@@ -75,9 +75,9 @@ namespace DrasaNo.DataEncoding
         {
             bufferSize = Utils.Swap(BitConverter.ToUInt32(data, 0));
             uint strlength = Utils.Swap(BitConverter.ToUInt32(data, 4));
-            // The out value size is meant to be the content length padded to a four-byte boundary,
-            // so that a caller can step past this value in the block file.
-            size = strlength + (uint)(-strlength) & 0x03;
+            // The out value size is the 8 header bytes plus the content padded to a four-byte
+            // boundary, so that a caller can step past this value in the block file.
+            size = 8 + strlength + ((uint)(-strlength) & 0x03);
             string octet = String.Join(",", data.Skip(8).Select(x => x.ToString()));
             return "(" + octet + ")";
         }
@@ -130,9 +130,9 @@ namespace DrasaNo.DataEncoding
 
             Encoding enc = Encoding.UTF8; // UTF-8 is default
 
-            // The out value size is meant to be the text length plus a terminator, padded to a
-            // sixteen-byte boundary, so that a caller can step past this value in the block file.
-            size = strlength + 1 + (uint)(-(strlength + 1)) & 0x0F;
+            // The out value size is the 12 header bytes plus the text and its terminator, padded
+            // to a four-byte boundary, so that a caller can step past this value in the block file.
+            size = 12 + strlength + 1 + ((uint)(-(strlength + 1)) & 0x03);
 
             switch ((BacStringEncoding)encoding)
             {
