@@ -18,9 +18,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, bntProperty, this.Name))
       {
         return 1;
@@ -37,9 +37,9 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty[] bntProperties = _utils.PropertyValue.GetProperties(bntObject, this.Id);
+      BACnetBntProperty[] bntProperties = _utils.PropertyValue.GetProperties(bntObject, this.Id);
       // Only when there are exactly two occurrences is the second one checked. With one, or more
       // than two, the check returns 0.
       if (bntProperties.Length == 2)

@@ -22,9 +22,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
       int cnt = 0;
 
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, prop, this.Name))
@@ -52,7 +52,7 @@ namespace DalmeVio.BACnetProperties
       return cnt;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       throw new NotImplementedException();
     }

@@ -16,9 +16,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
 
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, prop, this.Name))
       {
@@ -32,9 +32,9 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty[] bntProperties = _utils.PropertyValue.GetProperties(bntObject, this.Id);
+      BACnetBntProperty[] bntProperties = _utils.PropertyValue.GetProperties(bntObject, this.Id);
       // Same rule as object-identifier: only the second of exactly two occurrences must be mapped.
       if (bntProperties.Length == 2)
       {

@@ -16,9 +16,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
       int err = 0;
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, prop, this.Name))
       {
@@ -39,9 +39,9 @@ namespace DalmeVio.BACnetProperties
       return err;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       if (_utils.PropertyCheck.VerifyIfPresentMustBeMapped(bntObject, ref strReport, bntProperty, this.Name))
       {
         return 0;

@@ -19,9 +19,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       if (bntProperty == null || bntProperty.IsEmpty)
       {
         return 0;
@@ -40,7 +40,7 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       throw new NotImplementedException();
     }

@@ -21,9 +21,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
       if (prop == null || prop.IsEmpty)
       {
         return 0;
@@ -65,7 +65,7 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-      public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+      public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
       {
           throw new NotImplementedException();
       }

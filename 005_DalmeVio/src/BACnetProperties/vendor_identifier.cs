@@ -18,9 +18,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, bntProperty, this.Name))
       {
         return 1;
@@ -37,9 +37,9 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       // Returns 0 when the check passes, which includes an absent property, and 1 otherwise.
       if (_utils.PropertyCheck.VerifyIfPresentMustBeMapped(bntObject, ref strReport, bntProperty, this.Name))
       {

@@ -16,9 +16,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty bntProperty = _utils.PropertyValue.getProperty(bntObject, this.Id);
       // A missing property fails here, so later checks always see a present one.
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, bntProperty, this.Name))
       {
@@ -35,7 +35,7 @@ namespace DalmeVio.BACnetProperties
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       throw new NotImplementedException();
     }

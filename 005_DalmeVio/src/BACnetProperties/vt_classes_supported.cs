@@ -20,14 +20,14 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       // The warning is added even when the property is absent or empty.
       strReport.Add(SpmReport.WarningStr(bntObject.FileName, bntObject.ToString(), this.Name, string.Format("TODO no checking for {0} {1}", this.Name, "")));
       return 0;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       throw new NotImplementedException();
     }

@@ -61,10 +61,10 @@ namespace DalmeVio.BACnetProperties._utils
         }
 
         public abstract int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport);
-        public abstract int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport);
+        public virtual int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport) { throw new System.NotImplementedException(); }
         public abstract void CompileSrv(BACnetBntObject bntObject, BACnetBntProperty bntProperty, DrasaNo.BacServerObjectBlock objectBlock, List<string> output);
-        public abstract void CompileCli(BACnetBntObject bntObject, BACnetBntProperty bntProperty, DrasaNo.BacClientObjectBlock objectBlock, List<string> output);
-        public abstract void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<DrasaNo.Mapping.BaseMapping> mappingList, List<string> output);
+        public virtual void CompileCli(BACnetBntObject bntObject, BACnetBntProperty bntProperty, DrasaNo.BacClientObjectBlock objectBlock, List<string> output) { throw new System.NotImplementedException(); }
+        public virtual void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<DrasaNo.Mapping.BaseMapping> mappingList, List<string> output) { MapErrorReport(bntObject, bntProperty, output); }
 
         /// <summary>
         /// This records a warning, not an error, so an unhandled compile case does not stop the
