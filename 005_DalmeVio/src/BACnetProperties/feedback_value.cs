@@ -82,7 +82,7 @@ namespace DalmeVio.BACnetProperties {
                     // Binary feedback is read from the controller as an input with inverted
                     // mapping; multistate feedback is mapped as unsigned.
                     PropertyUtils.MappingBooleanValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty
-                        , PcdDataDirection.Input, symbolTable, mappingList, output, invertedMapping: true);
+                        , PcdDataDirection.Input, symbolTable, mappingList, output, useEnum2Bool: true);
                     return;
 
                 case "MO":

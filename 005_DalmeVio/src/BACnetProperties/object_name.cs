@@ -41,7 +41,7 @@ namespace DalmeVio.BACnetProperties
       }
       
       // Verify is the object are defined multiple times
-      uint count = (uint)allBntobjects.Select(obj => obj.GetPropertyById(this.Id)).Where(prop1 => prop1 != null && Utils.RemoveQuotes(prop1.Value) == Utils.RemoveQuotes(prop.Value)).Count();
+      uint count = (uint)allBntobjects.Select(obj => obj.GetPropertyById(this.Id)).Where(prop1 => prop1 != null && SolviNor.Utils.RemoveQuotes(prop1.Value) == SolviNor.Utils.RemoveQuotes(prop.Value)).Count();
       
       if (count > 1)
       {

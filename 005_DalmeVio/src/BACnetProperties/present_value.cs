@@ -178,7 +178,7 @@ namespace DalmeVio.BACnetProperties
                 PropertyUtils.MappingUnsignedValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, direction, symbolTable, mappingList, output);
             else if(new[] {"BI", "BO", "BV"}.Contains(bntObject.ObjectInfo.ShortName))
                 PropertyUtils.MappingBooleanValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty,
-                    direction, symbolTable, mappingList, output, isEnum: true);
+                    direction, symbolTable, mappingList, output, useEnum2Bool: true);
             else if(new[] {"CA"}.Contains(bntObject.ObjectInfo.ShortName))
                 PropertyUtils.MappingBooleanValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty,
                     direction, symbolTable, mappingList, output);

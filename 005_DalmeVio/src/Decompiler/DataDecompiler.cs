@@ -109,11 +109,11 @@ namespace DalmeVio.Decompiler
 					{
 						// Array layout: big-endian bit length, element count, element type at byte
 						// offsets 0, 4 and 8, then the elements from byte 12.
-						bitLength = Utils.Swap(BitConverter.ToUInt32(data, 0));
-						uint elements = Utils.Swap(BitConverter.ToUInt32(data, 4));
+						bitLength = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
+						uint elements = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 4));
 						if (elements != 0)
 						{
-							var t = (BacDataType)Utils.Swap(BitConverter.ToUInt32(data, 8));
+							var t = (BacDataType)DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 8));
 							var dataArray = data.Skip(12).ToArray();
 							// Guards only against counts larger than the byte length; each element
 							// still has to fit in the remaining bytes.

@@ -48,10 +48,10 @@ namespace DalmeVio.Decompiler
 			// id, data type) and then the value bytes.
 			using (var reader = new BinaryReader(new MemoryStream(buffer)))
 			{
-				DeviceInstanceNumber = Utils.Swap(reader.ReadUInt32());
-				ObjectId = Utils.Swap(reader.ReadUInt32());
-				PropertyId = Utils.Swap(reader.ReadUInt32());
-				DataType = (BacDataType)Utils.Swap(reader.ReadUInt32());
+				DeviceInstanceNumber = DrasaNo.Utils.Swap(reader.ReadUInt32());
+				ObjectId = DrasaNo.Utils.Swap(reader.ReadUInt32());
+				PropertyId = DrasaNo.Utils.Swap(reader.ReadUInt32());
+				DataType = (BacDataType)DrasaNo.Utils.Swap(reader.ReadUInt32());
 				Flags = flags;
 
 				// The value is everything after the 16 header bytes; a remainder of 0 or 1 byte
@@ -69,8 +69,8 @@ namespace DalmeVio.Decompiler
 			// type to Invalid to mark an object-only block.
 			using (var reader = new BinaryReader(new MemoryStream(buffer)))
 			{
-				DeviceInstanceNumber = Utils.Swap(reader.ReadUInt32());
-				ObjectId = Utils.Swap(reader.ReadUInt32());
+				DeviceInstanceNumber = DrasaNo.Utils.Swap(reader.ReadUInt32());
+				ObjectId = DrasaNo.Utils.Swap(reader.ReadUInt32());
 				PropertyId = UInt32.MaxValue;
 				DataType = BacDataType.Invalid;
 				Flags = flags;
@@ -90,7 +90,7 @@ namespace DalmeVio.Decompiler
 			try
 			{
 				fp.WriteLine("Dev {0} Object={1}:{2} Property={3} Flags={4} Datatype={5}\n{6}",
-					DeviceInstanceNumber, GetType(ObjectId), GetInstance(ObjectId), PropertyId, Flags, DataType, Utils.HexDump(Data, 16));
+					DeviceInstanceNumber, GetType(ObjectId), GetInstance(ObjectId), PropertyId, Flags, DataType, DrasaNo.Utils.HexDump(Data, 16));
 				fp.Flush();
 			}
 			catch (IOException) { }

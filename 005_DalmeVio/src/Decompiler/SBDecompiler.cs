@@ -77,7 +77,7 @@ namespace DalmeVio.Decompiler {
                     break;
                 }
 
-                if (header.RecType == (uint)RecordType.Property) {
+                if ((uint)header.RecType == (uint)RecordType.Property) {
                     Pblock pblk = new Pblock();
                     pblk.init(data, header.RecFlags);
                     Log.Info(pblk.dump());
@@ -101,7 +101,7 @@ namespace DalmeVio.Decompiler {
                     }
                     propertyList.Add(new Prop(pblk.PropertyId, pblk.DataType, pblk.Data, pblk.Flags));
                 }
-                else if (header.RecType == (uint)RecordType.Command) {
+                else if ((uint)header.RecType == (uint)RecordType.Command) {
                     Pblock pblk = new Pblock();
                     pblk.initObjectOnly(data, header.RecFlags);
                     Log.Info(pblk.dump());
@@ -334,7 +334,7 @@ namespace DalmeVio.Decompiler {
             arfp.BaseStream.Seek(-20, SeekOrigin.End);
             trailerHeader.read(arfp, ref exp);
             // The trailer must carry both the fixed id and the Archive record type.
-            if (trailerHeader.RecID != 1396787521 || trailerHeader.RecType != (uint)RecordType.Archive) {
+            if (trailerHeader.RecID != 1396787521 || (uint)trailerHeader.RecType != (uint)RecordType.Archive) {
                 return false;
             }
             return true;

@@ -71,10 +71,10 @@ namespace DalmeVio.Decompiler {
             // Header layout: a four-byte cookie, three swapped words that are read and discarded,
             // the device instance, then 12 skipped bytes, 32 bytes in all.
             br.ReadUInt32();
-            Utils.Swap(br.ReadUInt32());
-            Utils.Swap(br.ReadUInt32());
-            Utils.Swap(br.ReadUInt32());
-            uint deviceInstance = Utils.Swap(br.ReadUInt32());
+            DrasaNo.Utils.Swap(br.ReadUInt32());
+            DrasaNo.Utils.Swap(br.ReadUInt32());
+            DrasaNo.Utils.Swap(br.ReadUInt32());
+            uint deviceInstance = DrasaNo.Utils.Swap(br.ReadUInt32());
             br.ReadBytes(12);
 
             DeviceMap = new Dictionary<uint, Dictionary<uint, List<PropSram>>>
@@ -83,12 +83,12 @@ namespace DalmeVio.Decompiler {
                 };
 
             while (br.BaseStream.Position < br.BaseStream.Length) {
-                uint fileidentifier = Utils.Swap(br.ReadUInt32());
+                uint fileidentifier = DrasaNo.Utils.Swap(br.ReadUInt32());
                 // 0xffffffff ends the record list even when bytes remain.
                 if (fileidentifier == 0xffffffff) {
                     break;
                 }
-                var payloadSize = Utils.Swap(br.ReadUInt32());
+                var payloadSize = DrasaNo.Utils.Swap(br.ReadUInt32());
 
                 var objType = Pblock.GetType(fileidentifier);
                 var objInst = Pblock.GetInstance(fileidentifier);
@@ -112,7 +112,7 @@ namespace DalmeVio.Decompiler {
             List<PropSram> result = null;
 
             // Read value mask
-            uint valueMask = Utils.Swap(BitConverter.ToUInt32(data, 0));
+            uint valueMask = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
             // The first four payload bytes are a big-endian mask of which fields are present; zero
             // means the record holds nothing.
             if (valueMask == 0) {
@@ -179,11 +179,11 @@ namespace DalmeVio.Decompiler {
         private static List<PropSram> CreateResult_EL(BitArray mask, byte[] data) {
             List<PropSram> result = new List<PropSram>();
             if (mask[0]) { // records-since-notification
-                uint startdate = Utils.Swap(BitConverter.ToUInt32(data, 0));
+                uint startdate = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
                 result.Add(new PropSram(140, startdate.ToString()));
             }
             if (mask[1]) { // last-notify-record
-                uint stopdate = Utils.Swap(BitConverter.ToUInt32(data, 4));
+                uint stopdate = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 4));
                 result.Add(new PropSram(173, stopdate.ToString()));
             }
             if (mask[2]) { // acked-transitions
@@ -216,21 +216,21 @@ namespace DalmeVio.Decompiler {
                                          string.Format("{0}", BitConverter.ToSingle(data, 0))));
             }
             if (mask[1]) { // count
-                uint resonforhalt = Utils.Swap(BitConverter.ToUInt32(data, 4));
+                uint resonforhalt = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 4));
                 result.Add(new PropSram(177, resonforhalt.ToString()));
             }
             if (mask[2]) { // update-time
-                uint timestamp = Utils.Swap(BitConverter.ToUInt32(data, 8));
+                uint timestamp = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 8));
                 result.Add(new PropSram(189,
                                          string.Format("{0}", FormatDateTimeStamp(timestamp))));
             }
             if (mask[3]) { // count-change-time
-                uint instConnect = Utils.Swap(BitConverter.ToUInt32(data, 12));
+                uint instConnect = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 12));
                 result.Add(new PropSram(179, 
                                          string.Format("{0}", FormatDateTimeStamp(instConnect))));
             }
             if (mask[4]) { // count-before-change
-                uint instaceno = Utils.Swap(BitConverter.ToUInt32(data, 16));
+                uint instaceno = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 16));
                 result.Add(new PropSram(178, instaceno.ToString()));
             }
             if (mask[5]) { // acked-transitions
@@ -245,7 +245,7 @@ namespace DalmeVio.Decompiler {
         private static List<PropSram> CreateResult_DE(BitArray mask, byte[] data) {
             List<PropSram> result = new List<PropSram>();
             if (mask[0]) {
-                uint length = Utils.Swap(BitConverter.ToUInt32(data, 0));
+                uint length = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
                 result.Add(new PropSram(196, length.ToString()));
             }
             return result;
@@ -254,27 +254,27 @@ namespace DalmeVio.Decompiler {
         private static List<PropSram> CreateResult_BI(BitArray mask, byte[] data) {
             List<PropSram> result = new List<PropSram>();
             if (mask[0]) { // change-of-state-time
-                uint changeOfStateTime = Utils.Swap(BitConverter.ToUInt32(data, 0));
+                uint changeOfStateTime = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
                 result.Add(new PropSram(16, 
                                          string.Format("{0}", FormatDateTimeStamp(changeOfStateTime)))); 
             }
             if (mask[1]) { // change-of-state-count
-                uint changeOfStateCount = Utils.Swap(BitConverter.ToUInt32(data, 4));
+                uint changeOfStateCount = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 4));
                 result.Add(new PropSram(15, 
                                          string.Format("{0}", changeOfStateCount))); 
             }
             if (mask[2]) { // time-of-state-count-reset
-                uint elapsedActive = Utils.Swap(BitConverter.ToUInt32(data, 8));
+                uint elapsedActive = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 8));
                 result.Add(new PropSram(115, 
                                          string.Format("{0}", FormatDateTimeStamp(elapsedActive))));
             }
             if (mask[3]) { // elapsed-active-time
-                uint timerStateValue = Utils.Swap(BitConverter.ToUInt32(data, 12));
+                uint timerStateValue = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 12));
                 result.Add(new PropSram(33, 
                                          string.Format("{0}", timerStateValue))); 
             }
             if (mask[4]) { // time-of-active-time-reset
-                var timerReset = Utils.Swap(BitConverter.ToUInt32(data, 16));
+                var timerReset = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 16));
                 result.Add(new PropSram(114, 
                                          string.Format("{0}", FormatDateTimeStamp(timerReset)))); 
             }
@@ -292,19 +292,19 @@ namespace DalmeVio.Decompiler {
         private static List<PropSram> CreateResult_AC(BitArray mask, byte[] data) {
             List<PropSram> result = new List<PropSram>();
             if (mask[0]) { // present-value
-                uint accumValue = Utils.Swap(BitConverter.ToUInt32(data, 0));
+                uint accumValue = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 0));
                 result.Add(new PropSram(85, string.Format("{0}", accumValue))); 
             }
             if (mask[1]) { // value-change-time
-                uint accumulatorSatus = Utils.Swap(BitConverter.ToUInt32(data, 4));
+                uint accumulatorSatus = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 4));
                 result.Add(new PropSram(192, FormatDateTimeStamp(accumulatorSatus))); 
             }
             if (mask[2]) { // value-before-change
-                uint accumFault = Utils.Swap(BitConverter.ToUInt32(data, 8));
+                uint accumFault = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 8));
                 result.Add(new PropSram(190, string.Format("{0}", accumFault))); 
             }
             if (mask[3]) { // value-set
-                uint accumExceeding = Utils.Swap(BitConverter.ToUInt32(data, 12));
+                uint accumExceeding = DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, 12));
                 result.Add(new PropSram(191, string.Format("{0}", accumExceeding)));
             }
             if (mask[4]) { // acked-transitions
@@ -335,7 +335,7 @@ namespace DalmeVio.Decompiler {
         private static string FormatBitArray(byte[] data, int offset, int numberOfBits) {
             // Each byte is bit-reversed so BitArray, which reads the low bit first, yields the
             // high bit first; with byte 0xA0 the first three bits give "(1,0,1)".
-            var reversed = data.Skip(offset).Take(4).Select(Utils.BitReverse).ToArray();
+            var reversed = data.Skip(offset).Take(4).Select(DrasaNo.Utils.BitReverse).ToArray();
             var bitArray = new BitArray(reversed);
             var bools = new bool[reversed.Length*8];
             bitArray.CopyTo(bools, 0);
@@ -348,9 +348,9 @@ namespace DalmeVio.Decompiler {
             StringBuilder sb = new StringBuilder("(");
             // The three stamps sit in consecutive four-byte slots from offset, each enabled by
             // mask bits bitOffset to bitOffset+2.
-            sb.AppendFormat("([2] {0}),", mask[bitOffset] ? FormatDateTimeStamp(Utils.Swap(BitConverter.ToUInt32(data, offset))) : FormatEmpyDateTimeStamp());
-            sb.AppendFormat("([2] {0}),", mask[bitOffset + 1] ? FormatDateTimeStamp(Utils.Swap(BitConverter.ToUInt32(data, offset + 4))) : FormatEmpyDateTimeStamp());
-            sb.AppendFormat("([2] {0})", mask[bitOffset + 2] ? FormatDateTimeStamp(Utils.Swap(BitConverter.ToUInt32(data, offset + 8))) : FormatEmpyDateTimeStamp());
+            sb.AppendFormat("([2] {0}),", mask[bitOffset] ? FormatDateTimeStamp(DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, offset))) : FormatEmpyDateTimeStamp());
+            sb.AppendFormat("([2] {0}),", mask[bitOffset + 1] ? FormatDateTimeStamp(DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, offset + 4))) : FormatEmpyDateTimeStamp());
+            sb.AppendFormat("([2] {0})", mask[bitOffset + 2] ? FormatDateTimeStamp(DrasaNo.Utils.Swap(BitConverter.ToUInt32(data, offset + 8))) : FormatEmpyDateTimeStamp());
             sb.Append(")");
 
             return sb.ToString();

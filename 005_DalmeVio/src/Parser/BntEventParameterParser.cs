@@ -38,15 +38,15 @@ namespace DalmeVio.Parser {
 
 			// Spaces are cleaned first so the start, end and regex checks below see a compact
 			// form.
-			expr = Utils.CleanSpaces(expr);
+			expr = SolviNor.Utils.CleanSpaces(expr);
 			if (!expr.StartsWith("(") || !expr.EndsWith(")")) {
 				err = "Expression must start and and with parenthesis";
 				return false;
 			}
 
-			expr = Utils.ReduceParenthesis(expr);
+			expr = SolviNor.Utils.ReduceParenthesis(expr);
 
-			if (!Utils.IsBalanced(expr)) {
+			if (!SolviNor.Utils.IsBalanced(expr)) {
 				err = "Expression must have ballanced parenthesis";
 				return false;
 			}
@@ -117,7 +117,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var s = Utils.ReduceParenthesis(value);
+			var s = SolviNor.Utils.ReduceParenthesis(value);
 			var m = pattern1.Match(s);
 			if (!m.Success) {
 				m = pattern2.Match(s);
@@ -128,14 +128,14 @@ namespace DalmeVio.Parser {
 			}
 
 			var deviceRef = m.Groups[1].Value;
-			var objectRef = Utils.CleanSpaces(m.Groups[2].Value);
+			var objectRef = SolviNor.Utils.CleanSpaces(m.Groups[2].Value);
 			// All five groups are mandatory in both patterns, so the "0" fallbacks are reached
 			// only if a pattern becomes optional.
 			var limitEnable = m.Groups[3].Success ? m.Groups[3].Value : "0";
 			var exceedingLimit = m.Groups[4].Success ? m.Groups[4].Value : "0";
 			var deadband = m.Groups[5].Success ? m.Groups[5].Value : "0";
 
-			if (!BntDevObjPropListParser.TryParse(objectRef, out var bntDev, out err)) {
+			if (!BntDevObjPropListParser.TryParse(objectRef, out BacTypes.BntDevObjPropRef bntDev, out err)) {
 				return false;
 			}
 			var objectRef_ = new BacDevObjPropRefEntry(bntDev.ObjectId, bntDev.ObjectInst, bntDev.PropertyId, bntDev.Index, bntDev.DeviceId);
@@ -165,7 +165,7 @@ namespace DalmeVio.Parser {
 
 			err = string.Empty;
 			result = null;
-			var pass1 = Utils.RemoveOuterParenthesis(value);
+			var pass1 = SolviNor.Utils.RemoveOuterParenthesis(value);
 			var m = pattern.Match(pass1);
 
 			if (!m.Success || m.Groups.Count != 3) {
@@ -181,7 +181,7 @@ namespace DalmeVio.Parser {
 			}
 
 
-			string expr2 = Utils.CleanSpaces(m.Groups[2].Value);
+			string expr2 = SolviNor.Utils.CleanSpaces(m.Groups[2].Value);
 			// A non-empty reference is wrapped in parentheses again because the list parser
 			// expects a bracketed expression.
 			if (expr2 != "()") {
@@ -213,7 +213,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var pass1 = Utils.RemoveOuterParenthesis(value);
+			var pass1 = SolviNor.Utils.RemoveOuterParenthesis(value);
 			var m1 = pattern1.Match(pass1);
 
 			if (!m1.Success || m1.Groups.Count != 3) {
@@ -228,7 +228,7 @@ namespace DalmeVio.Parser {
 				return false;
 			}
 
-			var pass2 = Utils.RemoveOuterParenthesis(m1.Groups[2].Value);
+			var pass2 = SolviNor.Utils.RemoveOuterParenthesis(m1.Groups[2].Value);
 			var m2 = pattern2.Match(pass2);
 			if (!m2.Success || (m2.Groups.Count != 3)) {
 				err = "second element of change_of_value must be a [n]xxx";
@@ -271,7 +271,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var pass1 = Utils.RemoveOuterParenthesis(value);
+			var pass1 = SolviNor.Utils.RemoveOuterParenthesis(value);
 			var m1 = pattern1.Match(pass1);
 
 			if (!m1.Success || m1.Groups.Count != 3) {
@@ -286,7 +286,7 @@ namespace DalmeVio.Parser {
 				return false;
 			}
 
-			var m2 = pattern2.Matches(Utils.RemoveOuterParenthesis(m1.Groups[2].Value));
+			var m2 = pattern2.Matches(SolviNor.Utils.RemoveOuterParenthesis(m1.Groups[2].Value));
 			// Zero matched entries are rejected, so an empty state list never becomes a result.
 			if (m2.Count > 0) {
 				uint[] stateType, value1;
@@ -331,7 +331,7 @@ namespace DalmeVio.Parser {
 			var regexA = new Regex(@"(\d+),(?=\()(\([^)]*\)),(.*)");
 
 
-			var pass1 = Utils.RemoveOuterParenthesis(value);
+			var pass1 = SolviNor.Utils.RemoveOuterParenthesis(value);
 
 			var m1 = regexA.Match(pass1);
 
@@ -347,9 +347,9 @@ namespace DalmeVio.Parser {
 				return false;
 			}
 
-			bool[] referencedBitstring = BACnetProperties._utils.PropertyValue.GetBoolArray(Utils.RemoveOuterParenthesis(m1.Groups[2].Value));
+			bool[] referencedBitstring = BACnetProperties._utils.PropertyValue.GetBoolArray(SolviNor.Utils.RemoveOuterParenthesis(m1.Groups[2].Value));
 			bool[][] bitstringValues = new bool[0][];
-			var reference = Utils.RemoveOuterParenthesis(m1.Groups[3].Value);
+			var reference = SolviNor.Utils.RemoveOuterParenthesis(m1.Groups[3].Value);
 
 			// An empty tail leaves the value list empty instead of failing.
 			if (reference != string.Empty) {
@@ -357,7 +357,7 @@ namespace DalmeVio.Parser {
 				bitstringValues = new bool[alreadySeen.Length][];
 				var i = 0;
 				foreach (var current in alreadySeen) {
-					bitstringValues[i++] = BACnetProperties._utils.PropertyValue.GetBoolArray(Utils.RemoveOuterParenthesis(current));
+					bitstringValues[i++] = BACnetProperties._utils.PropertyValue.GetBoolArray(SolviNor.Utils.RemoveOuterParenthesis(current));
 				}
 			}
 
@@ -373,7 +373,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var parts = splitter.Split(Utils.RemoveOuterParenthesis(value));
+			var parts = splitter.Split(SolviNor.Utils.RemoveOuterParenthesis(value));
 
 			if (parts.Length != 3) {
 				err = "unsigned-range must have 3 unsigned values";
@@ -395,7 +395,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var parts = splitter.Split(Utils.RemoveOuterParenthesis(value));
+			var parts = splitter.Split(SolviNor.Utils.RemoveOuterParenthesis(value));
 
 			if (parts.Length != 2) {
 				err = "buffer-ready must have 2 unsigned values";
@@ -420,7 +420,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 			result = null;
 
-			var parts = splitter.Split(Utils.RemoveOuterParenthesis(value));
+			var parts = splitter.Split(SolviNor.Utils.RemoveOuterParenthesis(value));
 			if (parts.Length != 4) {
 				err = "out_of_range must have 4 values";
 				return false;

@@ -22,16 +22,16 @@ namespace DalmeVio.Parser {
 			result = null;
 			err = string.Empty;
 
-			expr = Utils.CleanSpaces(expr);
+			expr = SolviNor.Utils.CleanSpaces(expr);
 			if (!expr.StartsWith("(") || !expr.EndsWith(")")) {
 				err = "Expression must start and and with parenthesis";
 				return false;
 			}
 
 			// Unlike the event parser this strips the outer parentheses instead of reducing them.
-			expr = Utils.RemoveOuterParenthesis(expr);
+			expr = SolviNor.Utils.RemoveOuterParenthesis(expr);
 
-			if (!Utils.IsBalanced(expr)) {
+			if (!SolviNor.Utils.IsBalanced(expr)) {
 				err = "Expression must have ballanced parenthesis";
 				return false;
 			}
@@ -77,7 +77,7 @@ namespace DalmeVio.Parser {
 
 			err = string.Empty;
 			result = null;
-			var m = pattern.Match(Utils.RemoveOuterParenthesis(value));
+			var m = pattern.Match(SolviNor.Utils.RemoveOuterParenthesis(value));
 
 			// This failure returns false with an empty error message.
 			if (!m.Success || m.Groups.Count != 3) {

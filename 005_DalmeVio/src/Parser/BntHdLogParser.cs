@@ -85,7 +85,7 @@ namespace DalmeVio.Parser {
 			err = string.Empty;
 
 			expr = expr.Trim();
-			expr = Utils.RemoveOuterParenthesis(expr);
+			expr = SolviNor.Utils.RemoveOuterParenthesis(expr);
 
 			var parts = splitter.Split(expr);
 

@@ -17,7 +17,7 @@ namespace DalmeVio.Parser {
 
 
 		public static bool IsValid(string expr, bool canBeEmpty = false) {
-			expr = Utils.CleanSpaces(expr);
+			expr = SolviNor.Utils.CleanSpaces(expr);
 
 			// "()" is accepted only when the caller allows an empty reference, and it yields the
 			// empty marker object.
@@ -39,7 +39,7 @@ namespace DalmeVio.Parser {
 		}
 
 		public static BntObjPropRef Parse(string expr, bool canBeEmpty = false) {
-			expr = Utils.CleanSpaces(expr);
+			expr = SolviNor.Utils.CleanSpaces(expr);
 
 			if (canBeEmpty) {
 				if (expr == "()") {

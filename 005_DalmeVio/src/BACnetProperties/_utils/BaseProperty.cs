@@ -17,6 +17,11 @@ namespace DalmeVio.BACnetProperties._utils
             Parent = parentObject;
         }
 
+        /// <summary>
+        /// Error count of a check that found nothing wrong.
+        /// </summary>
+        protected const int OK = 0;
+
         public string Name { get; protected set; }
         public uint Id { get; protected set; }
         public BACnetObjects.BaseObject Parent { get; protected set; }

@@ -52,7 +52,7 @@ namespace DalmeVio.BACnetProperties._utils
             return true;
         }
 
-        public static bool Verify_maxstrlen(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, int maxLen)
+        public static bool Verify_maxstrlen(this BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, int maxLen)
         {
             return true;
         }
@@ -72,7 +72,7 @@ namespace DalmeVio.BACnetProperties._utils
             return true;
         }
 
-        public static bool VerifyIsNotMapped(BACnetBntObject bntObject,  ref List<string> strReport, BACnetBntProperty prop)
+        public static bool VerifyIsNotMapped(this BACnetBntObject bntObject,  ref List<string> strReport, BACnetBntProperty prop)
         {
             if (!PropertyValue.isMedia(prop))
             {
@@ -87,7 +87,7 @@ namespace DalmeVio.BACnetProperties._utils
         /// Passes when the property is present. When it is absent, it fails only if checkName
         /// exists on the object. An empty property counts as absent.
         /// </summary>
-        public static bool VerifyOptionalUnlessPresent(BACnetBntObject bntObject, BACnetBntProperty prop, string checkName, ref List<string> strReport, string propName)
+        public static bool VerifyOptionalUnlessPresent(this BACnetBntObject bntObject, BACnetBntProperty prop, string checkName, ref List<string> strReport, string propName)
         {
             if (prop == null || prop.IsEmpty)
             {
@@ -117,7 +117,7 @@ namespace DalmeVio.BACnetProperties._utils
             return false;
         }
 
-        public static bool VerifyMustBeReadonly(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop)
+        public static bool VerifyMustBeReadonly(this BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop)
         {
             if (prop.Flags.ReadonlyFlag)
             {
@@ -132,7 +132,7 @@ namespace DalmeVio.BACnetProperties._utils
         /// When the persistent flag is absent, it is set to defaultValue and a warning is added. An
         /// existing flag is never overwritten.
         /// </summary>
-        public static void WarnAndFixMustBePersistent(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, decimal defaultValue)
+        public static void WarnAndFixMustBePersistent(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, decimal defaultValue = 0)
         {
             if (prop.Flags.PersistentFlag.HasValue)
             {
@@ -147,7 +147,7 @@ namespace DalmeVio.BACnetProperties._utils
         /// A null or empty property fails, and the name is taken from the argument because prop may
         /// be null.
         /// </summary>
-        public static bool VerifyIsRequired(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, string name)
+        public static bool VerifyIsRequired(this BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, string name)
         {
             if ((prop != null) && (!prop.IsEmpty))
             {
@@ -161,7 +161,7 @@ namespace DalmeVio.BACnetProperties._utils
         /// <summary>
         /// An absent property passes when the object does not support intrinsic reporting.
         /// </summary>
-        public static bool VerifyIsRequiredIfSupportIr(BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, string name)
+        public static bool VerifyIsRequiredIfSupportIr(this BACnetBntObject bntObject, ref List<string> strReport, BACnetBntProperty prop, string name)
         {
             if ((prop != null && !prop.IsEmpty) || (!bntObject.SupportsIntrinsicReporting()))
             {

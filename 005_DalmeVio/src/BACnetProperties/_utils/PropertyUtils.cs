@@ -203,6 +203,39 @@ namespace DalmeVio.BACnetProperties._utils
 			return true;
 		}
 
+		/// <summary>
+		/// Maps a list of flags such as "($(F 10),$(F 11),%(Alarm))" with one medium per flag, in the
+		/// direction given for that flag, as one flag array record. The number of media must be
+		/// the number of directions.
+		/// </summary>
+		public static bool MappingFlagArrayValue(IEncoder dataEncoder, BACnetBntObject bntObject, UInt32 ServerDeviceInstanceNumber,
+			BACnetBntProperty bntProperty, PcdDataDirection[] pcdDataDirections, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
+		{
+			var elementExprs = bntProperty.Value.Trim().RemoveOuterParenthesis().Split(',');
+			if (elementExprs.Length != pcdDataDirections.Length) {
+				output.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name,
+					string.Format("{0} media expected, found {1}", pcdDataDirections.Length, elementExprs.Length)));
+				return false;
+			}
+			var propertyMapping = Utils.GetMappinObjectInfo(ServerDeviceInstanceNumber, bntObject, bntProperty, ref output);
+			var mediaTypes = new PcdMediaType[elementExprs.Length];
+			var mediaAddresses = new uint[elementExprs.Length];
+			for (int i = 0; i < elementExprs.Length; i++) {
+				var mediaInfo = Utils.GetMediaInfo(bntObject, bntProperty.Name, symbolTable, elementExprs[i].Trim(), ref output);
+				if ((mediaInfo == null) || (propertyMapping == null))
+					return true;
+				string errmsg;
+				if (!Utils.IsMediaMappingvalid(mediaInfo, false, out errmsg)) {
+					InvalidMediaMappingErrorReport(bntObject, bntProperty, output);
+					return false;
+				}
+				mediaTypes[i] = BacConstConvert.PcdMediaTypeFromString(mediaInfo.MediaType);
+				mediaAddresses[i] = mediaInfo.MediaAddress;
+			}
+			mappingList.Add(new FlagArrayPropertyMapping(dataEncoder, propertyMapping, MappingType.Boolean, 0, pcdDataDirections, mediaTypes, mediaAddresses));
+			return true;
+		}
+
 		public static bool MappingUnsignedValue(IEncoder dataEncoder, BACnetBntObject bntObject, UInt32 ServerDeviceInstanceNumber,
 			BACnetBntProperty bntProperty, PcdDataDirection pcdDataDirection, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
 		{
@@ -226,7 +259,7 @@ namespace DalmeVio.BACnetProperties._utils
 		}
 
 		public static bool MappingBooleanValue(IEncoder dataEncoder, BACnetBntObject bntObject, UInt32 ServerDeviceInstanceNumber,
-			BACnetBntProperty bntProperty, PcdDataDirection pcdDataDirection, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output, bool useEnum2Bool)
+			BACnetBntProperty bntProperty, PcdDataDirection pcdDataDirection, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output, bool useEnum2Bool = false)
 		{
 			var mediaInfo = Utils.GetMediaInfo(bntObject, bntProperty.Name, symbolTable, bntProperty.Value, ref output);
 			var propertyMapping = Utils.GetMappinObjectInfo(ServerDeviceInstanceNumber, bntObject, bntProperty, ref output);
@@ -580,7 +613,7 @@ namespace DalmeVio.BACnetProperties._utils
 			objectBlock.AddBlock(block);
 		}
 
-		public static void CompileStringArrayValue(IEncoder dataEncoder, BACnetBntObject bntObject, BACnetBntProperty bntProperty, BacServerObjectBlock objectBlock, List<string> output, bool notEmpty)
+		public static void CompileStringArrayValue(IEncoder dataEncoder, BACnetBntObject bntObject, BACnetBntProperty bntProperty, BacServerObjectBlock objectBlock, List<string> output, bool notEmpty = false)
 		{
 			// Media map type
 			if (PropertyValue.isMedia(bntProperty)) {

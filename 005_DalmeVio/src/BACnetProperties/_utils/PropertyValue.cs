@@ -11,7 +11,7 @@ namespace DalmeVio.BACnetProperties._utils
 	{
 		private const string INVALID_VALUE = "Property {0} contains invalid value {1}";
 
-		public static BACnetBntProperty getProperty(BACnetBntObject bntObject, uint propId)
+		public static BACnetBntProperty getProperty(this BACnetBntObject bntObject, uint propId)
 		{
 			return bntObject.BntProperties.FirstOrDefault(p => p.Id == propId);
 		}
@@ -21,7 +21,7 @@ namespace DalmeVio.BACnetProperties._utils
 			return bntObject.BntProperties.Where(p => p.Id == propId).ToArray();
 		}
 
-		public static BACnetBntProperty getProperty(BACnetBntObject bntObject, string propName)
+		public static BACnetBntProperty getProperty(this BACnetBntObject bntObject, string propName)
 		{
 			return bntObject.BntProperties.FirstOrDefault(p => p.Name == propName);
 		}
@@ -72,7 +72,7 @@ namespace DalmeVio.BACnetProperties._utils
             return t.Value;
         }
 
-		public static bool[] GetBoolArray(BACnetBntProperty prop, out string errorReport)
+		public static bool[] GetBoolArray(this BACnetBntProperty prop, out string errorReport)
 		{
 			errorReport = String.Empty;
 			var values = GetBoolArray(prop.Value);
@@ -124,7 +124,7 @@ namespace DalmeVio.BACnetProperties._utils
             return values;
         }
 
-		public static uint[] GetUintArray(BACnetBntProperty prop, out string errorReport)
+		public static uint[] GetUintArray(this BACnetBntProperty prop, out string errorReport)
 		{
 			errorReport = string.Empty;
 			
@@ -155,7 +155,7 @@ namespace DalmeVio.BACnetProperties._utils
 			return values;
 		}
 
-		public static uint? GetUint(BACnetBntProperty prop, out string errorReport)
+		public static uint? GetUint(this BACnetBntProperty prop, out string errorReport)
 		{
 			errorReport = string.Empty;
 			uint uiValue;
@@ -177,7 +177,7 @@ namespace DalmeVio.BACnetProperties._utils
 			return null;
 		}
 
-		public static uint? GetUint32(BACnetBntProperty prop, out string errorReport)
+		public static uint? GetUint32(this BACnetBntProperty prop, out string errorReport)
 		{
 			errorReport = string.Empty;
 			uint uiValue;
@@ -231,7 +231,7 @@ namespace DalmeVio.BACnetProperties._utils
 			return null;
 		}
 
-		public static uint? GetEnumOrUint(BACnetBntProperty prop, Dictionary<string, uint> enu, out string errorReport)
+		public static uint? GetEnumOrUint(this BACnetBntProperty prop, Dictionary<string, uint> enu, out string errorReport)
 		{
 			errorReport = string.Empty;
 			uint iValue;
@@ -248,7 +248,7 @@ namespace DalmeVio.BACnetProperties._utils
 			return null;
 		}
 
-		public static bool isMedia(BACnetBntProperty prop)
+		public static bool isMedia(this BACnetBntProperty prop)
 		{
 			if (prop.Value == null)
 				return false;
