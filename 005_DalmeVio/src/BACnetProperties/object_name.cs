@@ -22,9 +22,9 @@ namespace DalmeVio.BACnetProperties
     {
     }
 
-    public override int CheckSrv(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckSrv(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
-      BaseObject.BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
+      BACnetBntProperty prop = _utils.PropertyValue.getProperty(bntObject, this.Id);
       int cnt = 0;
 
       if (!_utils.PropertyCheck.VerifyIsRequired(bntObject, ref strReport, prop, this.Name))
@@ -41,7 +41,7 @@ namespace DalmeVio.BACnetProperties
       }
       
       // Verify is the object are defined multiple times
-      uint count = (uint)allBntobjects.Select(obj => obj.GetPropertyById(this.Id)).Where(prop1 => prop1 != null && Utils.RemoveQuotes(prop1.Value) == Utils.RemoveQuotes(prop.Value)).Count();
+      uint count = (uint)allBntobjects.Select(obj => obj.GetPropertyById(this.Id)).Where(prop1 => prop1 != null && SolviNor.Utils.RemoveQuotes(prop1.Value) == SolviNor.Utils.RemoveQuotes(prop.Value)).Count();
       
       if (count > 1)
       {
@@ -52,7 +52,7 @@ namespace DalmeVio.BACnetProperties
       return cnt;
     }
 
-    public override int CheckCli(List<BaseObject.BACnetBntObject> allBntobjects, BaseObject.BACnetBntObject bntObject, List<string> strReport)
+    public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
     {
       throw new NotImplementedException();
     }
