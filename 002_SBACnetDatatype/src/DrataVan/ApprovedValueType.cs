@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Member order fixes each value's integer code.

@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Maps the binary present value states to names, with inactive as 0 and active as 1.

@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Maps the two truth values to single-letter names. The code for false is 0 and for true is 1.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Static lookup between object type names and their numeric codes. It is a struct only as a

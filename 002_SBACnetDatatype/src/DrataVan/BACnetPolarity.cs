@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Maps polarity to names, with normal as 0 and reverse as 1.

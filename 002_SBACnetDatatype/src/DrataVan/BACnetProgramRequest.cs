@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Maps program request names to codes 0 to 5, in order.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Static lookup between property state choice names and their codes.

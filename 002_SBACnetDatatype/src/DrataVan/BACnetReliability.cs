@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Maps reliability names to codes 0 to 10.

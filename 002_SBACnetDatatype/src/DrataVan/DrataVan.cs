@@ -1,4 +1,4 @@
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// canPaste is a query about whether pasting is possible, not an action.
@@ -63,15 +63,15 @@ namespace DrataVan
         BACnetHDLog,
         BACnetHDLogList,
         BACnetFaultParameter,
-        BACnetDevObjReference
+        BACnetDevObjReference,
+        None = none, NONE = none, Null = none, NULL = none, Default = none,
+        OBJECTLIST_ANALOG = BACnetDeviceObjectPropRefListAnalog, OBJECTLIST_BINARY = BACnetDeviceObjectPropRefListBinary, OBJECTLIST_MULTISTATE = BACnetDeviceObjectPropRefListUnsigned,
+        WEEKLYSCHEDULE_ANALOG = BACnetWeeklyScheduleAnalog, WEEKLYSCHEDULE_BINARY = BACnetWeeklyScheduleBinary, WEEKLYSCHEDULE_MULTISTATE = BACnetWeeklyScheduleUnsigned,
+        EXCEPTIONSCHEDULE_ANALOG = BACnetExceptionScheduleAnalog, EXCEPTIONSCHEDULE_BINARY = BACnetExceptionScheduleBinary, EXCEPTIONSCHEDULE_MULTISTATE = BACnetExceptionScheduleUnsigned
     };
 
     /// <summary>
     /// Carries the property the event concerns.
     /// </summary>
     public delegate void PropertyEvent(ObjectsProperty prop);
-    /// <summary>
-    /// Carries one debug text line.
-    /// </summary>
-    public delegate void SendDebugMessageDel(string message);
 }

@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Forms;
+using bacnet = SBACnet_Datatype;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     public class frmBACnetActionCommand : DatatypeBaseForm
     {
@@ -62,7 +63,7 @@ namespace DrataVan
             this.txtDevice = new System.Windows.Forms.Label();
             this.nudDevice = new ExtendedComponents.ExtNumericUpDown();
             this.grpPropId = new System.Windows.Forms.GroupBox();
-            this.ctrlProp = new DrataVan.ctrlBACnetObjPropReference();
+            this.ctrlProp = new ctrlBACnetObjPropReference();
             this.grpPropVal = new System.Windows.Forms.GroupBox();
             this.cbToNull = new System.Windows.Forms.CheckBox();
             this.cbbValue = new System.Windows.Forms.ComboBox();

@@ -5,7 +5,7 @@ using System.Reflection;
 
 using log4net;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     public class frmBACnetActionList : DatatypeBaseForm
     {
@@ -448,7 +448,7 @@ namespace DrataVan
 
             // The prompt lists the first-column text (the device, which may be empty) of each
             // selected row.
-            string str = DrataVan.Strings.DtStrings.DEL_ELEMENT;
+            string str = SBACnet_Datatype.Strings.DtStrings.DEL_ELEMENT;
             foreach (object lvIt in lv_List.SelectedItems)
             {
                 ListViewItem listviewItem = (ListViewItem)lvIt;
@@ -459,7 +459,7 @@ namespace DrataVan
             // The confirmation is only asked in simple mode. Otherwise the deletion is immediate.
             if (bSimple)
             {
-                action = MessageBox.Show(this, str, DrataVan.Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+                action = MessageBox.Show(this, str, SBACnet_Datatype.Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             }
 
             if (action == DialogResult.Yes)

@@ -5,7 +5,7 @@ using System.Reflection;
 
 using log4net;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     public class frmBACnetAddress : DatatypeBaseForm
     {
@@ -102,7 +102,7 @@ namespace DrataVan
             this.txtMac = new System.Windows.Forms.Label();
             this.txtNetNo = new System.Windows.Forms.Label();
             this.nudRecAddress = new ExtendedComponents.ExtNumericUpDown();
-            this.ctrlMAC = new DrataVan.ctrlMACAddress();
+            this.ctrlMAC = new ctrlMACAddress();
             ((System.ComponentModel.ISupportInitialize)(this.nudRecAddress)).BeginInit();
             this.SuspendLayout();
             // 

@@ -6,15 +6,13 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BACnet;
 using ExtendedComponents;
 
-using Datatype_Interface;
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 
 #endregion
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
 	/// <summary>
 	/// Summary description for frmBACnetAddressBinding.
@@ -29,7 +27,7 @@ namespace DrataVan
 		private System.Windows.Forms.Label txtNetNo;
 		private ExtendedComponents.ExtNumericUpDown nudRecAddress;
 		private ExtendedComponents.ExtNumericUpDown nudDevInst;
-		private DrataVan.ctrlMACAddress ctrlMAC;
+		private ctrlMACAddress ctrlMAC;
 
         /// <summary>
         /// Fills the controls from sProperty. If the input is empty or "---", before or after
@@ -150,7 +148,7 @@ namespace DrataVan
             this.txtMac = new System.Windows.Forms.Label();
             this.txtNetNo = new System.Windows.Forms.Label();
             this.nudRecAddress = new ExtendedComponents.ExtNumericUpDown();
-            this.ctrlMAC = new DrataVan.ctrlMACAddress();
+            this.ctrlMAC = new ctrlMACAddress();
             ((System.ComponentModel.ISupportInitialize)(this.nudDevInst)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.nudRecAddress)).BeginInit();
             this.SuspendLayout();

@@ -7,13 +7,12 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BACnet;
 using ExtendedComponents;
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 
 #endregion
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
 	/// <summary>
 	/// Summary description for frmBACnetAddressBindingList.
@@ -305,7 +304,7 @@ namespace DrataVan
 		/// </summary>
 		private void bu_Add_Click(object sender, System.EventArgs e)
 		{
-			DrataVan.frmBACnetAddressBinding fbab = new DrataVan.frmBACnetAddressBinding();
+			frmBACnetAddressBinding fbab = new frmBACnetAddressBinding();
 			fbab.SetPropertyString("");
 
 			if (fbab.ShowDialog(this) == DialogResult.OK)
@@ -321,7 +320,7 @@ namespace DrataVan
 		{
 			if (lv_List.SelectedItems.Count == 0) return;
             
-			DrataVan.frmBACnetAddressBinding fbab = new DrataVan.frmBACnetAddressBinding();
+			frmBACnetAddressBinding fbab = new frmBACnetAddressBinding();
 			fbab.SetPropertyString((string)lv_List.SelectedItems[0].Tag);
 
 			if (fbab.ShowDialog(this) == DialogResult.OK)
@@ -358,7 +357,7 @@ namespace DrataVan
 		{
 			if (lv_List.SelectedItems.Count == 0) return;
 
-			string strMsg = DrataVan.Strings.DtStrings.DEL_ELEMENT;
+			string strMsg = SBACnet_Datatype.Strings.DtStrings.DEL_ELEMENT;
 			foreach (ListViewItem item in lv_List.SelectedItems)
 			{
 				strMsg = strMsg + item.Text + "\n";
@@ -369,7 +368,7 @@ namespace DrataVan
 			if (this.bSimple)
 			{
 				dlg = MessageBox.Show(this,
-					strMsg, DrataVan.Strings.DtStrings.WARNING_HEAD,
+					strMsg, SBACnet_Datatype.Strings.DtStrings.WARNING_HEAD,
 					MessageBoxButtons.YesNo,
 					MessageBoxIcon.Exclamation);
 			}

@@ -6,13 +6,12 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BACnet;
 using ExtendedComponents;
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 
 #endregion
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
 	/// <summary>
 	/// Summary description for frmBACnetCalendarEntry.
@@ -94,7 +93,7 @@ namespace DrataVan
             this.bu_Cancel = new System.Windows.Forms.Button();
             this.bu_OK = new System.Windows.Forms.Button();
             this.pa_Seperator_001 = new System.Windows.Forms.Panel();
-            this.ctrlCalendar = new DrataVan.ctrlBACnetCalendarEntry();
+            this.ctrlCalendar = new ctrlBACnetCalendarEntry();
             this.SuspendLayout();
             // 
             // bu_Cancel

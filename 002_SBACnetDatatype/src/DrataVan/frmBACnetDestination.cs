@@ -7,7 +7,7 @@ using System.Reflection;
 using ExtendedComponents;
 using System.Linq.Expressions;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Dialog that edits a destination value as a bracketed list of seven fields: days, from-time,

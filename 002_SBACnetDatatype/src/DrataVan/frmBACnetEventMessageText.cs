@@ -1,4 +1,4 @@
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 using System;
 using System.Reflection;
 using System.ComponentModel;
@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using log4net;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Dialog that edits a sequence of three quoted event message texts: to off-normal, to fault

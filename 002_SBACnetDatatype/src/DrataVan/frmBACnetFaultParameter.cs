@@ -8,7 +8,7 @@ using System.Text;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Dialog that edits a fault parameter of type none [0], change of state [4] or status flags

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using log4net;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Summary for frmBACnetObjPropReference

@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 using log4net;
 using Drawing = System.Drawing;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     /// <summary>
     /// Summary for frmBACnetObjectTypesSupported

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using ExtendedComponents;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
 	/// <summary>
 	/// Dialog that edits a list of typed parameters as grid rows and converts between those rows

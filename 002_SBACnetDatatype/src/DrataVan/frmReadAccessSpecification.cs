@@ -4,14 +4,14 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using System.Reflection;
-using DrataVan.Strings;
+using SBACnet_Datatype.Strings;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
 	/// <summary>
 	/// ReadAccessSpecification Form
 	/// </summary>
-	public class frmReadAccessSpecification : DrataVan.DatatypeBaseForm
+	public class frmReadAccessSpecification : DatatypeBaseForm
 	{
         new static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         DataSet dsData = new DataSet("myDs");

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     public partial class frmTrendlogBuffer : DatatypeBaseForm
     {

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace DrataVan
+namespace SBACnet_Datatype
 {
     public partial class frmTrendlogBuffer : DatatypeBaseForm
     {

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using log4net;
-using DatatypeInterface;
+using static SBACnet_Datatype.DatatypeInterface;
 
 namespace SBACnet_Datatype
 {

@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using log4net;
-using DatatypeInterface;
+using static SBACnet_Datatype.DatatypeInterface;
 
 namespace SBACnet_Datatype
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
-using SBACnet_Datatype.ExtendedComponents;
+using ExtendedComponents;
 using SBACnet_Datatype.Strings;
 
 

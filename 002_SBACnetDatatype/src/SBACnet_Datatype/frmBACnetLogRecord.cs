@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
-using SBACnet_Datatype.ExtendedComponents;
+using ExtendedComponents;
 using SBACnet_Datatype.Strings;
 
 
@@ -112,9 +112,9 @@ namespace SBACnet_Datatype
       this.cbLsBuffPurged = new System.Windows.Forms.CheckBox();
       this.cbLsLogDisabled = new System.Windows.Forms.CheckBox();
       this.tbValue = new System.Windows.Forms.TextBox();
-      this.nudSignValue = new SBACnet_Datatype.ExtendedComponents.ExtNumericUpDown();
-      this.nudUnsValue = new SBACnet_Datatype.ExtendedComponents.ExtNumericUpDown();
-      this.nudFloatValue = new SBACnet_Datatype.ExtendedComponents.ExtNumericUpDown();
+      this.nudSignValue = new ExtendedComponents.ExtNumericUpDown();
+      this.nudUnsValue = new ExtendedComponents.ExtNumericUpDown();
+      this.nudFloatValue = new ExtendedComponents.ExtNumericUpDown();
       this.cbbValue = new System.Windows.Forms.ComboBox();
       this.txtValue = new System.Windows.Forms.Label();
       this.cbbLdType = new System.Windows.Forms.ComboBox();

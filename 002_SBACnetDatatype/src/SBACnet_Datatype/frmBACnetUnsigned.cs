@@ -92,7 +92,7 @@ namespace SBACnet_Datatype
             this.bu_Cancel = new System.Windows.Forms.Button();
             this.bu_OK = new System.Windows.Forms.Button();
             this.pa_Seperator_001 = new System.Windows.Forms.Panel();
-            this.nudInt = new SBACnet_Datatype.ExtendedComponents.ExtNumericUpDown();
+            this.nudInt = new ExtendedComponents.ExtNumericUpDown();
             ((System.ComponentModel.ISupportInitialize)(this.nudInt)).BeginInit();
             this.SuspendLayout();
             // 

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using log4net;
 using System.Reflection;
 
-using SBACnet_Datatype.Comparison;
 #endregion
 
 namespace SBACnet_Datatype {
@@ -264,7 +263,8 @@ namespace SBACnet_Datatype {
 			if (item != null
 				&& item.SubItems.Count >= 2
 				&& !string.IsNullOrEmpty(item.SubItems[1].Text)) {
-				itemString = string.Format("({0})", item.SubItems[1].Text);
+				// A pasted or edited list already has its outer brackets.
+				itemString = GetNumberOfStartingOpenBrackets(item.SubItems[1].Text) < 2 ? string.Format("({0})", item.SubItems[1].Text) : item.SubItems[1].Text;
 			}
 			return itemString;
 		}
