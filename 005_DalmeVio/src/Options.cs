@@ -31,9 +31,10 @@ namespace DalmeVio
             foreach (string arg in args)
             {
                 // An option followed by a plain word takes that word as its value; another option
-                // or the end of the list records it with "".
+                // or the end of the list records it with "". Where "/" is the path root, it starts
+                // a path, not an option.
                 if (arg.StartsWith("-") ||
-                    arg.StartsWith("/"))
+                    (arg.StartsWith("/") && System.IO.Path.DirectorySeparatorChar != '/'))
                 {
                     if (lastoption.Length > 0)
                     {
