@@ -39,6 +39,7 @@ namespace DalmeVio.Lanverex
                 message.Dock = DockStyle.Fill;
                 message.ScrollBars = ScrollBars.Both;
                 message.WordWrap = false;
+                message.TabStop = false;
 
                 FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
                 buttonPanel.Dock = DockStyle.Bottom;
