@@ -33,6 +33,15 @@ namespace Tests
         /// </summary>
         internal static int Run(out string output, params string[] args)
         {
+            return Run(false, out output, args);
+        }
+
+        /// <summary>
+        /// Runs the compiler; with <paramref name="pressEnter"/> a key press of Enter goes to the
+        /// X display every second, closing the message box the program waits at.
+        /// </summary>
+        internal static int Run(bool pressEnter, out string output, params string[] args)
+        {
             var start = new ProcessStartInfo("mono")
             {
                 Arguments = string.Join(" ", new[] { Path.Combine(Root, "bin", "BACnet", "DalmeVio.exe") }.Concat(args).Select(a => "\"" + a + "\"")),
@@ -42,9 +51,14 @@ namespace Tests
             };
             using (Process process = Process.Start(start))
             {
-                string error = process.StandardError.ReadToEndAsync().Result;
-                output = process.StandardOutput.ReadToEnd() + error;
+                var error = process.StandardError.ReadToEndAsync();
+                var standard = process.StandardOutput.ReadToEndAsync();
+                for (int i = 0; pressEnter && i < 30 && !process.WaitForExit(1000); i++)
+                {
+                    XDisplay.PressEnter();
+                }
                 process.WaitForExit();
+                output = standard.Result + error.Result;
                 return process.ExitCode;
             }
         }
