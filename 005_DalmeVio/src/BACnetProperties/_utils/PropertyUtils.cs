@@ -204,14 +204,14 @@ namespace DalmeVio.BACnetProperties._utils
 		}
 
 		/// <summary>
-		/// Maps a list of flags such as "($(F 10),$(F 11),%(Alarm))" with one medium per flag, in the
+		/// Maps a list of flags such as "$(F 10),$(F 11),%(Alarm)" with one medium per flag, in the
 		/// direction given for that flag, as one flag array record. The number of media must be
 		/// the number of directions.
 		/// </summary>
 		public static bool MappingFlagArrayValue(IEncoder dataEncoder, BACnetBntObject bntObject, UInt32 ServerDeviceInstanceNumber,
 			BACnetBntProperty bntProperty, PcdDataDirection[] pcdDataDirections, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
 		{
-			var elementExprs = bntProperty.Value.Trim().RemoveOuterParenthesis().Split(',');
+			var elementExprs = bntProperty.Value.Split(',');
 			if (elementExprs.Length != pcdDataDirections.Length) {
 				output.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name,
 					string.Format("{0} media expected, found {1}", pcdDataDirections.Length, elementExprs.Length)));
