@@ -113,6 +113,9 @@ namespace Tests
             Assert.Equal(0, Run(out output, "-h"));
             Assert.Contains("Usage: DalmeVio bntfilename [options]", output);
             Assert.Contains("-check", output);
+
+            // An unknown option shows the usage in a message box (closed here) and exits -1.
+            Assert.Equal(255, Run(true, out output, "x.bnt", "-zzz"));
         }
 
         [Fact]
