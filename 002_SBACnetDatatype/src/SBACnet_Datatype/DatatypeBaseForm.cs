@@ -155,16 +155,14 @@ namespace SBACnet_Datatype
         }
 
         /// <summary>
-        /// Parses a string for a variable number of items: "(a,(b,c),d)" gives "a", "(b,c)" and "d".
-        /// One pair of brackets around the whole string is removed first.
+        /// Parses a string for a variable number of items: "a,(b,c),d" gives "a", "(b,c)" and "d".
+        /// Brackets around the whole list are the caller's to remove first.
         /// </summary>
         public string[] ScanSequence(string sToParse)
         {
             if (sToParse == null)
                 return null;
             string s = sToParse.Trim();
-            if (IsEnclosed(s))
-                s = s.Substring(1, s.Length - 2).Trim();
             if (s.Length == 0)
                 return new string[0];
             return SplitTopLevel(s);

@@ -136,7 +136,7 @@ namespace SBACnet_Datatype
 
             string s = DeleteUnusedBrackets(sPropertyString);
             int iOpen = s.IndexOf("(");
-            string[] values = iOpen > 0 ? ScanSequence(s.Substring(iOpen)) : null;
+            string[] values = iOpen > 0 ? ScanSequence(DeleteUnusedBrackets(s.Substring(iOpen))) : null;
             string tag = iOpen > 0 ? s.Substring(0, iOpen).Trim() : "";
             try
             {

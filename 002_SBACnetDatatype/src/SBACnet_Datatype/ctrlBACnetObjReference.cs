@@ -59,7 +59,7 @@ namespace SBACnet_Datatype
                 if (bAllowed)
                     cbbObject.Items.Add(obj);
             }
-            cbbObject.SelectedItem = cbbObject.Items.Contains(selected) ? selected : objEmpty;
+            cbbObject.SelectedItem = selected != null && cbbObject.Items.Contains(selected) ? selected : objEmpty;
         }
 
         #endregion

@@ -137,8 +137,8 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            string[] items = ScanSequence(sProperty);
-            string[] recProc = items != null && items.Length >= 4 ? ScanSequence(items[0]) : null;
+            string[] items = ScanSequence(DeleteUnusedBrackets(sProperty));
+            string[] recProc = items != null && items.Length >= 4 ? ScanSequence(DeleteUnusedBrackets(items[0])) : null;
             if (recProc == null || recProc.Length != 2)
             {
                 log.ErrorFormat("no COV subscription: {0}", sProperty);

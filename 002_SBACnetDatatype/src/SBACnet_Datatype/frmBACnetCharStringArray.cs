@@ -120,7 +120,7 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            string[] strList = ScanSequence(sProperty);
+            string[] strList = ScanSequence(DeleteUnusedBrackets(sProperty));
             if (strList != null)
             {
                 foreach (string s in strList)

@@ -108,7 +108,7 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            string[] values = ScanSequence(sProperty);
+            string[] values = ScanSequence(DeleteUnusedBrackets(sProperty));
             if (values == null || values.Length != cbBoxes.Length)
             {
                 MessageBox.Show(this, DtStrings.ERR_PARSE_SERV_SUPPORTED, DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -151,7 +151,7 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            string[] values = ScanSequence(sProperty);
+            string[] values = ScanSequence(DeleteUnusedBrackets(sProperty));
             string sPeriod = values != null && values.Length == 3 ? values[0].Trim() : "";
             int iOpen = sPeriod.IndexOf("(");
             if (iOpen < 0 || !IsNumeric(values[2]))

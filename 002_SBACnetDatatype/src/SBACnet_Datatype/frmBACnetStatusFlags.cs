@@ -98,7 +98,7 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            string[] values = ScanSequence(sProperty);
+            string[] values = ScanSequence(DeleteUnusedBrackets(sProperty));
             if (values == null || values.Length != cbBoxes.Length)
             {
                 MessageBox.Show(this, DtStrings.ERR_PARSE_STATUS_FLAGS, DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);

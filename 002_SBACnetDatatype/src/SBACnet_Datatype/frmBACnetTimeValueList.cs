@@ -137,7 +137,7 @@ namespace SBACnet_Datatype
             }
             if (s.Length == 0)
                 return true;
-            foreach (string item in ScanSequence("(" + s + ")"))
+            foreach (string item in ScanSequence(s))
                 AddToList(item);
             return true;
         }

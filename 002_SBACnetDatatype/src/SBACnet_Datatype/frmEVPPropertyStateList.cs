@@ -176,7 +176,7 @@ namespace SBACnet_Datatype
                 sProperty = "";
                 return true;
             }
-            foreach (string item in ScanSequence(sProperty))
+            foreach (string item in ScanSequence(DeleteUnusedBrackets(sProperty)))
             {
                 string s = DeleteUnusedBrackets(item);
                 int iEnd = s.IndexOf(']');
