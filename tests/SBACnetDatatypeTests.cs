@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using SBACnet_Datatype;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The datatype editors of 002, opened through DatatypeInterface as the configurator opens
+    /// them (under Xvfb); a timer on the dialog's thread closes the message boxes and then the
+    /// editor with OK (or Cancel).
+    /// </summary>
+    [Collection("WinForms")]
+    public class SBACnetDatatypeTests
+    {
+        private static readonly ResourceManager strings = new ResourceManager("SBACnet_Datatype.Strings.DtStrings", typeof(DatatypeInterface).Assembly);
+
+        /// <summary>
+        /// the controller paths and lists the configurator's getValueChoice hands in
+        /// </summary>
+        private static string[] Choice(string shortcut, string name)
+        {
+            return new[] { "SRAM", "SL0FLASH", "SL1FLASH", "SL2FLASH", "SL3FLASH", "INTFLASH", "M1FLASH", "M2FLASH" };
+        }
+
+        /// <summary>
+        /// Edits the value; returns what comes back (null when Edit returns false). The texts of
+        /// the message boxes shown go to messages.
+        /// </summary>
+        private static string Edit(DataType type, string value, List<string> messages = null, Action<DatatypeBaseForm> act = null, bool ok = true)
+        {
+            string result = null;
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    List<Form> boxes = new List<Form>();
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+                        Form box = forms.FirstOrDefault(f => !(f is DatatypeBaseForm) && f.Visible);
+                        if (box != null)
+                        {
+                            messages?.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+                            boxes.Add(box);
+                            box.Close();
+                            return;
+                        }
+                        DatatypeBaseForm dlg = forms.LastOrDefault() as DatatypeBaseForm;
+                        if (dlg != null && dlg.Visible)
+                        {
+                            timer.Stop();
+                            act?.Invoke(dlg);
+                            ((Button)(ok ? dlg.AcceptButton : dlg.CancelButton)).PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    DatatypeInterface di = new DatatypeInterface("");
+                    di.SetPropertyValue(value);
+                    if (di.Edit(type, null, false, Choice, ""))
+                        result = di.GetPropertyValue();
+                    timer.Dispose();
+                    // disposed here, not by the finalizer (Mono lays out the owner from there)
+                    boxes.ForEach(b => b.Dispose());
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(30000), "the editor did not close");
+            if (error != null)
+                throw error;
+            return result;
+        }
+
+        [Theory]
+        [InlineData(DataType.BACnetDateTime, "((?,05-03-2024),(12:05:30.00))")]
+        [InlineData(DataType.BACnetWeeklyScheduleBinary, "(((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),(),((09:30:00.00,1)))")]
+        [InlineData(DataType.BACnetSpecialEventBinary, "([0] ([0] ((?,05-03-2024))),((08:00:00.00,active)),16)")]
+        [InlineData(DataType.BACnetDevObjReference, "((analog-input,1),(device,5))")]
+        [InlineData(DataType.BACnetPriorityArrayAnalog, "(NULL,NULL,NULL,NULL,NULL,NULL,NULL,(5),NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL)")]
+        [InlineData(DataType.BACnetStatusFlags, "(1,0,0,1)")]
+        [InlineData(DataType.BACnetDestinationList, "(((1,1,1,1,1,0,0),(08:00:00.00),(17:00:00.00),([0] (device,5)),1,T,(1,1,1)))")]
+        [InlineData(DataType.BACnetCOVSubscriptionList, "(((([0] (device,5)),1),((analog-input,1),present-value),T,300,0.5),((([0] (device,6)),2),((analog-input,2),present-value),F,0))")]
+        [InlineData(DataType.BACnetCharStringArray, "(\"a\",\"b\")")]
+        [InlineData(DataType.TrendlogBuffer, "SL0FLASH:/logs")]
+        public void EditorGivesBackItsValueOnOk(DataType type, string value)
+        {
+            Assert.Equal(value, Edit(type, value));
+        }
+
+        [Fact]
+        public void CancelLeavesTheValueUnchanged()
+        {
+            Assert.Null(Edit(DataType.BACnetStatusFlags, "(1,0,0,1)", ok: false));
+        }
+
+        [Fact]
+        public void WeeklySchedulePastesACopiedDayIntoTheSelectedDay()
+        {
+            string week = Edit(DataType.BACnetWeeklySchedule, "(((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),(),())", act: dlg =>
+            {
+                ListView lv = dlg.Controls.OfType<ListView>().Single();
+                Func<string, ToolStripItem> menu = tag => dlg.TheContextMenu.Items.Cast<ToolStripItem>().Single(i => (string)i.Tag == tag);
+                lv.Items[0].Selected = true;
+                menu("copy").PerformClick();
+                lv.Items[0].Selected = false;
+                lv.Items[1].Selected = true;
+                menu("pastehere").PerformClick();
+            });
+            Assert.Equal("(((08:00:00.00,1),(17:00:00.00,0)),((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),())", week);
+        }
+
+        [Theory]
+        [InlineData(DataType.BACnetWeeklySchedule, "---", "((),(),(),(),(),(),())")]
+        [InlineData(DataType.BACnetUIntArray, "", "()")]
+        [InlineData(DataType.BACnetTimeValueList, "---", "")]
+        public void EmptyValueOpensAnEmptyEditor(DataType type, string value, string expected)
+        {
+            Assert.Equal(expected, Edit(type, value));
+        }
+
+        [Fact]
+        public void BracketHelpersSplitNestedSequences()
+        {
+            DatatypeBaseForm form = new DatatypeBaseForm();
+            Assert.Equal(new[] { "a", "(b,(c,d))", "\"e,f\"", "[3] 12.5" }, form.ScanSequence("a,(b,(c,d)),\"e,f\",[3] 12.5"));
+            Assert.Equal("a,b", form.DeleteOuterBrackets("(a,b)"));
+            Assert.Equal("", form.DeleteOuterBrackets("()"));
+            Assert.Equal("(a),(b)", form.DeleteOuterBrackets("(a),(b)"));
+            Assert.Equal("12:05:30.00", form.DeleteUnusedBrackets("((12:05:30.00))"));
+            Assert.Equal("(a),(b)", form.DeleteUnusedBrackets("((a),(b))"));
+            Assert.Equal(new[] { "(a)", "(b),(c)" }, form.ParseBrackets("(a),(b),(c)"));
+            Assert.Null(form.ParseBrackets("(c)")[1]);
+            Assert.Equal(2, form.GetNumberOfStartingOpenBrackets("((08:00:00.00,1))"));
+            Assert.True(form.CheckBracketConsistency("(a,(b))"));
+            Assert.False(form.CheckBracketConsistency("(a,(b)"));
+            Assert.False(form.CheckBracketConsistency(")("));
+            Assert.False(form.IsNumeric("?"));
+        }
+
+        [Theory]
+        [InlineData(DataType.BACnetTimeStamp, "([0] (ab:cd))", "ERR_PARSE_TIME_STRING")]
+        [InlineData(DataType.BACnetSpecialEvent, "(x)", "ERR_PARSE_SPEC_EVENT")]
+        [InlineData(DataType.BACnetObjectIdentifier, "(analog-input)", "ERR_PARSE_OBJ_ID")]
+        [InlineData(DataType.BACnetPriorityArrayAnalog, "(1,2,3)", "ERR_PARSE_PRIORITY_ARRAY")]
+        [InlineData(DataType.BACnetStatusFlags, "(1,0)", "ERR_PARSE_STATUS_FLAGS")]
+        [InlineData(DataType.BACnetFaultParameter, "([9] (1))", "Error in expression, cannot edit")]
+        [InlineData(DataType.BACnetAccumulatorRecord, "(1,2)", "ERR_PARSE_ACCUMULATOR")]
+        public void MalformedValueIsReported(DataType type, string value, string message)
+        {
+            List<string> messages = new List<string>();
+            Edit(type, value, messages);
+            Assert.Contains(strings.GetString(message) ?? message, messages);
+        }
+    }
+}
