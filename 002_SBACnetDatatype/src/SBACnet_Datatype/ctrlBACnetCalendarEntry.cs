@@ -22,6 +22,7 @@ namespace SBACnet_Datatype
         private System.Windows.Forms.ComboBox cbMonth;
         private System.Windows.Forms.ComboBox cbWeek;
         private System.Windows.Forms.ComboBox cbDay;
+        private System.Windows.Forms.Label txtWeekNDay;
 
         #endregion
 
@@ -53,6 +54,7 @@ namespace SBACnet_Datatype
             this.cbMonth = new System.Windows.Forms.ComboBox();
             this.cbWeek = new System.Windows.Forms.ComboBox();
             this.cbDay = new System.Windows.Forms.ComboBox();
+            this.txtWeekNDay = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // rbDate, rbRange, rbWeekNDay
@@ -79,6 +81,9 @@ namespace SBACnet_Datatype
             // 
             // cbMonth, cbWeek, cbDay (month 13 = odd, 14 = even months)
             // 
+            this.txtWeekNDay.Location = new System.Drawing.Point(8, 180);
+            this.txtWeekNDay.Size = new System.Drawing.Size(296, 16);
+            this.txtWeekNDay.Text = "Month / week of month / day of week:";
             this.cbMonth.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbMonth.Location = new System.Drawing.Point(8, 200);
             this.cbMonth.Size = new System.Drawing.Size(90, 21);
@@ -96,6 +101,7 @@ namespace SBACnet_Datatype
             this.Controls.Add(this.rbWeekNDay);
             this.Controls.Add(this.ctrlDate);
             this.Controls.Add(this.ctrlDateTo);
+            this.Controls.Add(this.txtWeekNDay);
             this.Controls.Add(this.cbMonth);
             this.Controls.Add(this.cbWeek);
             this.Controls.Add(this.cbDay);
