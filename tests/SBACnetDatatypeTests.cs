@@ -106,14 +106,14 @@ namespace Tests
         }
 
         [Fact]
-        public void WeeklySchedulePastesACopiedDayIntoTheSelectedDay()
+        public void WeeklyScheduleCopiesADayWithCtrlCAndPastesItIntoTheSelectedDay()
         {
             string week = Edit(DataType.BACnetWeeklySchedule, "(((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),(),())", act: dlg =>
             {
                 ListView lv = dlg.Controls.OfType<ListView>().Single();
                 Func<string, ToolStripItem> menu = tag => dlg.TheContextMenu.Items.Cast<ToolStripItem>().Single(i => (string)i.Tag == tag);
                 lv.Items[0].Selected = true;
-                menu("copy").PerformClick();
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lv, new object[] { new KeyEventArgs(Keys.Control | Keys.C) });
                 lv.Items[0].Selected = false;
                 lv.Items[1].Selected = true;
                 menu("pastehere").PerformClick();

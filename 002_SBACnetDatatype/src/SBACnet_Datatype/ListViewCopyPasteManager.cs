@@ -41,7 +41,7 @@ namespace SBACnet_Datatype
                         // necessary to define all of these!
                         #region Keys
 
-                        switch (e.KeyData)
+                        switch (e.KeyCode)
                         {
                             case Keys.C: // copy
                                 PerformCopy(); 
