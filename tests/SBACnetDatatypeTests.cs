@@ -86,7 +86,6 @@ namespace Tests
         [Theory]
         [InlineData(DataType.BACnetDateTime, "((?,05-03-2024),(12:05:30.00))")]
         [InlineData(DataType.BACnetWeeklyScheduleBinary, "(((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),(),((09:30:00.00,1)))")]
-        [InlineData(DataType.BACnetSpecialEventBinary, "([0] ([0] ((?,05-03-2024))),((08:00:00.00,active)),16)")]
         [InlineData(DataType.BACnetDevObjReference, "((analog-input,1),(device,5))")]
         [InlineData(DataType.BACnetPriorityArrayAnalog, "(NULL,NULL,NULL,NULL,NULL,NULL,NULL,(5),NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL)")]
         [InlineData(DataType.BACnetStatusFlags, "(1,0,0,1)")]
@@ -97,6 +96,33 @@ namespace Tests
         public void EditorGivesBackItsValueOnOk(DataType type, string value)
         {
             Assert.Equal(value, Edit(type, value));
+        }
+
+        /// <summary>
+        /// clicks the button of the editor; the editor it opens is closed with OK
+        /// </summary>
+        private static void ClickAndOkTheSubEditor(DatatypeBaseForm dlg, string button)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                DatatypeBaseForm sub = Application.OpenForms.OfType<DatatypeBaseForm>().FirstOrDefault(f => f != dlg && f.Visible);
+                if (sub != null)
+                {
+                    timer.Dispose();
+                    ((Button)sub.AcceptButton).PerformClick();
+                }
+            };
+            timer.Start();
+            dlg.Controls.OfType<Button>().Single(b => b.Name == button).PerformClick();
+        }
+
+        [Fact]
+        public void ExceptionScheduleAddsASpecialEvent()
+        {
+            string events = Edit(DataType.BACnetExceptionScheduleBinary, "(([0] ([0] ((?,05-03-2024))),((08:00:00.00,active)),16))",
+                act: dlg => ClickAndOkTheSubEditor(dlg, "bu_Add"));
+            Assert.Equal("(([0] ([0] ((?,05-03-2024))),((08:00:00.00,active)),16),([0] ([0] ((?,?-?-?))),(),1))", events);
         }
 
         [Fact]

@@ -8,7 +8,9 @@ namespace SBACnet_Datatype
     /// <summary>
     /// Edits one BACnetSpecialEvent "(period,(timevalues),priority)". The period is
     /// "[0] (calendarEntry)" or "[1] (calendar,instance)" (a calendar reference); the time values
-    /// are edited with frmBACnetTimeValueList, the priority is 1..16.
+    /// are edited with frmBACnetTimeValueList, the priority is 1..16. The event is read with or
+    /// without its enclosing brackets and given back without them, as the exception schedule
+    /// keeps its rows ("period,(timevalues),priority").
     /// </summary>
     public class frmBACnetSpecialEvent : DatatypeBaseForm
     {
@@ -187,7 +189,7 @@ namespace SBACnet_Datatype
                 "[1] " + DeleteOuterBrackets(ctrlCalendarRef.PropertyString) :
                 "[0] (" + ctrlCalendar.PropertyString + ")";
             string sTimeValues = tbTimeValues.Text == "" ? "()" : tbTimeValues.Text;
-            sProperty = "(" + sPeriod + "," + sTimeValues + "," + nudPriority.Text + ")";
+            sProperty = sPeriod + "," + sTimeValues + "," + nudPriority.Text;
             return true;
         }
 
