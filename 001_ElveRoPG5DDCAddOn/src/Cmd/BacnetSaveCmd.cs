@@ -13,7 +13,7 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
     /// </summary>
     internal class BacnetSaveCmd : AbstractCmd
     {
-        private const string CmdLineApp = @"BACnet\GalraRourator.exe";
+        private static readonly string CmdLineApp = Path.Combine("BACnet", "GalraRourator.exe");
         /// <summary>
         /// Both paths are quoted so that paths with spaces reach the configurator as single
         /// arguments.

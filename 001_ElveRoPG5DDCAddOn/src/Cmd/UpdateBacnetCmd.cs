@@ -5,6 +5,8 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
     using Bacnet;
     using Bacnet.Entities;
     using Bacnet.Relation;
+    using RelationBuilder = Bacnet.Relation.RelationBuilder;
+    using RelationUpdater = Bacnet.Relation.RelationUpdater;
     using Bacnet.Types;
     using Common.Events;
     using Common.Properties;

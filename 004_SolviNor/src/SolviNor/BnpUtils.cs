@@ -72,7 +72,7 @@ namespace SolviNor
                 return tmp;
             }
 
-            tmp = Path.Combine(appDir, "BACNET", fileName);
+            tmp = Path.Combine(appDir, "BACnet", fileName);
             if(File.Exists(tmp)){
                 return tmp;
             }

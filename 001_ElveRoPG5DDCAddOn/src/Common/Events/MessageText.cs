@@ -7,7 +7,7 @@ namespace ElveRo.PG5.DDC_Add_On.Common.Events
     /// </summary>
     internal class MessageText : AbstractMessageText
     {
-        internal MessageText(string msgId, object[] msgArgs)
+        internal MessageText(string msgId, params object[] msgArgs)
             : base(msgId, msgArgs) {}
 
         internal MessageText(string msgId) : this(msgId, null) {}

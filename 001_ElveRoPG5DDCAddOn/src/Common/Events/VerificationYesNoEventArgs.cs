@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+
+namespace ElveRo.PG5.DDC_Add_On.Common.Events
+{
+    /// <summary>
+    /// A yes/no question; the handler puts the answer into <see cref="Result"/>, which stays
+    /// None when nobody answers.
+    /// </summary>
+    internal class VerificationYesNoEventArgs : AbstractInformEventArgs
+    {
+        internal MessageText Headline { get; private set; }
+        internal MessageText Question { get; private set; }
+        internal MessageBoxIcon Icon { get; private set; }
+        internal DialogResult Result { get; set; }
+
+        internal VerificationYesNoEventArgs(MessageText headline, MessageText question, MessageBoxIcon icon)
+        {
+            Headline = headline;
+            Question = question;
+            Icon = icon;
+            Result = DialogResult.None;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElveRo.PG5.DDC_Add_On.DataAccess
+{
+    internal interface IReader<TResult, TSource>
+    {
+        TResult Read(TSource source);
+    }
+}

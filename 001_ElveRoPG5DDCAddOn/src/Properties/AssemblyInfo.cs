@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests drive the add-on's internal commands the way Form1 does.
+[assembly: InternalsVisibleTo("Tests")]
