@@ -1,0 +1,285 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using ElveRo.PG5.DDC_Add_On.Bacnet.Types;
+using ElveRo.PG5.DDC_Add_On.Cmd;
+using ElveRo.PG5.DDC_Add_On.Cmd.Params;
+using ElveRo.PG5.DDC_Add_On.Common;
+using ElveRo.PG5.DDC_Add_On.Common.Events;
+using ElveRo.PG5.DDC_Add_On.Common.Properties;
+using ElveRo.PG5.DDC_Add_On.DataAccess;
+using ElveRo.PG5.DDC_Add_On.Worker;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The add-on's commands run through its worker the way Form1 joins them, on a device folder
+    /// Proj/Dev of a fresh project.
+    /// </summary>
+    public class AddOnTests
+    {
+        private const string DdcHeader = "# generated\n[header]\nstandard = 2014\n{0}\n[DE 10]\nobject-name = Dev\n\n";
+        private readonly string device;
+        private readonly DataManager data = new DataManager();
+        private readonly List<string> messages = new List<string>();
+        private DialogResult answer = DialogResult.No;
+
+        public AddOnTests()
+        {
+            string project = TestFiles.NewFolder();
+            File.WriteAllText(Path.Combine(project, "Proj.saia5pj"), "[Project]\nName=Proj\n");
+            device = Path.Combine(project, "Dev");
+            Directory.CreateDirectory(device);
+            File.WriteAllText(Path.Combine(device, "Dev.saia5pc"), "[Device]\nName=Dev\n");
+            Dev("DDC_AddOn.ddc", "[IndexTable]\nAI,3=AI,7\n");
+            DeviceInfo.Instance.Path = device;
+            SerializedSettings.Instance.BacnetProps.ReassignIds = true;
+        }
+
+        private string Dev(string name, string text = null)
+        {
+            string path = Path.Combine(device, name);
+            if (text != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, text);
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// The device data and types as Form1 loads them; the types come from the profile, here
+        /// two types written out.
+        /// </summary>
+        private BacnetParams Params()
+        {
+            var types = new BacnetTypes { UsedStandard = "2014" };
+            types.AddType("AI", "Analog Input", "analog-input");
+            types.AddType("BV", "Binary Value", "binary-value");
+            foreach (var property in new[] { "object-name", "present-value", "description" })
+            {
+                types.AddPropertyToType("AI", property);
+                types.AddPropertyToType("BV", property);
+            }
+
+            data.LoadDeviceData(Dev("DDC_AddOn.ddc"));
+            data.LoadTypes("2014");
+            data.Types.Update(types);
+            data.UpdateTypes();
+            return new BacnetParams
+            {
+                BacnetBntFile = Dev("BACnet.bnt"),
+                BacnetDdcFile = Dev("DDC_BACnet.bnt"),
+                DmsInFile = Dev("DDC_BACnet.dms"),
+                DmsOutFile = Dev("Dev_BACnet.dms"),
+                Types = data.Types,
+                RelationTable = data.RelationTable,
+                UpdateExisting = File.Exists(Dev("BACnet.bnt")),
+                ReassignIds = data.ReassignIds,
+                OverwriteProperties = true,
+                UseBlackList = true
+            };
+        }
+
+        private bool Run(BacnetParams param, AbstractCmd cmd)
+        {
+            var worker = new CmdsWorker(null, data, param);
+            worker.Inform += (s, e) =>
+            {
+                if (e is InformEventArgs)
+                {
+                    messages.Add(((InformEventArgs)e).Message.MsgId);
+                }
+                else if (e is VerificationYesNoEventArgs)
+                {
+                    messages.Add(((VerificationYesNoEventArgs)e).Headline.MsgId);
+                    ((VerificationYesNoEventArgs)e).Result = answer;
+                }
+            };
+            bool result = false;
+            var done = new ManualResetEvent(false);
+            worker.Completed += (s, success) => { result = success; done.Set(); };
+            worker.AddCmd(cmd);
+            worker.Execute();
+            Assert.True(done.WaitOne(30000));
+            return result;
+        }
+
+        [Fact]
+        public void UpdateBacnetMergesTheDdcFileIntoTheBntFile()
+        {
+            Dev("DDC_BACnet.bnt", string.Format(DdcHeader, "") +
+                "[AI 3]\nobject-name = Room\npresent-value = Room temp (T1)||0.1\n\n" +
+                "[AI 4]\nobject-name = Outside\npresent-value = Outside temp (T2)\n");
+            Dev("BACnet.bnt", "# project\n[header]\nstandard = 2014\n\n[DE 10]\nobject-name = Dev\n\n" +
+                "[AI 7]\nobject-name = Room old\npresent-value = Room temp (T1)||0.1\n\n" +
+                "# old sensor\n[AI 8]\nobject-name = Old\n\n[\"x\".AI 1]\nkey = value\n");
+            var param = Params();
+
+            Assert.True(Run(param, new UpdateBacnetCmd(param)));
+
+            string bnt = File.ReadAllText(Dev("BACnet.bnt"));
+            Assert.Contains("[AI 7]\nobject-name = Room\npresent-value = Room temp (T1)||0.1\n\n[AI 9]\nobject-name = Outside\n", bnt.Replace("\r", ""));
+            Assert.Contains("# old sensor\n[AI 8]\nobject-name = Old\n", bnt.Replace("\r", ""));
+            Assert.Contains("[\"x\".AI 1]\nkey = value", bnt.Replace("\r", ""));
+            string deviceFile = File.ReadAllText(Dev("DDC_AddOn.ddc"));
+            Assert.Contains("AI,3=AI,7", deviceFile);
+            Assert.Contains("AI,4=AI,9", deviceFile);
+            Assert.Contains("UPDATED : [AI 7]", File.ReadAllText(Dev("bacNetLog.txt")));
+        }
+
+        [Fact]
+        public void FixedFboxIdsRemoveUnusedObjectsAndGiveNewObjectsTheNextFreeId()
+        {
+            Dev("DDC_BACnet.bnt", string.Format(DdcHeader, "fix-fbox-ids = true") +
+                "[AI 3]\npresent-value = Room (T1)\n\n[AI 5]\npresent-value = New (T5)\n");
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n\n[DE 10]\n\n[AI 7]\npresent-value = Room (T1)\n\n[AI 8]\npresent-value = Gone (T8)\n");
+            answer = DialogResult.Yes;
+            var param = Params();
+
+            Assert.True(Run(param, new UpdateBacnetCmd(param)));
+
+            Assert.Contains("@UnusedObjects", messages);
+            string bnt = File.ReadAllText(Dev("BACnet.bnt")).Replace("\r", "");
+            Assert.Contains("[AI 8]\npresent-value = New (T5)", bnt);
+            Assert.DoesNotContain("Gone", bnt);
+            Assert.Contains("REMOVED : [AI 8]", File.ReadAllText(Dev("bacNetLog.txt")));
+        }
+
+        [Fact]
+        public void WithoutReassigningNewObjectsKeepTheirDdcIds()
+        {
+            SerializedSettings.Instance.BacnetProps.ReassignIds = false;
+            Dev("DDC_AddOn.ddc", "[Options]\nReassignIds=false\n\n[IndexTable]\nAI,3=AI,7\n");
+            Dev("DDC_BACnet.bnt", string.Format(DdcHeader, "") + "[AI 3]\npresent-value = Room (T1)\n\n[AI 4]\npresent-value = New (T4)\n");
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n\n[DE 10]\n\n[AI 7]\npresent-value = Room (T1)\n");
+            var param = Params();
+
+            bool success = Run(param, new UpdateBacnetCmd(param));
+            SerializedSettings.Instance.BacnetProps.ReassignIds = true;
+
+            Assert.True(success);
+            Assert.Equal("AI,4", param.RelationTable[ElveRo.PG5.DDC_Add_On.Bacnet.BacnetId.Parse("AI,4")].ToString());
+            Assert.Equal("AI,7", param.RelationTable[ElveRo.PG5.DDC_Add_On.Bacnet.BacnetId.Parse("AI,3")].ToString());
+        }
+
+        [Fact]
+        public void BlacklistedPropertiesKeepTheirBntValue()
+        {
+            Dev("DDC_AddOn.ddc", "[IndexTable]\nAI,3=AI,7\n\n[UpdatePropertyBlacklist]\nBlacklistStandard=2014\nAI.description=ignore\n");
+            Dev("DDC_BACnet.bnt", string.Format(DdcHeader, "") + "[AI 3]\npresent-value = Room (T1)\ndescription = generated\n");
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n\n[DE 10]\n\n[AI 7]\npresent-value = Room (T1)\ndescription = by hand\n");
+            var param = Params();
+
+            Assert.True(Run(param, new UpdateBacnetCmd(param)));
+
+            Assert.Contains("description = by hand", File.ReadAllText(Dev("BACnet.bnt")));
+        }
+
+        [Fact]
+        public void UpdateBacnetFailsWithoutTheDdcFile()
+        {
+            var param = Params();
+
+            Assert.False(Run(param, new UpdateBacnetCmd(param)));
+
+            Assert.Contains("@NoSuchFile", messages);
+            Assert.False(File.Exists(Dev("BACnet.bnt")));
+        }
+
+        [Fact]
+        public void UpdateDmsWritesTheTemplateWithTheNewIds()
+        {
+            Dev("DDC_BACnet.dms", "# comment\n!Replace-BMO=Site.Bldg.x\nobj //Replace-BMO// //Replace-BMO-Name// //Replace-(a)// (Analog Input,3)\n");
+            var param = Params();
+
+            Assert.True(Run(param, new UpdateDmsCmd(param)));
+
+            Assert.Equal(new[] { "obj Site:Bldg Site Bldg @ (Analog Input,7)" }, File.ReadAllLines(Dev("Dev_BACnet.dms")));
+        }
+
+        [Fact]
+        public void UpdateAlarmingCopiesTheAlarmTextsOfEachList()
+        {
+            Dev("DDC_Alarming.csv", "A.Alarm.L1.MyName_1;Pump fault\nA.Alarm.L2.MyName_1;Filter\n");
+            Dev("WEB/SWebText.csv", "Title;Plant\nA.Alarm.L1.MyName_1;-\nA.Alarm.L1.MyName_2;old\nA.Alarm.L2.MyName_1;-\n");
+            var param = new AlarmingParams { AlarmingFile = Dev("DDC_Alarming.csv"), SWebPath = Dev("WEB/SWebText.csv") };
+
+            Assert.True(Run(null, new UpdateAlarmingCmd(param)));
+
+            Assert.Equal(new[] { "Title;Plant", "A.Alarm.L1.MyName_1;Pump fault", "A.Alarm.L1.MyName_2;-", "A.Alarm.L2.MyName_1;Filter" },
+                         File.ReadAllLines(Dev("WEB/SWebText.csv")));
+        }
+
+        [Fact]
+        public void UpdateAlarmingFailsOnAListTheWebTextsLack()
+        {
+            Dev("DDC_Alarming.csv", "A.Alarm.L3.MyName_1;Pump fault\n");
+            Dev("WEB/SWebText.csv", "A.Alarm.L1.MyName_1;-\n");
+            var param = new AlarmingParams { AlarmingFile = Dev("DDC_Alarming.csv"), SWebPath = Dev("WEB/SWebText.csv") };
+
+            Assert.False(Run(null, new UpdateAlarmingCmd(param)));
+
+            Assert.Contains("@Alarming_UnknownList", messages);
+            Assert.Equal("A.Alarm.L1.MyName_1;-", File.ReadAllText(Dev("WEB/SWebText.csv")).Trim());
+        }
+
+        [Fact]
+        public void BacnetSaveFailsWhereTheConfiguratorRefuses()
+        {
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
+            var param = Params();
+
+            Assert.False(Run(param, new BacnetSaveCmd(param)));
+        }
+
+        [Fact]
+        public void BacnetLinkLinksTheBntFileInTheDevice()
+        {
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
+            var param = Params();
+
+            Assert.True(Run(param, new BacnetLinkCmd(param)));
+
+            Assert.True(FunctionPool.IsFileLinked("BACnet.bnt", device));
+        }
+
+        [Fact]
+        public void DeviceDataLoadsIntoTheTypesAndIsSavedBack()
+        {
+            Dev("DDC_AddOn.ddc", "[Options]\nReassignIds=f\n\n[IndexTable]\nai,3=AI,7\n\n[NextFreeIds]\nAI=12\n\n" +
+                "[UpdatePropertyBlacklist]\nBlacklistStandard=2014\nAI.description=ignore\n");
+            Params();
+
+            Assert.Equal(12u, data.Types.GetNextTranslatedId("AI"));
+            Assert.True(data.Types.IgnoreProperty("AI", "description"));
+            data.Types.SetNextTranslatedId("Analog Input", 13);
+            data.SaveDeviceData(Dev("DDC_AddOn.ddc"));
+
+            string file = File.ReadAllText(Dev("DDC_AddOn.ddc"));
+            Assert.Contains("ReassignIds=false", file);
+            Assert.Contains("AI,3=AI,7", file);
+            Assert.Contains("AI=13", file);
+            Assert.Contains("AI.description=ignore", file);
+        }
+
+        [Fact]
+        public void BlacklistExportedToAFileImportsAgain()
+        {
+            Dev("DDC_AddOn.ddc", "[UpdatePropertyBlacklist]\nBlacklistStandard=2014\nBV.present-value=ignore\n");
+            Params();
+            string file = Dev("blacklist.ini");
+            new BlacklistReaderWriter().Write(file, BacnetTypesHelper.ExtractBlackListData(data.Types));
+            Dev("DDC_AddOn.ddc", "[IndexTable]\n");
+            Params();
+            Assert.False(data.Types.IgnoreProperty("BV", "present-value"));
+
+            BacnetTypesHelper.AddBlacklistData(data.Types, new BlacklistReaderWriter().Read(file));
+
+            Assert.True(data.Types.IgnoreProperty("BV", "present-value"));
+            Assert.False(data.Types.IgnoreProperty("AI", "present-value"));
+        }
+    }
+}
