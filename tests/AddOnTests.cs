@@ -56,8 +56,8 @@ namespace Tests
         private BacnetParams Params()
         {
             var types = new BacnetTypes { UsedStandard = "2014" };
-            types.AddType("AI", "Analog Input", "analog-input");
-            types.AddType("BV", "Binary Value", "binary-value");
+            types.AddType("AI", "analog-input", "Analog Input");
+            types.AddType("BV", "binary-value", "Binary Value");
             foreach (var property in new[] { "object-name", "present-value", "description" })
             {
                 types.AddPropertyToType("AI", property);
@@ -103,7 +103,13 @@ namespace Tests
             worker.Completed += (s, success) => { result = success; done.Set(); };
             worker.AddCmd(cmd);
             worker.Execute();
-            Assert.True(done.WaitOne(30000));
+            // With Form1 on this thread the worker reports its end through the thread's messages.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!done.WaitOne(50) && watch.Elapsed.TotalSeconds < 30)
+            {
+                Application.DoEvents();
+            }
+            Assert.True(done.WaitOne(0));
             return result;
         }
 
@@ -192,12 +198,12 @@ namespace Tests
         [Fact]
         public void UpdateDmsWritesTheTemplateWithTheNewIds()
         {
-            Dev("DDC_BACnet.dms", "# comment\n!Replace-BMO=Site.Bldg.x\nobj //Replace-BMO// //Replace-BMO-Name// //Replace-(a)// (Analog Input,3)\n");
+            Dev("DDC_BACnet.dms", "# comment\n!Replace-BMO=Site.Bldg.x\nobj //Replace-BMO// //Replace-BMO-Name// //Replace-(a)// (analog-input,3)\n");
             var param = Params();
 
             Assert.True(Run(param, new UpdateDmsCmd(param)));
 
-            Assert.Equal(new[] { "obj Site:Bldg Site Bldg @ (Analog Input,7)" }, File.ReadAllLines(Dev("Dev_BACnet.dms")));
+            Assert.Equal(new[] { "obj Site:Bldg Site Bldg @ (analog-input,7)" }, File.ReadAllLines(Dev("Dev_BACnet.dms")));
         }
 
         [Fact]
@@ -246,6 +252,40 @@ namespace Tests
             Assert.True(FunctionPool.IsFileLinked("BACnet.bnt", device));
         }
 
+        /// <summary>
+        /// The project manager's build (the stand-in) runs the compiler of the installed layout,
+        /// BACnet/ beside saialib52.dll; its end reaches the command through Form1.
+        /// </summary>
+        [Fact]
+        public void CompileBacnetBuildsTheLinkedBntFile()
+        {
+            string apps = Path.GetDirectoryName(typeof(ElveRo.PG5.SaiaLib).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(apps, "BACnet"));
+            foreach (var file in new[] { "DalmeVio.exe", "DalmeVio.exe.config", "DrasaNo.dll", "SolviNor.dll", "SolviNor.dll.config", "libkernel32.so", "libuser32.so", "log4net.dll" })
+            {
+                File.Copy(Path.Combine(apps, file), Path.Combine(apps, "BACnet", file), true);
+            }
+            Dev("Dev.saia5pc", "[Device]\nName=Dev\n\n[File1]\nName=BACnet.bnt\nLinked=1\n");
+            Dev("Dev.5hw", "[Pcd]\nChkFwVer=1.28.0\nBacnetObjCount=500\nBacnetSRamSize=65536\n\n[MediaAssignment]\nRF64K=1\n");
+            Dev("PCD.SCFG", "[BACnet]\nNCEnable=1\n");
+            Dev("Dev.pcd", "ProgId=0x1\nProgCrc=0x2\nBuildDateTime=14.12.2026 09:00:00\nProjectName=Proj\nDeviceName=Dev\nRoomTemp R 101 ; room\n");
+            Dev("DDC_BACnet.bnt", "[header]\nstandard = 2014\n");
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n\n[DE 10]\nobject-name = \"Dev\"\napdu-timeout = 3000\napplication-software-version = \"1.0\"\n" +
+                "max-apdu-length-accepted = 1476\nnumber-of-apdu-retries = 3\nsystem-status = 0\ndatabase-revision = 1\n\n[AI 7]\nobject-name = \"Room\"\n" +
+                "present-value = %(RoomTemp)\ncov-increment = 0.5\nstatus-flags = (F,F,F,F)\nevent-state = 0\nout-of-service = F\nunits = 62\n");
+
+            using (var form = new ElveRo.PG5.DDC_Add_On.Forms.Form1(device))
+            {
+                form.Show();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+
+                Assert.True(Run(Params(), new CompileBacnetCmd()));
+
+                Assert.True(watch.Elapsed.TotalSeconds < 15);
+            }
+            Assert.True(File.Exists(Dev("BACnet.sbnt")));
+        }
+
         [Fact]
         public void DeviceDataLoadsIntoTheTypesAndIsSavedBack()
         {
@@ -255,7 +295,7 @@ namespace Tests
 
             Assert.Equal(12u, data.Types.GetNextTranslatedId("AI"));
             Assert.True(data.Types.IgnoreProperty("AI", "description"));
-            data.Types.SetNextTranslatedId("Analog Input", 13);
+            data.Types.SetNextTranslatedId("analog-input", 13);
             data.SaveDeviceData(Dev("DDC_AddOn.ddc"));
 
             string file = File.ReadAllText(Dev("DDC_AddOn.ddc"));

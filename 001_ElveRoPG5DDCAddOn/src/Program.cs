@@ -8,8 +8,8 @@ namespace ElveRo.PG5.DDC_Add_On
     internal static class Program
     {
         /// <summary>
-        /// Runs the add-on for one device folder of a project: the first argument, else the
-        /// current folder.
+        /// Runs the add-on for one device folder of a project (the first argument, else the
+        /// current folder): its steps start as soon as the window shows.
         /// </summary>
         [STAThread]
         private static void Main(string[] args)
@@ -18,7 +18,9 @@ namespace ElveRo.PG5.DDC_Add_On
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1(devicePath));
+            Form1 form = new Form1(devicePath);
+            form.Shown += (s, e) => form.RunSteps();
+            Application.Run(form);
         }
     }
 }

@@ -15,8 +15,8 @@ using ElveRo.PG5.LanguageManagement;
 namespace ElveRo.PG5.DDC_Add_On.Forms
 {
     /// <summary>
-    /// Main window of the add-on. On start it loads the device data, runs the steps enabled in
-    /// the settings (UpdateBacnet, UpdateDms, BacnetSave, BacnetLink, CompileBacnet), then the
+    /// Main window of the add-on. It loads the device data; Start runs the steps enabled in the
+    /// settings (UpdateBacnet, UpdateDms, BacnetSave, BacnetLink, CompileBacnet), then the
     /// alarming update, and shows every message, the progress and the questions of the commands.
     /// </summary>
     internal class Form1 : Form
@@ -65,7 +65,6 @@ namespace ElveRo.PG5.DDC_Add_On.Forms
 
             Pg5Messaging.BuildEnded += OnBuildEnded;
             FormClosed += (s, e) => Pg5Messaging.BuildEnded -= OnBuildEnded;
-            Shown += (s, e) => RunSteps();
         }
 
         private void AddButton(string text, EventHandler click)
