@@ -90,7 +90,8 @@ namespace Tests
             {
                 if (e is InformEventArgs)
                 {
-                    messages.Add(((InformEventArgs)e).Message.MsgId);
+                    var message = ((InformEventArgs)e).Message;
+                    messages.Add(message.MsgId + string.Concat(message.MsgArgs ?? new object[0]));
                 }
                 else if (e is VerificationYesNoEventArgs)
                 {
@@ -191,7 +192,7 @@ namespace Tests
 
             Assert.False(Run(param, new UpdateBacnetCmd(param)));
 
-            Assert.Contains("@NoSuchFile", messages);
+            Assert.Contains(messages, m => m.StartsWith("@NoSuchFile"));
             Assert.False(File.Exists(Dev("BACnet.bnt")));
         }
 
@@ -228,17 +229,22 @@ namespace Tests
 
             Assert.False(Run(null, new UpdateAlarmingCmd(param)));
 
-            Assert.Contains("@Alarming_UnknownList", messages);
+            Assert.Contains(messages, m => m.StartsWith("@Alarming_UnknownList"));
             Assert.Equal("A.Alarm.L1.MyName_1;-", File.ReadAllText(Dev("WEB/SWebText.csv")).Trim());
         }
 
+        /// <summary>
+        /// The test layout holds no configurator (it would stop at its licence refusal).
+        /// </summary>
         [Fact]
-        public void BacnetSaveFailsWhereTheConfiguratorRefuses()
+        public void BacnetSaveRunsTheConfiguratorOfTheApplicationFolder()
         {
             Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
             var param = Params();
 
             Assert.False(Run(param, new BacnetSaveCmd(param)));
+
+            Assert.Contains(messages, m => m.StartsWith("@ErrorDuringUpdate") && m.Contains(Path.Combine(Path.GetDirectoryName(typeof(ElveRo.PG5.SaiaLib).Assembly.Location), "BACnet", "GalraRourator.exe")));
         }
 
         [Fact]
