@@ -53,11 +53,20 @@ namespace ElveRo.PG5.DDC_Add_On.Forms
             DeviceInfo.Instance.Path = devicePath;
             SerializedSettings.Instance.LoadProperties();
             _dataManager.LoadDeviceData(CmdsWorker.DeviceFile);
-            _dataManager.LoadTypes();
+            try
+            {
+                _dataManager.LoadTypes();
+            }
+            catch (FileNotFoundException e)
+            {
+                // The standard of the types is read from the DDC file; without it the BACnet
+                // update reports the missing file.
+                OnInform(this, new InformEventArgs(new ClassifiedMessageText("@NoSuchFile", new object[] { e.FileName }, ClassifiedMessageText.Level.Error)));
+            }
 
             AddButton("Start", (s, e) => RunSteps());
             AddButton("Options...", (s, e) => new OptionsForm().ShowDialog(this));
-            AddButton("Blacklist...", (s, e) => new BlacklistForm(_dataManager).ShowDialog(this));
+            AddButton("Blacklist...", (s, e) => new BlacklistForm(_dataManager).ShowDialog(this)).Enabled = _dataManager.TypesLoaded;
             _buttons.Controls.AddRange(new Control[] { _deleteClients, _overwriteProperties, _updateScaling, _useBlackList });
             Controls.Add(_messages);
             Controls.Add(_progress);
@@ -67,11 +76,12 @@ namespace ElveRo.PG5.DDC_Add_On.Forms
             FormClosed += (s, e) => Pg5Messaging.BuildEnded -= OnBuildEnded;
         }
 
-        private void AddButton(string text, EventHandler click)
+        private Button AddButton(string text, EventHandler click)
         {
             var button = new Button { Text = text, AutoSize = true };
             button.Click += click;
             _buttons.Controls.Add(button);
+            return button;
         }
 
         /// <summary>
