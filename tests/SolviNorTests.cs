@@ -18,12 +18,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ProfileOfTheBntStandardIsFoundInTheBACNETFolder()
+        public void ProfileOfTheBntStandardIsFoundInTheBACnetFolder()
         {
             string bnt = TestFiles.Write("p.bnt", "[header]\nstandard=rev 14\n");
             string apps = Path.GetDirectoryName(bnt);
-            Directory.CreateDirectory(Path.Combine(apps, "BACNET"));
-            string bnp = Path.Combine(apps, "BACNET", "GalraRourator_1.14.bnp");
+            Directory.CreateDirectory(Path.Combine(apps, "BACnet"));
+            string bnp = Path.Combine(apps, "BACnet", "GalraRourator_1.14.bnp");
             File.WriteAllText(bnp, "<PropertySetup />");
 
             Assert.Equal(bnp, BnpUtils.GetBnpFilePathFromBnt(bnt, apps));
