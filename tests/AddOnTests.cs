@@ -103,6 +103,9 @@ namespace Tests
             var done = new ManualResetEvent(false);
             worker.Completed += (s, success) => { result = success; done.Set(); };
             worker.AddCmd(cmd);
+            // Mono posts every WinForms completion to the thread that first made such a context,
+            // which may be another test's ended thread: let the worker end on the thread pool.
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             worker.Execute();
             // With Form1 on this thread the worker reports its end through the thread's messages.
             var watch = System.Diagnostics.Stopwatch.StartNew();
