@@ -221,7 +221,7 @@ namespace GalraRo
                 // one folder above the startup path.
                 if (PCD3Config.DllImports == null || !PCD3Config.DllImports.TryGetValue("SYMDLG", out newDir))
                 {
-                    newDir = @"..\" + dllName + ".dll";
+                    newDir = System.IO.Path.Combine("..", dllName + ".dll");
                 }
 
                 if (!System.IO.File.Exists(newDir))

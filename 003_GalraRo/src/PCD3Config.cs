@@ -65,7 +65,7 @@ namespace GalraRo
             get
             {
                 string sPath = sPrjFile;
-                var match = sPath.Split('\\');
+                var match = sPath.Split(Path.DirectorySeparatorChar);
                 if (match.GetLength(0) == 0)
                     return "";
                 return match[match.GetLength(0) - 1];
@@ -77,7 +77,7 @@ namespace GalraRo
             get
             {
                 string sPath = sPrjFile;
-                var match = sPath.Split('\\');
+                var match = sPath.Split(Path.DirectorySeparatorChar);
                 if (match.GetLength(0) < 2)
                     return "";
                 return match[match.Length - 2];
@@ -91,10 +91,10 @@ namespace GalraRo
                 string sPath = sPrjFile;
                 if (sPath == "")
                     return "";
-                var match = sPath.Split('\\');
+                var match = sPath.Split(Path.DirectorySeparatorChar);
                 if (match.Length == 0 || match.Length == 1)
                     return "";
-                return string.Join("\\", match, 0, match.Length - 2) + "\\";
+                return string.Join(Path.DirectorySeparatorChar.ToString(), match, 0, match.Length - 2) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -138,10 +138,10 @@ namespace GalraRo
             string retVal = "";
             if (!String.IsNullOrEmpty(str))
             {
-                string[] match = str.Split('\\');
+                string[] match = str.Split(Path.DirectorySeparatorChar);
                 if (match.GetLength(0) == 0)
                     return "";
-                retVal = string.Join("\\", match, 0, match.Length - 1) + "\\";
+                retVal = string.Join(Path.DirectorySeparatorChar.ToString(), match, 0, match.Length - 1) + Path.DirectorySeparatorChar;
             }
             return retVal;
         }
@@ -223,7 +223,7 @@ namespace GalraRo
             return false;
         }
 
-        internal PCD3Device GetPresetDevice(string sPath, string sFilename, int nId, string sId, bool bServer)
+        internal PCD3Device GetPresetDevice(string sPath, string sFilename, int nId, string sId = "", bool bServer = false)
         {
             PCD3Device device = null;
             if (sPath == "")

@@ -242,7 +242,7 @@ namespace GalraRo
 		/// <param name="nID"></param>
 		/// <param name="sID"></param>
 		/// <param name="bServer"></param>
-		public void Init(PCD3Device DefDev, int nID, string sID, bool bServer)
+		public void Init(PCD3Device DefDev, int nID, string sID, bool bServer = false)
 		{
 			// Type and shortcut come from the definition device; the name is left unchanged.
 			sType = DefDev.sType;

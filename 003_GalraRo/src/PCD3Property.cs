@@ -267,7 +267,7 @@ namespace GalraRo
         /// </summary>
         /// <param name="bAddrSymb">whether symbol/address is valid.</param>
         /// <returns>EnumFormat type.</returns>
-        public EnumFormat ValueType(bool bAddrSymb)
+        public EnumFormat ValueType(bool bAddrSymb = false)
         {
             // The value's own prefix overrides sFormat only when bAddrSymb is set and the value is
             // a string.
@@ -292,7 +292,7 @@ namespace GalraRo
             return DefinitionList != null && DefinitionList.Cast<string>().Any(str => str == def);
         }
 
-        internal bool ContainsDefinition(string[] defs)
+        internal bool ContainsDefinition(params string[] defs)
         {
             // True when any of defs appears in DefinitionList, in any order; defs must not be
             // null.
@@ -344,7 +344,7 @@ namespace GalraRo
 			// whose stored value is false.
 			return false;
 		}
-		public void AddFlag(Object Flag, Object Value)
+		public void AddFlag(Object Flag, Object Value = null)
 		{
 			this.AddFlag(Flag.ToString(), Value);
 		}

@@ -140,8 +140,8 @@ namespace GalraRo
       // FileName must contain a dot, or LastIndexOf returns -1 and Substring throws outside the
       // try block. Only the last extension is removed, so "a.b.cfg" becomes "a.b".
       fileName = fileName.Substring (0, fileName.LastIndexOf (".")); // remove old extension
-      char[] chars = { '\\' };
-      string fp = (this.pcd3Config.PrjPath.TrimEnd (chars) + "\\" + this.pcd3Config.PrjName + "\\" + fileName + ".txt");
+      char[] chars = { Path.DirectorySeparatorChar };
+      string fp = (this.pcd3Config.PrjPath.TrimEnd (chars) + Path.DirectorySeparatorChar + this.pcd3Config.PrjName + Path.DirectorySeparatorChar + fileName + ".txt");
       // An empty PrjPath leaves a path starting with a backslash, which Windows resolves against
       // the drive root. The "." prefix makes it relative to the current directory instead.
       if (fp.StartsWith (@"\"))

@@ -40,8 +40,8 @@ namespace GalraRo
             // Temp layout: with PrjPath "C:\P\" and PrjName "X", sRootPath is "C:\P\X\temp",
             // sPathname is "C:\P\X\temp\temp" and sMergePrj is "C:\P\X\temp\temp.bnt".
             // DeleteTempFiles removes the whole sRootPath tree.
-            sRootPath = pcd3Conf.PrjPath.TrimEnd('\\') + "\\" + pcd3Conf.PrjName + "\\temp";
-            sPathname = sRootPath + "\\temp";
+            sRootPath = pcd3Conf.PrjPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + pcd3Conf.PrjName + Path.DirectorySeparatorChar + "temp";
+            sPathname = sRootPath + Path.DirectorySeparatorChar + "temp";
             sMergePrj = sPathname + sPrjExt;
 
             main = null;
@@ -987,7 +987,7 @@ namespace GalraRo
 
 			var cmd = call.Substring(iFirst + 1, iSecond - iFirst - 1);
 			if (cmd.StartsWith("."))
-				cmd = Application.StartupPath + "\\" + cmd;
+				cmd = Application.StartupPath + Path.DirectorySeparatorChar + cmd;
 
             var process = new Process
             {

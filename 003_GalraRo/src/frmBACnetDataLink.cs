@@ -916,8 +916,8 @@ namespace GalraRo
 			}
 
 			// Serial port
-			if (pcd3Datalink.ptp.port.nLanverexPort>=0 && pcd3Datalink.ptp.port.nLanverexPort<=cb_SerialPort.Items.Count-1)
-				cb_SerialPort.SelectedIndex			= pcd3Datalink.ptp.port.nLanverexPort;
+			if (pcd3Datalink.ptp.port.nSaiaPort>=0 && pcd3Datalink.ptp.port.nSaiaPort<=cb_SerialPort.Items.Count-1)
+				cb_SerialPort.SelectedIndex			= pcd3Datalink.ptp.port.nSaiaPort;
 			else
 				cb_SerialPort.SelectedIndex	= 0;
 
@@ -1014,7 +1014,7 @@ namespace GalraRo
 			}
 
 			// Serial port
-			pcd3Datalink.ptp.port.nLanverexPort	= cb_SerialPort.SelectedIndex;
+			pcd3Datalink.ptp.port.nSaiaPort	= cb_SerialPort.SelectedIndex;
 		
 			// Setting DialogResult on a modal form closes it. The caller reads the edited
 			// pcd3Datalink only when the result is OK.

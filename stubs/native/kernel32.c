@@ -80,3 +80,64 @@ unsigned int GetPrivateProfileStringA(const char *section, const char *key, cons
     fclose(f);
     return copy_out(def, out, size);
 }
+
+/*
+ * Global atom table: GlobalAddAtom, GlobalGetAtomName, GlobalDeleteAtom. String atoms are
+ * 0xC000..0xFFFF, the same string (any letter case) gives the same atom and counts one more
+ * reference; the last GlobalDeleteAtom frees it.
+ */
+#include <stdlib.h>
+
+#define ATOM_FIRST 0xC000u
+#define ATOM_COUNT 0x4000u
+
+static char *atom_names[ATOM_COUNT];
+static unsigned int atom_refs[ATOM_COUNT];
+
+unsigned short GlobalAddAtom(const char *name)
+{
+    unsigned int i, free_slot = ATOM_COUNT;
+    if (name == NULL || *name == '\0' || strlen(name) > 255)
+        return 0;
+    for (i = 0; i < ATOM_COUNT; i++)
+    {
+        if (atom_names[i] == NULL)
+        {
+            if (free_slot == ATOM_COUNT)
+                free_slot = i;
+        }
+        else if (strcasecmp(atom_names[i], name) == 0)
+        {
+            atom_refs[i]++;
+            return (unsigned short)(ATOM_FIRST + i);
+        }
+    }
+    if (free_slot == ATOM_COUNT)
+        return 0;
+    atom_names[free_slot] = strdup(name);
+    atom_refs[free_slot] = 1;
+    return (unsigned short)(ATOM_FIRST + free_slot);
+}
+
+/* The atom's string into out (size characters with the terminator); its length, 0 if unknown. */
+unsigned int GlobalGetAtomName(unsigned short atom, char *out, int size)
+{
+    unsigned int i = (unsigned int)atom - ATOM_FIRST;
+    if (atom < ATOM_FIRST || atom_names[i] == NULL || size <= 0)
+        return 0;
+    return copy_out(atom_names[i], out, (unsigned int)size);
+}
+
+/* 0 on success, else the atom. */
+unsigned short GlobalDeleteAtom(unsigned short atom)
+{
+    unsigned int i = (unsigned int)atom - ATOM_FIRST;
+    if (atom < ATOM_FIRST || atom_names[i] == NULL)
+        return atom;
+    if (--atom_refs[i] == 0)
+    {
+        free(atom_names[i]);
+        atom_names[i] = NULL;
+    }
+    return 0;
+}

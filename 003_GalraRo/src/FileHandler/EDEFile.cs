@@ -566,7 +566,7 @@ namespace GalraRo.FileHandler
 			if(pcd3Config != null)
 			{
 				string edeName = pcd3Config.PrjName + "-" + Path.GetFileNameWithoutExtension(pcd3Config.FileName);
-				char[] trim = {'\\'};
+				char[] trim = {Path.DirectorySeparatorChar};
 				char[] sep = {EDESep[0]};
 
 				string[] fields = StdFields;
@@ -580,7 +580,7 @@ namespace GalraRo.FileHandler
 					v = string.Format("{0}_{1}",nVersion,nSubVersion);
 					bUnique = true;
 				}
-				string edePath = pcd3Config.PrjPath.TrimEnd(trim) + "\\" + pcd3Config.PrjName + "\\doc";
+				string edePath = pcd3Config.PrjPath.TrimEnd(trim) + Path.DirectorySeparatorChar + pcd3Config.PrjName + Path.DirectorySeparatorChar + "doc";
                 // A UNC path (starting with "\\") gets a "." prepended.
                 if (edePath.StartsWith("\\")) // include full network path
                     edePath = "." + edePath;  // start with current directory
@@ -594,7 +594,7 @@ namespace GalraRo.FileHandler
 					String s ;
 					s = e.Message;
 				}
-				edePath += "\\"+edeName+"_V";
+				edePath += Path.DirectorySeparatorChar+edeName+"_V";
 				
 				
 				string edeNameV = String.Format("{0}{1}_EDE.csv",edePath,v);     // _V1 or _V2_2

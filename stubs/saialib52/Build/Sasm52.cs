@@ -79,6 +79,7 @@ namespace ElveRo.PG5.Build
             public byte Type;
             public int Value;
             public string Comment;
+            public int nTagGroupNames;
         }
 
         /// <summary>
