@@ -1643,7 +1643,7 @@ namespace GalraRo
 			{
 				// After both paths are set, a third positional argument falls through to the
 				// option checks and matches none of them.
-				if(!sIn.Trim().StartsWith("/"))
+				if(!System.Text.RegularExpressions.Regex.IsMatch(sIn.Trim(), "^/[A-Za-z]+(=|$)"))
 				{
 					if(String.IsNullOrEmpty(pcd3Config.sPrjFile))
 					{

@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalraRo;
+using GalraRo.FileHandler;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The configurator's jobs, run through its own classes as frmPCD3Main joins them. Every test
+    /// starts behind the licence check: it builds the main form and loads the profile itself
+    /// (the form's Load, which checks the licence, never runs). Modal dialogs are answered by
+    /// <see cref="Answer"/>.
+    /// </summary>
+    [Collection("WinForms")]
+    public class GalraRoTests
+    {
+        private static readonly string Bin = Path.GetDirectoryName(typeof(GalraRoTests).Assembly.Location);
+        private static readonly string Example = Path.Combine(Bin, "..", "..", "..", "examples", "Plant", "Controller1");
+
+        /// <summary>
+        /// A copy of the example device folder; returns the path of its .bnt.
+        /// </summary>
+        private static string CopyExample()
+        {
+            string dir = Path.Combine(TestFiles.NewFolder(), "Controller1");
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Example))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            return Path.Combine(dir, "Controller1.bnt");
+        }
+
+        private static frmPCD3Main NewMain(params string[] args)
+        {
+            if (Program.OutputLog == null)
+                Program.OutputLog = new frmOutputLog();
+            var main = new frmPCD3Main(args);
+            Assert.True(main.pcd3Config.ReadConfigXML(Path.Combine(Bin, "GalraRourator_1.14.bnp")));
+            main.pcd3Config.Standard = 2014;
+            return main;
+        }
+
+        private static frmPCD3Main Open(string prj, params string[] more)
+        {
+            var main = NewMain(new[] { prj, Path.ChangeExtension(prj, ".saia5pc") }.Concat(more).ToArray());
+            // the tree fills its nodes only once its window exists (the form stays hidden)
+            Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+            Assert.True(main.OpenProject(prj));
+            return main;
+        }
+
+        /// <summary>
+        /// Runs <paramref name="action"/>; each modal dialog it opens is handed to
+        /// <paramref name="onDialog"/> (which answers it) and is listed in the result.
+        /// </summary>
+        private static List<string> Answer(Action action, Action<Form> onDialog)
+        {
+            var seen = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    seen.Add(f.GetType().Name);
+                    onDialog(f);
+                    if (f.Visible && f.Modal && f.DialogResult == DialogResult.None)
+                        f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return seen;
+        }
+
+        private static void Press(Form f, string text)
+        {
+            var b = AllControls(f).OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == text);
+            if (b != null) b.PerformClick();
+        }
+
+        private static IEnumerable<Control> AllControls(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (Control y in AllControls(x))
+                    yield return y;
+            }
+        }
+
+        private static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        private static PCD3Device Server(frmPCD3Main main)
+        {
+            return main.pcd3Config.DeviceList.Cast<PCD3Device>().First(d => d.IsServer());
+        }
+
+        private static string Value(PCD3Object obj, string def)
+        {
+            return obj.GetProperty(def).oValue.ToString();
+        }
+
+        [Fact]
+        public void StartRefusesWithoutLicensedUser()
+        {
+            var main = NewMain();
+            bool licensed = true;
+            var seen = Answer(() => licensed = main.CheckUserKey(), f => Press(f, "OK"));
+            Assert.False(licensed);
+            Assert.Contains("MessageBoxForm", seen);
+        }
+
+        [Fact]
+        public void OpenBuildsTreeAndSaveWritesProjectFiles()
+        {
+            string prj = CopyExample();
+            var main = Open(prj);
+            var tree = Field<TreeView>(main, "tv_Device");
+            Assert.Equal(2, tree.Nodes.Count);
+            Assert.Equal(3, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
+
+            bool saved = false;
+            Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
+            Assert.True(saved);
+            string dir = Path.GetDirectoryName(prj);
+            Assert.True(File.Exists(prj + ".bak"));
+            Assert.Contains("Temp.Outside = Controller1.bnt: [AI 1]: present-value", File.ReadAllLines(Path.ChangeExtension(prj, ".xref")));
+            Assert.True(File.Exists(Path.Combine(dir, "Controller1.txt")));
+            Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V2_2_EDE.csv")));
+            Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V1_EDE.csv")));
+
+            // the written project reads back to the same configuration
+            var again = Open(prj);
+            var ai = Server(again).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+            Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+            Assert.Equal("Outside temp", ai.sName);
+            Assert.Equal("2", ai.GetProperty("present-value").GetFlagValue(EnumFlag.Persistent));
+        }
+
+        [Fact]
+        public void MissingProjectFileIsNotOpened()
+        {
+            var main = NewMain();
+            Assert.False(main.OpenProject(Path.Combine(TestFiles.NewFolder(), "none.bnt")));
+        }
+
+        [Fact]
+        public void NewObjectMakesCountObjectsAndRefusesUsedInstance()
+        {
+            string prj = CopyExample();
+            var main = Open(prj);
+            var tree = Field<TreeView>(main, "tv_Device");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+            Action<Form> fill = f =>
+            {
+                var dlg = f as frmNewObject;
+                if (dlg == null)
+                {
+                    Press(f, "OK");
+                    return;
+                }
+                dlg.cb_ObjType.SelectedIndex = dlg.cb_ObjType.Items.Cast<PCD3Object>().ToList().FindIndex(o => o.sShortcut == "AV");
+                dlg.tb_Name.Text = "Setpoint {0}";
+                dlg.ud_StartInstanz.Value = 5;
+                dlg.ud_ObjCount.Value = 3;
+                dlg.ud_Increment.Value = 2;
+                Press(dlg, "OK");
+            };
+            Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+            var avs = Server(main).ObjList.Cast<PCD3Object>().Where(o => o.sShortcut == "AV").ToList();
+            Assert.Equal(new[] { 5, 7, 9 }, avs.Select(o => o.nID));
+            Assert.Equal("Setpoint 7", avs[1].sName);
+
+            // instance 5 is used: an address error, no new object
+            var seen = Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+            Assert.Contains("MessageBoxForm", seen);
+            Assert.Equal(3, Server(main).ObjList.Cast<PCD3Object>().Count(o => o.sShortcut == "AV"));
+        }
+
+        [Fact]
+        public void MergeAddsTheObjectsOfTheOtherProject()
+        {
+            string prj = CopyExample();
+            string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
+            File.WriteAllText(other, File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\npresent-value = 21.5\n\n[BO 1]"));
+            var main = Open(prj, "/MERGE=" + other);
+            var seen = Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+            {
+                if (f is UploadMergeRecipients)
+                    f.DialogResult = DialogResult.OK;
+                else
+                    Press(f, "Yes");
+            });
+            Assert.Contains("UploadMergeRecipients", seen);
+            var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
+            Assert.Equal("21.5", Value(av, "present-value"));
+            Assert.Equal(4, Server(main).ObjList.Count);
+        }
+
+        [Fact]
+        public void EdeImportCreatesClientDeviceAndSymbols()
+        {
+            string prj = CopyExample();
+            string ede = Path.Combine(Path.GetDirectoryName(prj), "ahu_ede.csv");
+            File.WriteAllLines(ede, new[]
+            {
+                "VERSION_OF_LAYOUT;2.2",
+                "#mandatory;mandatory;mandatory;mandatory;mandatory;optional",
+                "#keyname;device obj.-instance;object-name;object-type;object-instance;description",
+                "Boiler;3001;Boiler;8;3001;Boiler room",
+                "Boiler.Flow;3001;Flow temp;0;7;flow"
+            });
+            var main = Open(prj);
+            bool ok = false;
+            Answer(() => ok = new EDEFile(main.pcd3Config).Import(main, new[] { ede },
+                new EdeImportOptions("ANSI", EDEFile.CliEdeImportOptionsTag.present_value)), f => Press(f, "OK"));
+            Assert.True(ok);
+            var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer() && d.nID == 3001);
+            var obj = dev.ObjList.Cast<PCD3Object>().Single();
+            Assert.Equal(7, obj.nID);
+            Assert.StartsWith("&(BAC.", Value(obj, "present-value"));
+        }
+
+        [Fact]
+        public void CsvExportThenImportGivesTheSameConfiguration()
+        {
+            string prj = CopyExample();
+            var main = Open(prj);
+            var csv = new CsvFile(main.pcd3Config);
+            Assert.True(csv.Export(main));
+            var ai = Server(main).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+            ai.GetProperty("present-value").oValue = "---";
+            ai.sName = "changed";
+            Assert.True(new CsvFile(main.pcd3Config).Import(main, csv.Pathname));
+            Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+            Assert.Equal("Outside temp", ai.sName);
+        }
+
+        [Fact]
+        public void CsvImportReportsUnreadableAndUnknownRows()
+        {
+            string prj = CopyExample();
+            var main = Open(prj);
+            string file = Path.Combine(Path.GetDirectoryName(prj), "bad.csv");
+            File.WriteAllLines(file, new[] { "device;object;property;value;flags", "DE 1001;AI 1", "DE 1001;AI 99;units;percent;" });
+            bool ok = true;
+            var seen = Answer(() => ok = new CsvFile(main.pcd3Config).Import(main, file), f => Press(f, "OK"));
+            Assert.False(ok);
+            Assert.Contains("DisplayListOfString", seen);
+        }
+
+        [Fact]
+        public void ProfileWithOtherConfigFormatIsRefusedWhenTheUserSaysNo()
+        {
+            string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator.bnp")).Replace("1.5.0.16", "1.4.0.0"));
+            var config = NewMain().pcd3Config;
+            bool read = true;
+            var seen = Answer(() => read = config.ReadConfigXML(bnp), f => Press(f, "No"));
+            Assert.False(read);
+            Assert.Contains("MessageBoxForm", seen);
+        }
+
+        [Fact]
+        public void HostAsksWhetherTheProjectIsEdited()
+        {
+            string prj = CopyExample();
+            var main = Open(prj);
+            var mess = Field<ReceivePg5V2Messages>(main, "_mess");
+            ushort atom = ApiKernel32.GlobalAddAtom(prj);
+            var m = Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage("Saia52.IsFileEdited"), IntPtr.Zero, (IntPtr)atom);
+            var args = new object[] { m };
+            Call(mess, "WndProc", args);
+            Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
+            main.SetPrjModified(true);
+            args = new object[] { m };
+            Call(mess, "WndProc", args);
+            Assert.Equal((IntPtr)2, ((Message)args[0]).Result);
+            ApiKernel32.GlobalDeleteAtom(atom);
+        }
+
+        [Fact]
+        public void CommandLineSplitsLikeWindows()
+        {
+            Assert.Equal(new[] { @"C:\P x\a.bnt", "b", "/ERROR=\"x y\"" }, CmdLineToArgvW.SplitArgs("\"C:\\P x\\a.bnt\" b \"/ERROR=\\\"x y\\\"\""));
+            Assert.Throws<ArgumentException>(() => CmdLineToArgvW.SplitArgs("\"open"));
+        }
+    }
+}
