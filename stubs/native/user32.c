@@ -1,7 +1,8 @@
 /*
- * Stand-in for the Windows user32.dll entry points that the configurator P/Invokes (Mono maps
- * "user32.dll" here with <dllmap>). There is no suite project manager or other Win32 window on
- * this machine: FindWindow finds none, and messages to a window handle reach no one.
+ * Stand-in for the Windows user32.dll entry points that the suite P/Invokes (Mono maps "user32"
+ * here with <dllmap>). There is no suite project manager or other Win32 window on this machine:
+ * FindWindow finds none (the programs write their messages to the console instead), and messages
+ * to a window handle reach no one.
  * RegisterWindowMessage gives every message name the same id in every process.
  */
 #include <stdint.h>
@@ -19,6 +20,11 @@ void *FindWindow(const char *class_name, const char *window_name)
     (void)class_name;
     (void)window_name;
     return NULL;
+}
+
+void *FindWindowA(const char *class_name, const char *window_name)
+{
+    return FindWindow(class_name, window_name);
 }
 
 /* SendMessage: no window answers; the result is 0. */
