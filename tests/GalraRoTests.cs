@@ -22,6 +22,39 @@ namespace Tests
         private static readonly string Bin = Path.GetDirectoryName(typeof(GalraRoTests).Assembly.Location);
         private static readonly string Example = Path.Combine(Bin, "..", "..", "..", "examples", "Plant", "Controller1");
 
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
+
+        /// <summary>
+        /// Runs <paramref name="body"/> on the one thread that owns all windows of these tests.
+        /// </summary>
+        private static void Ui(Action body)
+        {
+            lock (work)
+            {
+                if (uiThread == null)
+                {
+                    uiThread = new System.Threading.Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
+                    uiThread.SetApartmentState(System.Threading.ApartmentState.STA);
+                    uiThread.Start();
+                }
+            }
+            Exception error = null;
+            using (var done = new System.Threading.ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private static System.Threading.Thread uiThread;
+
         /// <summary>
         /// A copy of the example device folder; returns the path of its .bnt.
         /// </summary>
@@ -123,186 +156,221 @@ namespace Tests
         [Fact]
         public void StartRefusesWithoutLicensedUser()
         {
-            var main = NewMain();
-            bool licensed = true;
-            var seen = Answer(() => licensed = main.CheckUserKey(), f => Press(f, "OK"));
-            Assert.False(licensed);
-            Assert.Contains("MessageBoxForm", seen);
+            Ui(() =>
+            {
+                var main = NewMain();
+                bool licensed = true;
+                var seen = Answer(() => licensed = main.CheckUserKey(), f => Press(f, "OK"));
+                Assert.False(licensed);
+                Assert.Contains("MessageBoxForm", seen);
+            });
         }
 
         [Fact]
         public void OpenBuildsTreeAndSaveWritesProjectFiles()
         {
-            string prj = CopyExample();
-            var main = Open(prj);
-            var tree = Field<TreeView>(main, "tv_Device");
-            Assert.Equal(2, tree.Nodes.Count);
-            Assert.Equal(3, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                Assert.Equal(2, tree.Nodes.Count);
+                Assert.Equal(3, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
 
-            bool saved = false;
-            Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
-            Assert.True(saved);
-            string dir = Path.GetDirectoryName(prj);
-            Assert.True(File.Exists(prj + ".bak"));
-            Assert.Contains("Temp.Outside = Controller1.bnt: [AI 1]: present-value", File.ReadAllLines(Path.ChangeExtension(prj, ".xref")));
-            Assert.True(File.Exists(Path.Combine(dir, "Controller1.txt")));
-            Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V2_2_EDE.csv")));
-            Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V1_EDE.csv")));
+                bool saved = false;
+                Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                string dir = Path.GetDirectoryName(prj);
+                Assert.True(File.Exists(prj + ".bak"));
+                Assert.Contains("Temp.Outside = Controller1.bnt: [AI 1]: present-value", File.ReadAllLines(Path.ChangeExtension(prj, ".xref")));
+                Assert.True(File.Exists(Path.Combine(dir, "Controller1.txt")));
+                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V2_2_EDE.csv")));
+                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V1_EDE.csv")));
 
-            // the written project reads back to the same configuration
-            var again = Open(prj);
-            var ai = Server(again).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
-            Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
-            Assert.Equal("Outside temp", ai.sName);
-            Assert.Equal("2", ai.GetProperty("present-value").GetFlagValue(EnumFlag.Persistent));
+                // the written project reads back to the same configuration
+                var again = Open(prj);
+                var ai = Server(again).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+                Assert.Equal("Outside temp", ai.sName);
+                Assert.Equal("2", ai.GetProperty("present-value").GetFlagValue(EnumFlag.Persistent));
+            });
         }
 
         [Fact]
         public void MissingProjectFileIsNotOpened()
         {
-            var main = NewMain();
-            Assert.False(main.OpenProject(Path.Combine(TestFiles.NewFolder(), "none.bnt")));
+            Ui(() =>
+            {
+                var main = NewMain();
+                Assert.False(main.OpenProject(Path.Combine(TestFiles.NewFolder(), "none.bnt")));
+            });
         }
 
         [Fact]
         public void NewObjectMakesCountObjectsAndRefusesUsedInstance()
         {
-            string prj = CopyExample();
-            var main = Open(prj);
-            var tree = Field<TreeView>(main, "tv_Device");
-            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
-            Action<Form> fill = f =>
+            Ui(() =>
             {
-                var dlg = f as frmNewObject;
-                if (dlg == null)
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                Action<Form> fill = f =>
                 {
-                    Press(f, "OK");
-                    return;
-                }
-                dlg.cb_ObjType.SelectedIndex = dlg.cb_ObjType.Items.Cast<PCD3Object>().ToList().FindIndex(o => o.sShortcut == "AV");
-                dlg.tb_Name.Text = "Setpoint {0}";
-                dlg.ud_StartInstanz.Value = 5;
-                dlg.ud_ObjCount.Value = 3;
-                dlg.ud_Increment.Value = 2;
-                Press(dlg, "OK");
-            };
-            Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
-            var avs = Server(main).ObjList.Cast<PCD3Object>().Where(o => o.sShortcut == "AV").ToList();
-            Assert.Equal(new[] { 5, 7, 9 }, avs.Select(o => o.nID));
-            Assert.Equal("Setpoint 7", avs[1].sName);
+                    var dlg = f as frmNewObject;
+                    if (dlg == null)
+                    {
+                        Press(f, "OK");
+                        return;
+                    }
+                    dlg.cb_ObjType.SelectedIndex = dlg.cb_ObjType.Items.Cast<PCD3Object>().ToList().FindIndex(o => o.sShortcut == "AV");
+                    dlg.tb_Name.Text = "Setpoint {0}";
+                    dlg.ud_StartInstanz.Value = 5;
+                    dlg.ud_ObjCount.Value = 3;
+                    dlg.ud_Increment.Value = 2;
+                    Press(dlg, "OK");
+                };
+                Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+                var avs = Server(main).ObjList.Cast<PCD3Object>().Where(o => o.sShortcut == "AV").ToList();
+                Assert.Equal(new[] { 5, 7, 9 }, avs.Select(o => o.nID));
+                Assert.Equal("Setpoint 7", avs[1].sName);
 
-            // instance 5 is used: an address error, no new object
-            var seen = Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
-            Assert.Contains("MessageBoxForm", seen);
-            Assert.Equal(3, Server(main).ObjList.Cast<PCD3Object>().Count(o => o.sShortcut == "AV"));
+                // instance 5 is used: an address error, no new object
+                var seen = Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+                Assert.Contains("MessageBoxForm", seen);
+                Assert.Equal(3, Server(main).ObjList.Cast<PCD3Object>().Count(o => o.sShortcut == "AV"));
+            });
         }
 
         [Fact]
         public void MergeAddsTheObjectsOfTheOtherProject()
         {
-            string prj = CopyExample();
-            string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
-            File.WriteAllText(other, File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\npresent-value = 21.5\n\n[BO 1]"));
-            var main = Open(prj, "/MERGE=" + other);
-            var seen = Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+            Ui(() =>
             {
-                if (f is UploadMergeRecipients)
-                    f.DialogResult = DialogResult.OK;
-                else
-                    Press(f, "Yes");
+                string prj = CopyExample();
+                string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
+                File.WriteAllText(other, File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\npresent-value = 21.5\n\n[BO 1]"));
+                var main = Open(prj, "/MERGE=" + other);
+                var seen = Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                    else
+                        Press(f, "Yes");
+                });
+                Assert.Contains("UploadMergeRecipients", seen);
+                var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
+                Assert.Equal("21.5", Value(av, "present-value"));
+                Assert.Equal(4, Server(main).ObjList.Count);
             });
-            Assert.Contains("UploadMergeRecipients", seen);
-            var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
-            Assert.Equal("21.5", Value(av, "present-value"));
-            Assert.Equal(4, Server(main).ObjList.Count);
         }
 
         [Fact]
         public void EdeImportCreatesClientDeviceAndSymbols()
         {
-            string prj = CopyExample();
-            string ede = Path.Combine(Path.GetDirectoryName(prj), "ahu_ede.csv");
-            File.WriteAllLines(ede, new[]
+            Ui(() =>
             {
-                "VERSION_OF_LAYOUT;2.2",
-                "#mandatory;mandatory;mandatory;mandatory;mandatory;optional",
-                "#keyname;device obj.-instance;object-name;object-type;object-instance;description",
-                "Boiler;3001;Boiler;8;3001;Boiler room",
-                "Boiler.Flow;3001;Flow temp;0;7;flow"
+                string prj = CopyExample();
+                string ede = Path.Combine(Path.GetDirectoryName(prj), "ahu_ede.csv");
+                File.WriteAllLines(ede, new[]
+                {
+                    "VERSION_OF_LAYOUT;2.2",
+                    "#mandatory;mandatory;mandatory;mandatory;mandatory;optional",
+                    "#keyname;device obj.-instance;object-name;object-type;object-instance;description",
+                    "Boiler;3001;Boiler;8;3001;Boiler room",
+                    "Boiler.Flow;3001;Flow temp;0;7;flow"
+                });
+                var main = Open(prj);
+                bool ok = false;
+                Answer(() => ok = new EDEFile(main.pcd3Config).Import(main, new[] { ede },
+                    new EdeImportOptions("ANSI", EDEFile.CliEdeImportOptionsTag.present_value)), f => Press(f, "OK"));
+                Assert.True(ok);
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer() && d.nID == 3001);
+                var obj = dev.ObjList.Cast<PCD3Object>().Single();
+                Assert.Equal(7, obj.nID);
+                Assert.StartsWith("&(BAC.", Value(obj, "present-value"));
             });
-            var main = Open(prj);
-            bool ok = false;
-            Answer(() => ok = new EDEFile(main.pcd3Config).Import(main, new[] { ede },
-                new EdeImportOptions("ANSI", EDEFile.CliEdeImportOptionsTag.present_value)), f => Press(f, "OK"));
-            Assert.True(ok);
-            var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer() && d.nID == 3001);
-            var obj = dev.ObjList.Cast<PCD3Object>().Single();
-            Assert.Equal(7, obj.nID);
-            Assert.StartsWith("&(BAC.", Value(obj, "present-value"));
         }
 
         [Fact]
         public void CsvExportThenImportGivesTheSameConfiguration()
         {
-            string prj = CopyExample();
-            var main = Open(prj);
-            var csv = new CsvFile(main.pcd3Config);
-            Assert.True(csv.Export(main));
-            var ai = Server(main).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
-            ai.GetProperty("present-value").oValue = "---";
-            ai.sName = "changed";
-            Assert.True(new CsvFile(main.pcd3Config).Import(main, csv.Pathname));
-            Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
-            Assert.Equal("Outside temp", ai.sName);
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var csv = new CsvFile(main.pcd3Config);
+                Assert.True(csv.Export(main));
+                var ai = Server(main).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                ai.GetProperty("present-value").oValue = "---";
+                ai.sName = "changed";
+                Assert.True(new CsvFile(main.pcd3Config).Import(main, csv.Pathname));
+                Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+                Assert.Equal("Outside temp", ai.sName);
+            });
         }
 
         [Fact]
         public void CsvImportReportsUnreadableAndUnknownRows()
         {
-            string prj = CopyExample();
-            var main = Open(prj);
-            string file = Path.Combine(Path.GetDirectoryName(prj), "bad.csv");
-            File.WriteAllLines(file, new[] { "device;object;property;value;flags", "DE 1001;AI 1", "DE 1001;AI 99;units;percent;" });
-            bool ok = true;
-            var seen = Answer(() => ok = new CsvFile(main.pcd3Config).Import(main, file), f => Press(f, "OK"));
-            Assert.False(ok);
-            Assert.Contains("DisplayListOfString", seen);
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                string file = Path.Combine(Path.GetDirectoryName(prj), "bad.csv");
+                File.WriteAllLines(file, new[] { "device;object;property;value;flags", "DE 1001;AI 1", "DE 1001;AI 99;units;percent;" });
+                bool ok = true;
+                var seen = Answer(() => ok = new CsvFile(main.pcd3Config).Import(main, file), f => Press(f, "OK"));
+                Assert.False(ok);
+                Assert.Contains("DisplayListOfString", seen);
+            });
         }
 
         [Fact]
         public void ProfileWithOtherConfigFormatIsRefusedWhenTheUserSaysNo()
         {
-            string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator.bnp")).Replace("1.5.0.16", "1.4.0.0"));
-            var config = NewMain().pcd3Config;
-            bool read = true;
-            var seen = Answer(() => read = config.ReadConfigXML(bnp), f => Press(f, "No"));
-            Assert.False(read);
-            Assert.Contains("MessageBoxForm", seen);
+            Ui(() =>
+            {
+                string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator.bnp")).Replace("1.5.0.16", "1.4.0.0"));
+                var config = NewMain().pcd3Config;
+                bool read = true;
+                var seen = Answer(() => read = config.ReadConfigXML(bnp), f => Press(f, "No"));
+                Assert.False(read);
+                Assert.Contains("MessageBoxForm", seen);
+            });
         }
 
         [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
-            string prj = CopyExample();
-            var main = Open(prj);
-            var mess = Field<ReceivePg5V2Messages>(main, "_mess");
-            ushort atom = ApiKernel32.GlobalAddAtom(prj);
-            var m = Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage("Saia52.IsFileEdited"), IntPtr.Zero, (IntPtr)atom);
-            var args = new object[] { m };
-            Call(mess, "WndProc", args);
-            Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
-            main.SetPrjModified(true);
-            args = new object[] { m };
-            Call(mess, "WndProc", args);
-            Assert.Equal((IntPtr)2, ((Message)args[0]).Result);
-            ApiKernel32.GlobalDeleteAtom(atom);
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var mess = Field<ReceivePg5V2Messages>(main, "_mess");
+                // the handler hands its work to the main form's thread, which is this one
+                main.m_context = new System.Threading.SynchronizationContext();
+                ushort atom = ApiKernel32.GlobalAddAtom(prj);
+                var m = Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage("Saia52.IsFileEdited"), IntPtr.Zero, (IntPtr)atom);
+                var args = new object[] { m };
+                Call(mess, "WndProc", args);
+                Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
+                main.SetPrjModified(true);
+                args = new object[] { m };
+                Call(mess, "WndProc", args);
+                Assert.Equal((IntPtr)2, ((Message)args[0]).Result);
+                ApiKernel32.GlobalDeleteAtom(atom);
+            });
         }
 
         [Fact]
         public void CommandLineSplitsLikeWindows()
         {
-            Assert.Equal(new[] { @"C:\P x\a.bnt", "b", "/ERROR=\"x y\"" }, CmdLineToArgvW.SplitArgs("\"C:\\P x\\a.bnt\" b \"/ERROR=\\\"x y\\\"\""));
-            Assert.Throws<ArgumentException>(() => CmdLineToArgvW.SplitArgs("\"open"));
+            Ui(() =>
+            {
+                Assert.Equal(new[] { @"C:\P x\a.bnt", "b", "/ERROR=\"x y\"" }, CmdLineToArgvW.SplitArgs("\"C:\\P x\\a.bnt\" b \"/ERROR=\\\"x y\\\"\""));
+                Assert.Throws<ArgumentException>(() => CmdLineToArgvW.SplitArgs("\"open"));
+            });
         }
     }
 }
