@@ -341,6 +341,105 @@ namespace Tests
         }
 
         [Fact]
+        public void CompilerErrorSelectsObjectAndShowsMessage()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = NewMain(prj, "/ERROR=\"Error:Controller1.bnt:[AI 2]:present-value:symbol not defined\"");
+                // the state after a licensed start (Load sets it at its end)
+                main.GetType().GetField("bLoad", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                var node = Field<TreeView>(main, "tv_Device").SelectedNode;
+                Assert.Equal("AI 2", ((PCD3Object)node.Tag).GetAddr());
+                Assert.StartsWith("Error", Field<StatusBarPanel>(main, "sb_Info").Text);
+            });
+        }
+
+        [Fact]
+        public void SavePresetWritesPresetThatNewObjectsRead()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 1");
+                Answer(() => Call(main, "mi_Mask_New_Click", null, EventArgs.Empty), f =>
+                {
+                    var dlg = f as frmSaveTemplate;
+                    if (dlg != null)
+                    {
+                        dlg.tb_Name.Text = "Temp.bnv";
+                        dlg.cb_Type.SelectedIndex = 1;
+                        Press(dlg, "OK");
+                    }
+                });
+                string folder = main.pcd3Config.ProjectPresetPath;
+                Assert.True(File.Exists(Path.Combine(folder, "Temp.bnv")));
+                var preset = main.pcd3Config.GetPresetObject(folder, "Temp.bnv", 4);
+                Assert.Equal("AI", preset.sShortcut);
+                Assert.Equal("degrees-Celsius", Value(preset, "units"));
+            });
+        }
+
+        [Fact]
+        public void CloseWritesDialogSettingsOfTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var e = new System.ComponentModel.CancelEventArgs();
+                Call(main, "frmPCD3Main_Closing", main, e);
+                Assert.False(e.Cancel);
+                string ini = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "Bnt_Settings.ini"));
+                Assert.Contains("[DialogSettings]", ini);
+                Assert.Contains("SortByName", ini);
+            });
+        }
+
+        [Fact]
+        public void DatalinkDialogKeepsIpBbmdAndPtpSettings()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                File.WriteAllText(prj, File.ReadAllText(prj).Replace("standard = 2014", "standard = 2004") + string.Join("\n", new[]
+                {
+                    "", "[data_link 1]", "port_id = 1", "type = ip", "net_number = 5", "udp_port = 47808", "auto_connect = ",
+                    "", "[bbmd]", "twohop = NO", "cnt_bbmd = 1", "addr_0 = 192.168.1.10:0xBAC0", "mask_0 = 255.255.255.255",
+                    "", "[data_link 2]", "port_id = 2", "type = ptp", "net_number = 6", "device = 1", "auto_connect = ",
+                    "idle_timeout = 30", "connect_timeout = 20", ""
+                }));
+                if (Program.OutputLog == null)
+                    Program.OutputLog = new frmOutputLog();
+                var main = new frmPCD3Main(new[] { prj });
+                Assert.True(main.pcd3Config.ReadConfigXML(Path.Combine(Bin, "GalraRourator.bnp")));
+                main.pcd3Config.Standard = 2004;
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                var seen = Answer(() => Call(main, "mi_Datalink_Click", null, EventArgs.Empty), f =>
+                {
+                    if (f is frmBACNetDataLink)
+                        Press(f, "OK");
+                    else if (!(f is frmBACnetBBMD))
+                        Press(f, "OK");
+                });
+                Assert.Contains("frmBACNetDataLink", seen);
+                bool saved = false;
+                Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                string[] bnt = File.ReadAllLines(prj);
+                Assert.Contains("addr_0 = 192.168.1.10:0xBAC0", bnt);
+                Assert.Contains("net_number = 6", bnt);
+                Assert.Contains("device = 1", bnt);
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
