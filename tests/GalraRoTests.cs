@@ -440,6 +440,50 @@ namespace Tests
         }
 
         [Fact]
+        public void NewDeviceAddsClientDevice()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => Call(main, "NewDevice", false), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Remote VAV";
+                    dlg.ud_ID.Value = 3002;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => d.sName == "Remote VAV");
+                Assert.False(dev.IsServer());
+                Assert.Equal(3002, dev.nID);
+            });
+        }
+
+        [Fact]
+        public void ObjectPropertiesRenameTheObject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "BO 1");
+                Answer(() => Call(main, "mi_DevObj_Prop_Click", null, EventArgs.Empty), f =>
+                {
+                    var dlg = f as frmEditObject;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_ObjName.Text = "Main pump";
+                    Press(dlg, "OK");
+                });
+                Assert.Equal("Main pump", Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "BO 1").sName);
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
