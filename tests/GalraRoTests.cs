@@ -484,6 +484,33 @@ namespace Tests
         }
 
         [Fact]
+        public void ServerPropertyGetsAnotherSymbol()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 2");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Present Value";
+                var seen = Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is frmEditProperty))
+                        return;
+                    Field<TextBox>(f, "tb_Symbol").Text = "Temp.Return";
+                    Press(f, "OK");
+                });
+                Assert.Contains("frmEditProperty", seen);
+                Assert.Equal("%(Temp.Return)", Value(Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AI 2"), "present-value"));
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
