@@ -511,6 +511,53 @@ namespace Tests
         }
 
         [Fact]
+        public void FilterShowsOnlyTheChosenObjectTypes()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => Call(main, "mi_Filter_Click", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is frmFilter))
+                        return;
+                    Press(f, "None");
+                    AllControls(f).OfType<CheckBox>().Single(c => (string)c.Tag == "AI").Checked = true;
+                    Press(f, "OK");
+                });
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                Assert.Equal(new[] { "AI 1", "AI 2" }, server.Nodes.Cast<TreeNode>().Select(n => ((PCD3Object)n.Tag).GetAddr()).OrderBy(a => a));
+                Assert.Equal(3, ((PCD3Device)server.Tag).ObjList.Count);
+            });
+        }
+
+        [Fact]
+        public void ClientDescriptionIsEdited()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => !((PCD3Device)n.Tag).IsServer());
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Description";
+                Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is EditSimpleText))
+                        return;
+                    AllControls(f).OfType<TextBox>().Single().Text = "Air handler 2";
+                    Press(f, "OK");
+                });
+                Assert.Equal("Air handler 2", main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer())._clDevDescription);
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
