@@ -558,6 +558,34 @@ namespace Tests
         }
 
         [Fact]
+        public void UploadMergeRunsTheProfileToolsOnTheController()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string controller = Path.Combine(Path.GetDirectoryName(prj), "controller");
+                Directory.CreateDirectory(controller);
+                File.WriteAllText(Path.Combine(controller, "Controller1.bnt"), File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\n\n[BO 1]"));
+                // the profile names the tools beside the program ("./"); here they lie beside the tests
+                string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator_1.14.bnp")).Replace("\"./", "\"" + Bin + "/"));
+                if (Program.OutputLog == null)
+                    Program.OutputLog = new frmOutputLog();
+                var main = new frmPCD3Main(new[] { prj, Path.ChangeExtension(prj, ".saia5pc") });
+                Assert.True(main.pcd3Config.ReadConfigXML(bnp));
+                main.pcd3Config.Standard = 2014;
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                });
+                Assert.Contains(Server(main).ObjList.Cast<PCD3Object>(), o => o.GetAddr() == "AV 4");
+                Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(prj), "temp")));
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
