@@ -586,6 +586,62 @@ namespace Tests
         }
 
         [Fact]
+        public void NewProjectMakesANewServerDevice()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => main.NewProject(), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Controller2";
+                    dlg.ud_ID.Value = 1002;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single();
+                Assert.True(dev.IsServer());
+                Assert.Equal(1002, dev.nID);
+                Assert.Equal("", main.pcd3Config.sPrjFile);
+            });
+        }
+
+        [Fact]
+        public void AboutShowsTheProfileFormat()
+        {
+            Ui(() =>
+            {
+                var main = NewMain();
+                var infos = new List<string>();
+                bool more = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        if (f is ABoutConfig)
+                        {
+                            infos.AddRange(AllControls(f).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+                            f.Close();
+                        }
+                        else if (!more)
+                        {
+                            // "More Info" opens its dialog from the About box's own loop
+                            more = true;
+                            f.BeginInvoke((Action)(() => Field<Button>(f, "btMore").PerformClick()));
+                        }
+                    }
+                };
+                timer.Start();
+                Call(main, "mi_Info_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Contains("1.5.0.16", infos);
+            });
+        }
+
+        [Fact]
         public void HostAsksWhetherTheProjectIsEdited()
         {
             Ui(() =>
