@@ -11,6 +11,15 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
+    /// The tests that open windows run one after another, after all others (some of which press
+    /// keys on the display).
+    /// </summary>
+    [CollectionDefinition("WinForms", DisableParallelization = true)]
+    public class WinFormsCollection
+    {
+    }
+
+    /// <summary>
     /// The configurator's jobs, run through its own classes as frmPCD3Main joins them. Every test
     /// starts behind the licence check: it builds the main form and loads the profile itself
     /// (the form's Load, which checks the licence, never runs). Modal dialogs are answered by
@@ -154,16 +163,29 @@ namespace Tests
         }
 
         [Fact]
-        public void StartRefusesWithoutLicensedUser()
+        public void StartedTheReadmeWayItRefusesWithoutLicensedUserAndEnds()
         {
-            Ui(() =>
+            string prj = CopyExample();
+            string bnt = File.ReadAllText(prj);
+            var start = new System.Diagnostics.ProcessStartInfo("mono")
             {
-                var main = NewMain();
-                bool licensed = true;
-                var seen = Answer(() => licensed = main.CheckUserKey(), f => Press(f, "OK"));
-                Assert.False(licensed);
-                Assert.Contains("MessageBoxForm", seen);
-            });
+                Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(Bin, "..", "..", "..", "bin", "BACnet", "GalraRourator.exe"),
+                                          prj, Path.ChangeExtension(prj, ".saia5pc")),
+                UseShellExecute = false
+            };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                // Enter answers the licence message (NO_USER_KEY), which ends the program
+                for (int i = 0; i < 30 && !process.WaitForExit(1000); i++)
+                    XDisplay.PressEnter();
+                Assert.True(process.HasExited);
+                Assert.Equal(0, process.ExitCode);
+            }
+            string log = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "GalraRourator.log"));
+            Assert.Contains("GalraRourator_1.14.bnp", log);
+            // ended before the project was opened and saved
+            Assert.Equal(bnt, File.ReadAllText(prj));
+            Assert.False(File.Exists(Path.ChangeExtension(prj, ".xref")));
         }
 
         [Fact]
