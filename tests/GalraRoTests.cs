@@ -197,7 +197,7 @@ namespace Tests
                 var main = Open(prj);
                 var tree = Field<TreeView>(main, "tv_Device");
                 Assert.Equal(2, tree.Nodes.Count);
-                Assert.Equal(3, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
+                Assert.Equal(4, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
 
                 bool saved = false;
                 Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
@@ -283,7 +283,7 @@ namespace Tests
                 Assert.Contains("UploadMergeRecipients", seen);
                 var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
                 Assert.Equal("21.5", Value(av, "present-value"));
-                Assert.Equal(4, Server(main).ObjList.Count);
+                Assert.Equal(5, Server(main).ObjList.Count);
             });
         }
 
@@ -550,7 +550,7 @@ namespace Tests
                 var tree = Field<TreeView>(main, "tv_Device");
                 var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
                 Assert.Equal(new[] { "AI 1", "AI 2" }, server.Nodes.Cast<TreeNode>().Select(n => ((PCD3Object)n.Tag).GetAddr()).OrderBy(a => a));
-                Assert.Equal(3, ((PCD3Device)server.Tag).ObjList.Count);
+                Assert.Equal(4, ((PCD3Device)server.Tag).ObjList.Count);
             });
         }
 
@@ -660,6 +660,50 @@ namespace Tests
                 Call(main, "mi_Info_Click", null, EventArgs.Empty);
                 timer.Dispose();
                 Assert.Contains("1.5.0.16", infos);
+            });
+        }
+
+        [Fact]
+        public void DialogPropertyIsEditedInTheDatatypeEditor()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "SC-A 1");
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Weekly Schedule";
+                var seen = new List<string>();
+                bool editorDone = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
+                    if (f == null || (seen.Count > 0 && seen[seen.Count - 1] == f.GetType().Name))
+                        return;
+                    seen.Add(f.GetType().Name);
+                    if (f is frmEditProperty && !editorDone)
+                        // the "..." button opens the editor of the property's datatype
+                        f.BeginInvoke((Action)(() => Field<Button>(f, "bu_Value").PerformClick()));
+                    else if (f is frmEditProperty)
+                        Press(f, "OK");
+                    else
+                    {
+                        editorDone = true;
+                        f.BeginInvoke((Action)(() => Press(f, "OK")));
+                    }
+                };
+                timer.Start();
+                Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Equal(3, seen.Count);
+                var sc = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "SC-A 1");
+                Assert.Equal("((),(),(),(),(),(),())", Value(sc, "weekly-schedule"));
             });
         }
 
