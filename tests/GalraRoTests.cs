@@ -1,0 +1,743 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalraRo;
+using GalraRo.FileHandler;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The tests that open windows run one after another, after all others (some of which press
+    /// keys on the display).
+    /// </summary>
+    [CollectionDefinition("WinForms", DisableParallelization = true)]
+    public class WinFormsCollection
+    {
+    }
+
+    /// <summary>
+    /// The configurator's jobs, run through its own classes as frmPCD3Main joins them. Every test
+    /// starts behind the licence check: it builds the main form and loads the profile itself
+    /// (the form's Load, which checks the licence, never runs). Modal dialogs are answered by
+    /// <see cref="Answer"/>.
+    /// </summary>
+    [Collection("WinForms")]
+    public class GalraRoTests
+    {
+        private static readonly string Bin = Path.GetDirectoryName(typeof(GalraRoTests).Assembly.Location);
+        private static readonly string Example = Path.Combine(Bin, "..", "..", "..", "examples", "Plant", "Controller1");
+
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = new System.Collections.Concurrent.BlockingCollection<Action>();
+
+        /// <summary>
+        /// Runs <paramref name="body"/> on the one thread that owns all windows of these tests.
+        /// </summary>
+        private static void Ui(Action body)
+        {
+            lock (work)
+            {
+                if (uiThread == null)
+                {
+                    uiThread = new System.Threading.Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
+                    uiThread.SetApartmentState(System.Threading.ApartmentState.STA);
+                    uiThread.Start();
+                }
+            }
+            Exception error = null;
+            using (var done = new System.Threading.ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private static System.Threading.Thread uiThread;
+
+        /// <summary>
+        /// A copy of the example device folder; returns the path of its .bnt.
+        /// </summary>
+        private static string CopyExample()
+        {
+            string dir = Path.Combine(TestFiles.NewFolder(), "Controller1");
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Example))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            return Path.Combine(dir, "Controller1.bnt");
+        }
+
+        private static frmPCD3Main NewMain(params string[] args)
+        {
+            if (Program.OutputLog == null)
+                Program.OutputLog = new frmOutputLog();
+            var main = new frmPCD3Main(args);
+            Assert.True(main.pcd3Config.ReadConfigXML(Path.Combine(Bin, "GalraRourator_1.14.bnp")));
+            main.pcd3Config.Standard = 2014;
+            return main;
+        }
+
+        private static frmPCD3Main Open(string prj, params string[] more)
+        {
+            var main = NewMain(new[] { prj, Path.ChangeExtension(prj, ".saia5pc") }.Concat(more).ToArray());
+            // the tree fills its nodes only once its window exists (the form stays hidden)
+            Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+            Assert.True(main.OpenProject(prj));
+            return main;
+        }
+
+        /// <summary>
+        /// Runs <paramref name="action"/>; each modal dialog it opens is handed to
+        /// <paramref name="onDialog"/> (which answers it) and is listed in the result.
+        /// </summary>
+        private static List<string> Answer(Action action, Action<Form> onDialog)
+        {
+            var seen = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    seen.Add(f.GetType().Name);
+                    onDialog(f);
+                    if (f.Visible && f.Modal && f.DialogResult == DialogResult.None)
+                        f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return seen;
+        }
+
+        private static void Press(Form f, string text)
+        {
+            var b = AllControls(f).OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == text);
+            if (b != null) b.PerformClick();
+        }
+
+        private static IEnumerable<Control> AllControls(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (Control y in AllControls(x))
+                    yield return y;
+            }
+        }
+
+        private static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        private static PCD3Device Server(frmPCD3Main main)
+        {
+            return main.pcd3Config.DeviceList.Cast<PCD3Device>().First(d => d.IsServer());
+        }
+
+        private static string Value(PCD3Object obj, string def)
+        {
+            return obj.GetProperty(def).oValue.ToString();
+        }
+
+        [Fact]
+        public void StartedTheReadmeWayItRefusesWithoutLicensedUserAndEnds()
+        {
+            string prj = CopyExample();
+            string bnt = File.ReadAllText(prj);
+            var start = new System.Diagnostics.ProcessStartInfo("mono")
+            {
+                Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(Bin, "..", "..", "..", "bin", "BACnet", "GalraRourator.exe"),
+                                          prj, Path.ChangeExtension(prj, ".saia5pc")),
+                UseShellExecute = false
+            };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                // Enter answers the licence message (NO_USER_KEY), which ends the program
+                for (int i = 0; i < 30 && !process.WaitForExit(1000); i++)
+                    XDisplay.PressEnter();
+                Assert.True(process.HasExited);
+                Assert.Equal(0, process.ExitCode);
+            }
+            string log = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "GalraRourator.log"));
+            Assert.Contains("GalraRourator_1.14.bnp", log);
+            // ended before the project was opened and saved
+            Assert.Equal(bnt, File.ReadAllText(prj));
+            Assert.False(File.Exists(Path.ChangeExtension(prj, ".xref")));
+        }
+
+        [Fact]
+        public void OpenBuildsTreeAndSaveWritesProjectFiles()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                Assert.Equal(2, tree.Nodes.Count);
+                Assert.Equal(4, tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer()).Nodes.Count);
+
+                bool saved = false;
+                Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                string dir = Path.GetDirectoryName(prj);
+                Assert.True(File.Exists(prj + ".bak"));
+                Assert.Contains("Temp.Outside = Controller1.bnt: [AI 1]: present-value", File.ReadAllLines(Path.ChangeExtension(prj, ".xref")));
+                Assert.True(File.Exists(Path.Combine(dir, "Controller1.txt")));
+                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V2_2_EDE.csv")));
+                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V1_EDE.csv")));
+
+                // the written project reads back to the same configuration
+                var again = Open(prj);
+                var ai = Server(again).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+                Assert.Equal("Outside temp", ai.sName);
+                Assert.Equal("2", ai.GetProperty("present-value").GetFlagValue(EnumFlag.Persistent));
+            });
+        }
+
+        [Fact]
+        public void MissingProjectFileIsNotOpened()
+        {
+            Ui(() =>
+            {
+                var main = NewMain();
+                Assert.False(main.OpenProject(Path.Combine(TestFiles.NewFolder(), "none.bnt")));
+            });
+        }
+
+        [Fact]
+        public void NewObjectMakesCountObjectsAndRefusesUsedInstance()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                Action<Form> fill = f =>
+                {
+                    var dlg = f as frmNewObject;
+                    if (dlg == null)
+                    {
+                        Press(f, "OK");
+                        return;
+                    }
+                    dlg.cb_ObjType.SelectedIndex = dlg.cb_ObjType.Items.Cast<PCD3Object>().ToList().FindIndex(o => o.sShortcut == "AV");
+                    dlg.tb_Name.Text = "Setpoint {0}";
+                    dlg.ud_StartInstanz.Value = 5;
+                    dlg.ud_ObjCount.Value = 3;
+                    dlg.ud_Increment.Value = 2;
+                    Press(dlg, "OK");
+                };
+                Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+                var avs = Server(main).ObjList.Cast<PCD3Object>().Where(o => o.sShortcut == "AV").ToList();
+                Assert.Equal(new[] { 5, 7, 9 }, avs.Select(o => o.nID));
+                Assert.Equal("Setpoint 7", avs[1].sName);
+
+                // instance 5 is used: an address error, no new object
+                var seen = Answer(() => Call(main, "mi_Object_New_Click", null, EventArgs.Empty), fill);
+                Assert.Contains("MessageBoxForm", seen);
+                Assert.Equal(3, Server(main).ObjList.Cast<PCD3Object>().Count(o => o.sShortcut == "AV"));
+            });
+        }
+
+        [Fact]
+        public void MergeAddsTheObjectsOfTheOtherProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
+                File.WriteAllText(other, File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\npresent-value = 21.5\n\n[BO 1]"));
+                var main = Open(prj, "/MERGE=" + other);
+                var seen = Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                    else
+                        Press(f, "Yes");
+                });
+                Assert.Contains("UploadMergeRecipients", seen);
+                var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
+                Assert.Equal("21.5", Value(av, "present-value"));
+                Assert.Equal(5, Server(main).ObjList.Count);
+            });
+        }
+
+        [Fact]
+        public void EdeImportCreatesClientDeviceAndSymbols()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string ede = Path.Combine(Path.GetDirectoryName(prj), "ahu_ede.csv");
+                File.WriteAllLines(ede, new[]
+                {
+                    "VERSION_OF_LAYOUT;2.2",
+                    "#mandatory;mandatory;mandatory;mandatory;mandatory;optional",
+                    "#keyname;device obj.-instance;object-name;object-type;object-instance;description",
+                    "Boiler;3001;Boiler;8;3001;Boiler room",
+                    "Boiler.Flow;3001;Flow temp;0;7;flow"
+                });
+                var main = Open(prj);
+                bool ok = false;
+                Answer(() => ok = new EDEFile(main.pcd3Config).Import(main, new[] { ede },
+                    new EdeImportOptions("ANSI", EDEFile.CliEdeImportOptionsTag.present_value)), f => Press(f, "OK"));
+                Assert.True(ok);
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer() && d.nID == 3001);
+                var obj = dev.ObjList.Cast<PCD3Object>().Single();
+                Assert.Equal(7, obj.nID);
+                Assert.StartsWith("&(BAC.", Value(obj, "present-value"));
+            });
+        }
+
+        [Fact]
+        public void CsvExportThenImportGivesTheSameConfiguration()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var csv = new CsvFile(main.pcd3Config);
+                Assert.True(csv.Export(main));
+                var ai = Server(main).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                ai.GetProperty("present-value").oValue = "---";
+                ai.sName = "changed";
+                Assert.True(new CsvFile(main.pcd3Config).Import(main, csv.Pathname));
+                Assert.Equal("%(Temp.Outside)", Value(ai, "present-value"));
+                Assert.Equal("Outside temp", ai.sName);
+            });
+        }
+
+        [Fact]
+        public void CsvImportReportsUnreadableAndUnknownRows()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                string file = Path.Combine(Path.GetDirectoryName(prj), "bad.csv");
+                File.WriteAllLines(file, new[] { "device;object;property;value;flags", "DE 1001;AI 1", "DE 1001;AI 99;units;percent;" });
+                bool ok = true;
+                var seen = Answer(() => ok = new CsvFile(main.pcd3Config).Import(main, file), f => Press(f, "OK"));
+                Assert.False(ok);
+                Assert.Contains("DisplayListOfString", seen);
+            });
+        }
+
+        [Fact]
+        public void ProfileWithOtherConfigFormatIsRefusedWhenTheUserSaysNo()
+        {
+            Ui(() =>
+            {
+                string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator.bnp")).Replace("1.5.0.16", "1.4.0.0"));
+                var config = NewMain().pcd3Config;
+                bool read = true;
+                var seen = Answer(() => read = config.ReadConfigXML(bnp), f => Press(f, "No"));
+                Assert.False(read);
+                Assert.Contains("MessageBoxForm", seen);
+            });
+        }
+
+        [Fact]
+        public void CompilerErrorSelectsObjectAndShowsMessage()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = NewMain(prj, "/ERROR=\"Error:Controller1.bnt:[AI 2]:present-value:symbol not defined\"");
+                // the state after a licensed start (Load sets it at its end)
+                main.GetType().GetField("bLoad", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                var node = Field<TreeView>(main, "tv_Device").SelectedNode;
+                Assert.Equal("AI 2", ((PCD3Object)node.Tag).GetAddr());
+                Assert.StartsWith("Error", Field<StatusBarPanel>(main, "sb_Info").Text);
+            });
+        }
+
+        [Fact]
+        public void SavePresetWritesPresetThatNewObjectsRead()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 1");
+                Answer(() => Call(main, "mi_Mask_New_Click", null, EventArgs.Empty), f =>
+                {
+                    var dlg = f as frmSaveTemplate;
+                    if (dlg != null)
+                    {
+                        dlg.tb_Name.Text = "Temp.bnv";
+                        dlg.cb_Type.SelectedIndex = 1;
+                        Press(dlg, "OK");
+                    }
+                });
+                string folder = main.pcd3Config.ProjectPresetPath;
+                Assert.True(File.Exists(Path.Combine(folder, "Temp.bnv")));
+                var preset = main.pcd3Config.GetPresetObject(folder, "Temp.bnv", 4);
+                Assert.Equal("AI", preset.sShortcut);
+                Assert.Equal("degrees-Celsius", Value(preset, "units"));
+            });
+        }
+
+        [Fact]
+        public void CloseWritesDialogSettingsOfTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var e = new System.ComponentModel.CancelEventArgs();
+                Call(main, "frmPCD3Main_Closing", main, e);
+                Assert.False(e.Cancel);
+                string ini = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "Bnt_Settings.ini"));
+                Assert.Contains("[DialogSettings]", ini);
+                Assert.Contains("SortByName", ini);
+            });
+        }
+
+        [Fact]
+        public void DatalinkDialogKeepsIpBbmdAndPtpSettings()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                File.WriteAllText(prj, File.ReadAllText(prj).Replace("standard = 2014", "standard = 2004") + string.Join("\n", new[]
+                {
+                    "", "[data_link 1]", "port_id = 1", "type = ip", "net_number = 5", "udp_port = 47808", "auto_connect = ",
+                    "", "[bbmd]", "twohop = NO", "cnt_bbmd = 1", "addr_0 = 192.168.1.10:0xBAC0", "mask_0 = 255.255.255.255",
+                    "", "[data_link 2]", "port_id = 2", "type = ptp", "net_number = 6", "device = 1", "auto_connect = ",
+                    "idle_timeout = 30", "connect_timeout = 20", ""
+                }));
+                if (Program.OutputLog == null)
+                    Program.OutputLog = new frmOutputLog();
+                var main = new frmPCD3Main(new[] { prj });
+                Assert.True(main.pcd3Config.ReadConfigXML(Path.Combine(Bin, "GalraRourator.bnp")));
+                main.pcd3Config.Standard = 2004;
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                var seen = Answer(() => Call(main, "mi_Datalink_Click", null, EventArgs.Empty), f =>
+                {
+                    if (f is frmBACNetDataLink)
+                        Press(f, "OK");
+                    else if (!(f is frmBACnetBBMD))
+                        Press(f, "OK");
+                });
+                Assert.Contains("frmBACNetDataLink", seen);
+                bool saved = false;
+                Answer(() => main.PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                string[] bnt = File.ReadAllLines(prj);
+                Assert.Contains("addr_0 = 192.168.1.10:0xBAC0", bnt);
+                Assert.Contains("net_number = 6", bnt);
+                Assert.Contains("device = 1", bnt);
+            });
+        }
+
+        [Fact]
+        public void NewDeviceAddsClientDevice()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => Call(main, "NewDevice", false), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Remote VAV";
+                    dlg.ud_ID.Value = 3002;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => d.sName == "Remote VAV");
+                Assert.False(dev.IsServer());
+                Assert.Equal(3002, dev.nID);
+            });
+        }
+
+        [Fact]
+        public void ObjectPropertiesRenameTheObject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "BO 1");
+                Answer(() => Call(main, "mi_DevObj_Prop_Click", null, EventArgs.Empty), f =>
+                {
+                    var dlg = f as frmEditObject;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_ObjName.Text = "Main pump";
+                    Press(dlg, "OK");
+                });
+                Assert.Equal("Main pump", Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "BO 1").sName);
+            });
+        }
+
+        [Fact]
+        public void ServerPropertyGetsAnotherSymbol()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 2");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Present Value";
+                var seen = Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is frmEditProperty))
+                        return;
+                    Field<TextBox>(f, "tb_Symbol").Text = "Temp.Return";
+                    Press(f, "OK");
+                });
+                Assert.Contains("frmEditProperty", seen);
+                Assert.Equal("%(Temp.Return)", Value(Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AI 2"), "present-value"));
+            });
+        }
+
+        [Fact]
+        public void FilterShowsOnlyTheChosenObjectTypes()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => Call(main, "mi_Filter_Click", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is frmFilter))
+                        return;
+                    Press(f, "None");
+                    AllControls(f).OfType<CheckBox>().Single(c => (string)c.Tag == "AI").Checked = true;
+                    Press(f, "OK");
+                });
+                var tree = Field<TreeView>(main, "tv_Device");
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                Assert.Equal(new[] { "AI 1", "AI 2" }, server.Nodes.Cast<TreeNode>().Select(n => ((PCD3Object)n.Tag).GetAddr()).OrderBy(a => a));
+                Assert.Equal(4, ((PCD3Device)server.Tag).ObjList.Count);
+            });
+        }
+
+        [Fact]
+        public void ClientDescriptionIsEdited()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => !((PCD3Device)n.Tag).IsServer());
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Description";
+                Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
+                {
+                    if (!(f is EditSimpleText))
+                        return;
+                    AllControls(f).OfType<TextBox>().Single().Text = "Air handler 2";
+                    Press(f, "OK");
+                });
+                Assert.Equal("Air handler 2", main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => !d.IsServer())._clDevDescription);
+            });
+        }
+
+        [Fact]
+        public void UploadMergeRunsTheProfileToolsOnTheController()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string controller = Path.Combine(Path.GetDirectoryName(prj), "controller");
+                Directory.CreateDirectory(controller);
+                File.WriteAllText(Path.Combine(controller, "Controller1.bnt"), File.ReadAllText(prj).Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\n\n[BO 1]"));
+                // the profile names the tools beside the program ("./"); here they lie beside the tests
+                string bnp = TestFiles.Write("p.bnp", File.ReadAllText(Path.Combine(Bin, "GalraRourator_1.14.bnp")).Replace("\"./", "\"" + Bin + "/"));
+                if (Program.OutputLog == null)
+                    Program.OutputLog = new frmOutputLog();
+                var main = new frmPCD3Main(new[] { prj, Path.ChangeExtension(prj, ".saia5pc") });
+                Assert.True(main.pcd3Config.ReadConfigXML(bnp));
+                main.pcd3Config.Standard = 2014;
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                Assert.True(main.OpenProject(prj));
+                Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                });
+                Assert.Contains(Server(main).ObjList.Cast<PCD3Object>(), o => o.GetAddr() == "AV 4");
+                Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(prj), "temp")));
+            });
+        }
+
+        [Fact]
+        public void NewProjectMakesANewServerDevice()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Answer(() => main.NewProject(), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Controller2";
+                    dlg.ud_ID.Value = 1002;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single();
+                Assert.True(dev.IsServer());
+                Assert.Equal(1002, dev.nID);
+                Assert.Equal("", main.pcd3Config.sPrjFile);
+            });
+        }
+
+        [Fact]
+        public void AboutShowsTheProfileFormat()
+        {
+            Ui(() =>
+            {
+                var main = NewMain();
+                var infos = new List<string>();
+                bool more = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        if (f is ABoutConfig)
+                        {
+                            infos.AddRange(AllControls(f).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+                            f.Close();
+                        }
+                        else if (!more)
+                        {
+                            // "More Info" opens its dialog from the About box's own loop
+                            more = true;
+                            f.BeginInvoke((Action)(() => Field<Button>(f, "btMore").PerformClick()));
+                        }
+                    }
+                };
+                timer.Start();
+                Call(main, "mi_Info_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Contains("1.5.0.16", infos);
+            });
+        }
+
+        [Fact]
+        public void DialogPropertyIsEditedInTheDatatypeEditor()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "SC-A 1");
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Weekly Schedule";
+                var seen = new List<string>();
+                bool editorDone = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
+                    if (f == null || (seen.Count > 0 && seen[seen.Count - 1] == f.GetType().Name))
+                        return;
+                    seen.Add(f.GetType().Name);
+                    if (f is frmEditProperty && !editorDone)
+                        // the "..." button opens the editor of the property's datatype
+                        f.BeginInvoke((Action)(() => Field<Button>(f, "bu_Value").PerformClick()));
+                    else if (f is frmEditProperty)
+                        Press(f, "OK");
+                    else
+                    {
+                        editorDone = true;
+                        f.BeginInvoke((Action)(() => Press(f, "OK")));
+                    }
+                };
+                timer.Start();
+                Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Equal(3, seen.Count);
+                var sc = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "SC-A 1");
+                Assert.Equal("((),(),(),(),(),(),())", Value(sc, "weekly-schedule"));
+            });
+        }
+
+        [Fact]
+        public void HostAsksWhetherTheProjectIsEdited()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var mess = Field<ReceivePg5V2Messages>(main, "_mess");
+                // the handler hands its work to the main form's thread, which is this one
+                main.m_context = new System.Threading.SynchronizationContext();
+                ushort atom = ApiKernel32.GlobalAddAtom(prj);
+                var m = Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage("Saia52.IsFileEdited"), IntPtr.Zero, (IntPtr)atom);
+                var args = new object[] { m };
+                Call(mess, "WndProc", args);
+                Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
+                main.SetPrjModified(true);
+                args = new object[] { m };
+                Call(mess, "WndProc", args);
+                Assert.Equal((IntPtr)2, ((Message)args[0]).Result);
+                ApiKernel32.GlobalDeleteAtom(atom);
+            });
+        }
+
+        [Fact]
+        public void CommandLineSplitsLikeWindows()
+        {
+            Ui(() =>
+            {
+                Assert.Equal(new[] { @"C:\P x\a.bnt", "b", "/ERROR=\"x y\"" }, CmdLineToArgvW.SplitArgs("\"C:\\P x\\a.bnt\" b \"/ERROR=\\\"x y\\\"\""));
+                Assert.Throws<ArgumentException>(() => CmdLineToArgvW.SplitArgs("\"open"));
+            });
+        }
+    }
+}
