@@ -237,17 +237,43 @@ namespace Tests
         }
 
         /// <summary>
-        /// The test layout holds no configurator (it would stop at its licence refusal).
+        /// The installed layout for the add-on: the suite's BACnet folder (the build's bin/BACnet)
+        /// beside saialib52.dll.
+        /// </summary>
+        private static void InstallBACnetFolder()
+        {
+            string apps = Path.GetDirectoryName(typeof(ElveRo.PG5.SaiaLib).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(apps, "BACnet"));
+            foreach (string file in Directory.GetFiles(Path.Combine(apps, "..", "..", "..", "bin", "BACnet")))
+            {
+                File.Copy(file, Path.Combine(apps, "BACnet", Path.GetFileName(file)), true);
+            }
+        }
+
+        /// <summary>
+        /// The configurator of the installed layout stops at its licence refusal (Enter answers
+        /// it): the save step fails and the .bnt stays as it was.
         /// </summary>
         [Fact]
-        public void BacnetSaveRunsTheConfiguratorOfTheApplicationFolder()
+        public void BacnetSaveFailsAtTheConfiguratorsLicenceRefusal()
         {
-            Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
+            InstallBACnetFolder();
+            string bnt = Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
             var param = Params();
+            bool ended = false;
+            var enter = new Thread(() => { while (!Volatile.Read(ref ended)) { Thread.Sleep(1000); XDisplay.PressEnter(); } }) { IsBackground = true };
+            enter.Start();
+            try
+            {
+                Assert.False(Run(param, new BacnetSaveCmd(param)));
+            }
+            finally
+            {
+                Volatile.Write(ref ended, true);
+            }
 
-            Assert.False(Run(param, new BacnetSaveCmd(param)));
-
-            Assert.Contains(messages, m => m.StartsWith("@ErrorDuringUpdate") && m.Contains(Path.Combine(Path.GetDirectoryName(typeof(ElveRo.PG5.SaiaLib).Assembly.Location), "BACnet", "GalraRourator.exe")));
+            Assert.DoesNotContain(messages, m => m.StartsWith("@ErrorDuringUpdate"));
+            Assert.Equal("[header]\nstandard = 2014\n", File.ReadAllText(bnt));
         }
 
         [Fact]
@@ -268,12 +294,7 @@ namespace Tests
         [Fact]
         public void CompileBacnetBuildsTheLinkedBntFile()
         {
-            string apps = Path.GetDirectoryName(typeof(ElveRo.PG5.SaiaLib).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(apps, "BACnet"));
-            foreach (var file in new[] { "DalmeVio.exe", "DalmeVio.exe.config", "DrasaNo.dll", "SolviNor.dll", "SolviNor.dll.config", "libkernel32.so", "libuser32.so", "log4net.dll" })
-            {
-                File.Copy(Path.Combine(apps, file), Path.Combine(apps, "BACnet", file), true);
-            }
+            InstallBACnetFolder();
             Dev("Dev.saia5pc", "[Device]\nName=Dev\n\n[File1]\nName=BACnet.bnt\nLinked=1\n");
             Dev("Dev.5hw", "[Pcd]\nChkFwVer=1.28.0\nBacnetObjCount=500\nBacnetSRamSize=65536\n\n[MediaAssignment]\nRF64K=1\n");
             Dev("PCD.SCFG", "[BACnet]\nNCEnable=1\n");

@@ -179,7 +179,7 @@ namespace Tests
                 for (int i = 0; i < 30 && !process.WaitForExit(1000); i++)
                     XDisplay.PressEnter();
                 Assert.True(process.HasExited);
-                Assert.Equal(0, process.ExitCode);
+                Assert.Equal(1, process.ExitCode);
             }
             string log = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "GalraRourator.log"));
             Assert.Contains("GalraRourator_1.14.bnp", log);

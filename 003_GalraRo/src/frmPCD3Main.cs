@@ -1797,6 +1797,7 @@ namespace GalraRo
 
 			if(!CheckUserKey())
 			{
+				Environment.ExitCode = 1;
 				Close();
 				return;
 			}
