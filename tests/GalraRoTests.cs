@@ -414,9 +414,16 @@ namespace Tests
             {
                 string prj = CopyExample();
                 var main = Open(prj);
+                // a changed project is offered for saving: Cancel keeps the window, Yes saves
+                main.SetPrjModified(true);
                 var e = new System.ComponentModel.CancelEventArgs();
-                Call(main, "frmPCD3Main_Closing", main, e);
+                var seen = Answer(() => Call(main, "frmPCD3Main_Closing", main, e), f => Press(f, "Cancel"));
+                Assert.Contains("MessageBoxForm", seen);
+                Assert.True(e.Cancel);
+                e = new System.ComponentModel.CancelEventArgs();
+                Answer(() => Call(main, "frmPCD3Main_Closing", main, e), f => Press(f, "Yes"));
                 Assert.False(e.Cancel);
+                Assert.True(File.Exists(prj + ".bak"));
                 string ini = File.ReadAllText(Path.Combine(Path.GetDirectoryName(prj), "Bnt_Settings.ini"));
                 Assert.Contains("[DialogSettings]", ini);
                 Assert.Contains("SortByName", ini);
@@ -458,6 +465,93 @@ namespace Tests
                 Assert.Contains("addr_0 = 192.168.1.10:0xBAC0", bnt);
                 Assert.Contains("net_number = 6", bnt);
                 Assert.Contains("device = 1", bnt);
+            });
+        }
+
+        [Fact]
+        public void DeleteActsOnTheFocusedPane()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                var tree = Field<TreeView>(main, "tv_Device");
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                var ai2 = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AI 2");
+                tree.SelectedNode = server.Nodes.Cast<TreeNode>().Single(n => n.Tag == ai2);
+                main.UpdateProps();
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = item.Text == "Present Value";
+                // the toolbar button deletes in the pane that has the focus (a window message sets it)
+                Action<Control, int> focus = (c, msg) => Call(c, "WndProc", Message.Create(c.Handle, msg, IntPtr.Zero, IntPtr.Zero));
+                Action delete = () => Call(main, "tb_Main_ButtonClick", null, new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, "tb_DelElem")));
+                focus(list, 7);
+                delete();
+                Assert.Equal("---", Value(ai2, "present-value"));
+
+                focus(list, 8);
+                focus(tree, 7);
+                delete();
+                Assert.DoesNotContain(ai2, Server(main).ObjList.Cast<PCD3Object>());
+                Assert.Equal(3, server.Nodes.Count);
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => !((PCD3Device)n.Tag).IsServer());
+                delete();
+                Assert.Single(tree.Nodes.Cast<TreeNode>());
+                Assert.True(main.pcd3Config.DeviceList.Cast<PCD3Device>().Single().IsServer());
+            });
+        }
+
+        [Fact]
+        public void GeneralConfigurationIsWrittenToGalraRoIniOnClose()
+        {
+            string data = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            string local = TestFiles.NewFolder();
+            // GalraRo.ini lies in the suite's local folder, here in a folder of the test
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", local);
+            try
+            {
+                Ui(() =>
+                {
+                    string prj = CopyExample();
+                    var main = Open(prj);
+                    var seen = Answer(() => Call(main, "tb_Main_ButtonClick", null, new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, "tb_Config"))), f =>
+                    {
+                        Assert.True(Field<CheckBox>(f, "cb_ExpertMode").Checked);
+                        Press(f, "OK");
+                    });
+                    Assert.Contains("frmConfGeneral", seen);
+                    Call(main, "frmPCD3Main_Closing", main, new System.ComponentModel.CancelEventArgs());
+                    Assert.Contains("expert", File.ReadAllText(Path.Combine(local, "PG5", "GalraRo.ini")));
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            }
+        }
+
+        [Fact]
+        public void LogFileShowsTheMessagesAndSavesThem()
+        {
+            Ui(() =>
+            {
+                string missing = Path.Combine(TestFiles.NewFolder(), "none.bnt");
+                var main = NewMain(missing, "/LOG");
+                Assert.False(main.OpenProject(missing));
+                Call(main, "mi_LogFile_Click", null, EventArgs.Empty);
+                Assert.True(Program.OutputLog.Visible);
+                string file = Path.Combine(TestFiles.NewFolder(), "log.txt");
+                // its menu saves the shown text to the file named in the file dialog
+                Answer(() => Call(Program.OutputLog, "saveToolStripMenuItem_Click", null, EventArgs.Empty), f =>
+                {
+                    AllControls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    Press(f, "Save");
+                });
+                Assert.Contains("none.bnt", File.ReadAllText(file));
+                Call(main, "mi_LogFile_Click", null, EventArgs.Empty);
+                Assert.False(Program.OutputLog.Visible);
             });
         }
 
