@@ -499,7 +499,18 @@ namespace Tests
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => !((PCD3Device)n.Tag).IsServer());
                 delete();
                 Assert.Single(tree.Nodes.Cast<TreeNode>());
-                Assert.True(main.pcd3Config.DeviceList.Cast<PCD3Device>().Single().IsServer());
+
+                // without a server the new-device dialog opens for another one
+                tree.SelectedNode = tree.Nodes[0];
+                Answer(delete, f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Controller2";
+                    Press(dlg, "OK");
+                });
+                Assert.Equal("Controller2", Server(main).sName);
             });
         }
 
