@@ -261,7 +261,7 @@ namespace Tests
             string bnt = Dev("BACnet.bnt", "[header]\nstandard = 2014\n");
             var param = Params();
             bool ended = false;
-            var enter = new Thread(() => { while (!Volatile.Read(ref ended)) { Thread.Sleep(1000); XDisplay.PressEnter(); } }) { IsBackground = true };
+            var enter = new Thread(() => { while (true) { Thread.Sleep(1000); if (Volatile.Read(ref ended)) break; XDisplay.PressEnter(); } }) { IsBackground = true };
             enter.Start();
             try
             {
@@ -270,6 +270,7 @@ namespace Tests
             finally
             {
                 Volatile.Write(ref ended, true);
+                enter.Join();
             }
 
             Assert.DoesNotContain(messages, m => m.StartsWith("@ErrorDuringUpdate"));

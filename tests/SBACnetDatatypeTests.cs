@@ -45,10 +45,11 @@ namespace Tests
                     timer.Tick += (s, e) =>
                     {
                         List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
-                        Form box = forms.FirstOrDefault(f => !(f is DatatypeBaseForm) && f.Visible);
+                        // only the message boxes (Mono's hold their text in msgbox_text)
+                        Form box = forms.FirstOrDefault(f => f.Visible && f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) != null);
                         if (box != null)
                         {
-                            messages?.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+                            messages?.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                             boxes.Add(box);
                             box.Close();
                             return;
