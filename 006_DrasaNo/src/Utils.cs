@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using log4net;
 
@@ -76,21 +75,6 @@ namespace DrasaNo
                 result = (byte)((result << 1) | ((value >> i) & 1));
             }
             return result;
-        }
-
-        /// <summary>
-        /// Bytes from hex text with an optional "0x" or "X'" prefix, two digits a byte.
-        /// </summary>
-        public static byte[] StringToByteArray(string hex)
-        {
-            if (hex.StartsWith("0x", StringComparison.InvariantCultureIgnoreCase) ||
-                hex.StartsWith("X'", StringComparison.InvariantCultureIgnoreCase))
-                hex = hex.Substring(2);
-
-            return Enumerable.Range(0, hex.Length)
-                 .Where(x => x % 2 == 0)
-                 .Select(x => Convert.ToByte(hex.Substring(x, 2), 16))
-                 .ToArray();
         }
     }
 }

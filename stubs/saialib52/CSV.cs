@@ -2,9 +2,7 @@
 // separator-delimited fields from a text reader. A field may be enclosed in quote characters;
 // inside it the separator and line breaks are plain text and a doubled quote stands for one.
 // The enclosing quotes are removed; white space outside quotes stays in the field.
-using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace ElveRo.PG5.CSV
 {
@@ -45,63 +43,13 @@ namespace ElveRo.PG5.CSV
                 return null;
             }
 
-            List<string> fields = new List<string>();
-            StringBuilder field = new StringBuilder();
-            bool inQuotes = false;
-            int i = 0;
-            while (true)
+            // A quoted field goes on in the next line while a quote is left open.
+            string record = line;
+            while (record.Split(quote).Length % 2 == 0 && (line = reader.ReadLine()) != null)
             {
-                if (i >= line.Length)
-                {
-                    if (!inQuotes)
-                    {
-                        break;
-                    }
-                    // A quoted field goes on in the next line.
-                    string next = reader.ReadLine();
-                    if (next == null)
-                    {
-                        break;
-                    }
-                    field.Append('\n');
-                    line = next;
-                    i = 0;
-                    continue;
-                }
-
-                char c = line[i++];
-                if (inQuotes)
-                {
-                    if (c != quote)
-                    {
-                        field.Append(c);
-                    }
-                    else if (i < line.Length && line[i] == quote)
-                    {
-                        field.Append(quote);
-                        i++;
-                    }
-                    else
-                    {
-                        inQuotes = false;
-                    }
-                }
-                else if (c == quote)
-                {
-                    inQuotes = true;
-                }
-                else if (c == separator)
-                {
-                    fields.Add(field.ToString());
-                    field.Length = 0;
-                }
-                else
-                {
-                    field.Append(c);
-                }
+                record += "\n" + line;
             }
-            fields.Add(field.ToString());
-            return fields.ToArray();
+            return CSV.ParseLine(record, separator, quote);
         }
     }
 }

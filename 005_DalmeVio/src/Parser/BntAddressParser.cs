@@ -67,7 +67,7 @@ namespace DalmeVio.Parser
             // it.
             return new BacAddressEntry(
                 ushort.Parse(patternExea.Groups[1].Value),
-                Utils.StringToByteArray(patternExea.Groups[2].Value));
+                DalmeVio.Utils.StringToByteArray(patternExea.Groups[2].Value));
         }
 
         public static bool TryParse(string expr, out BacAddressEntry result, out string err)
