@@ -819,18 +819,10 @@ namespace Tests
             {
                 string prj = CopyExample();
                 var main = Open(prj);
-                var mess = Field<ReceivePg5V2Messages>(main, "_mess");
-                // the handler hands its work to the main form's thread, which is this one
-                main.m_context = new System.Threading.SynchronizationContext();
                 ushort atom = ApiKernel32.GlobalAddAtom(prj);
-                var m = Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage("Saia52.IsFileEdited"), IntPtr.Zero, (IntPtr)atom);
-                var args = new object[] { m };
-                Call(mess, "WndProc", args);
-                Assert.Equal((IntPtr)1, ((Message)args[0]).Result);
+                Assert.Equal((IntPtr)1, Host(main, "Saia52.IsFileEdited", 0, atom));
                 main.SetPrjModified(true);
-                args = new object[] { m };
-                Call(mess, "WndProc", args);
-                Assert.Equal((IntPtr)2, ((Message)args[0]).Result);
+                Assert.Equal((IntPtr)2, Host(main, "Saia52.IsFileEdited", 0, atom));
                 ApiKernel32.GlobalDeleteAtom(atom);
             });
         }
@@ -842,6 +834,141 @@ namespace Tests
             {
                 Assert.Equal(new[] { @"C:\P x\a.bnt", "b", "/ERROR=\"x y\"" }, CmdLineToArgvW.SplitArgs("\"C:\\P x\\a.bnt\" b \"/ERROR=\\\"x y\\\"\""));
                 Assert.Throws<ArgumentException>(() => CmdLineToArgvW.SplitArgs("\"open"));
+            });
+        }
+
+        [Fact]
+        public void SaveWritesTheSymbolFilesAndLinksThemInTheDevice()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string example = File.ReadAllText(prj);
+                File.WriteAllText(prj, example.Replace("[2001.DE 2001]", "[TR 1]\nobject-name = Log\nhdlog-entry = %(Log.Entry)\n\n[2001.DE 2001]"));
+                string dir = Path.GetDirectoryName(prj), device = Path.ChangeExtension(prj, ".saia5pc");
+                bool saved = false;
+                var seen = Answer(() => Open(prj).PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                Assert.Empty(seen);
+                Assert.Contains("TrendlogPath\tPEQU\tTEXT", File.ReadAllLines(Path.Combine(dir, "Controller1_hdlog.sy5")));
+                Assert.Contains("EXTN\tBAC.AHU.SupplyTemp.pv\tR\t; [2001]  [AI_CL 3] Present Value", File.ReadAllLines(Path.Combine(dir, "Controller1_cli.sy5")));
+                Assert.Contains("Name=Controller1_hdlog.sy5", File.ReadAllLines(device));
+                Assert.Contains("Name=Controller1_cli.sy5", File.ReadAllLines(device));
+
+                // saved without the trend log and the client device, the files and their links go
+                File.WriteAllText(prj, example.Substring(0, example.IndexOf("[2001.DE 2001]")));
+                seen = Answer(() => Open(prj).PerformSaveProject(false, out saved), f => Press(f, "OK"));
+                Assert.True(saved);
+                Assert.Empty(seen);
+                Assert.False(File.Exists(Path.Combine(dir, "Controller1_hdlog.sy5")));
+                Assert.False(File.Exists(Path.Combine(dir, "Controller1_cli.sy5")));
+                Assert.DoesNotContain("sy5", File.ReadAllText(device));
+            });
+        }
+
+        /// <summary>
+        /// The main form's thread as the configurator hands work to it: sent work runs at once,
+        /// posted work once the message has been handled.
+        /// </summary>
+        private sealed class MainThread : System.Threading.SynchronizationContext
+        {
+            public readonly Queue<Action> Posted = new Queue<Action>();
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state)
+            {
+                Posted.Enqueue(() => d(state));
+            }
+        }
+
+        /// <summary>
+        /// Hands the host's message <paramref name="name"/> to the configurator's message window as
+        /// the host sends it; what the window posts to the main form runs before the answer returns.
+        /// </summary>
+        private static IntPtr Host(frmPCD3Main main, string name, ushort wParam, ushort lParam)
+        {
+            var mess = Field<ReceivePg5V2Messages>(main, "_mess");
+            var thread = new MainThread();
+            main.m_context = thread;
+            var args = new object[] { Message.Create(mess.Handle, (int)ApiUser32.RegisterWindowMessage(name), (IntPtr)wParam, (IntPtr)lParam) };
+            Call(mess, "WndProc", args);
+            while (thread.Posted.Count > 0)
+                thread.Posted.Dequeue()();
+            return ((Message)args[0]).Result;
+        }
+
+        [Fact]
+        public void HostSaveIfModifiedSavesTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = Open(prj);
+                Server(main).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1").GetProperty("present-value").oValue = "%(Temp.Outdoor)";
+                main.SetPrjModified(true);
+                Host(main, "Saia52.SaveIfModified", 0, 0);
+                Assert.Contains("%(Temp.Outdoor)", File.ReadAllText(prj));
+            });
+        }
+
+        [Fact]
+        public void HostAsksWhetherAnyFileChanged()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                Assert.Equal(IntPtr.Zero, Host(main, "Saia52.AnyChangedFiles", 0, 0));
+                main.SetPrjModified(true);
+                Assert.Equal((IntPtr)1, Host(main, "Saia52.AnyChangedFiles", 0, 0));
+            });
+        }
+
+        [Fact]
+        public void HostCommandLineOpensTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                var main = NewMain();
+                Assert.NotEqual(IntPtr.Zero, Field<TreeView>(main, "tv_Device").Handle);
+                var imports = PCD3Config.DllImports;
+                PCD3Config.DllImports = new Dictionary<string, string> { { "SPGLIB", Path.Combine(Bin, "libSpglib52.so") } };
+                try
+                {
+                    Host(main, "Saia52.CommandLine", Pg5Api.PgGlobalAddMolecule(string.Format("\"{0}\" \"{1}\"", prj, Path.ChangeExtension(prj, ".saia5pc"))), 0);
+                }
+                finally
+                {
+                    PCD3Config.DllImports = imports;
+                }
+                Assert.Equal(prj, main.pcd3Config.sPrjFile);
+                Assert.Equal(2, Field<TreeView>(main, "tv_Device").Nodes.Count);
+            });
+        }
+
+        [Fact]
+        public void HostErrorMessageSelectsTheObject()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                main.GetType().GetField("bLoad", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+                Host(main, "Saia52.ErrorMsg", ApiKernel32.GlobalAddAtom("SPM"), ApiKernel32.GlobalAddAtom("Error:Controller1.bnt:[AI 2]:present-value:symbol not defined"));
+                Assert.Equal("AI 2", ((PCD3Object)Field<TreeView>(main, "tv_Device").SelectedNode.Tag).GetAddr());
+                Assert.StartsWith("Error", Field<StatusBarPanel>(main, "sb_Info").Text);
+            });
+        }
+
+        [Fact]
+        public void HostXrefMessageSelectsTheSymbolsProperty()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                var list = Field<ListView>(main, "lv_Properties");
+                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                Host(main, "Saia52.XrefMsg", ApiKernel32.GlobalAddAtom("SPM"), ApiKernel32.GlobalAddAtom("Temp.Supply = Controller1.bnt: [AI 2]: present-value"));
+                Assert.Equal("AI 2", ((PCD3Object)Field<TreeView>(main, "tv_Device").SelectedNode.Tag).GetAddr());
+                Assert.True(((PCD3Property)list.SelectedItems[0].Tag).IsDefinition("present-value"));
             });
         }
     }

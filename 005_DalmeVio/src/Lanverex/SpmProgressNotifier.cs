@@ -12,7 +12,7 @@ namespace DalmeVio.Lanverex
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(SpmProgressNotifier));
 
-        private const string SpmWindowClass = "SPM_MAINFRAME";
+        private const string SpmWindowClass = "Saia52:SpmWClass";
         private const string ProgressMessage = "SPM_BUILD_PROGRESS";
 
         private readonly Timer timer;

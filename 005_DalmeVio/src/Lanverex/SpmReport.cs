@@ -16,7 +16,7 @@ namespace DalmeVio.Lanverex
         /// <summary>
         /// Window class of the project manager that receives the message lines.
         /// </summary>
-        private const string SpmWindowClass = "SPM_MAINFRAME";
+        private const string SpmWindowClass = "Saia52:SpmWClass";
 
         private const uint WM_COPYDATA = 0x004A;
 
