@@ -606,8 +606,16 @@ namespace DalmeVio
 
             if (options.HasOption("show") && UserLog.HasLogger())
             {
-                // Opens the user log with the program registered for its extension.
-                Process.Start(UserLog.LogFileName);
+                // Opens the user log with the program registered for its extension; under Mono
+                // through xdg-open.
+                try
+                {
+                    Process.Start(UserLog.LogFileName);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    Process.Start("xdg-open", "\"" + UserLog.LogFileName + "\"");
+                }
             }
 
             Environment.Exit(result);
