@@ -59,8 +59,7 @@ namespace ElveRo.PG5
             }
 
             device.SetEntryValue(section, LinkedEntry, link ? "1" : "0");
-            device.Write(deviceFile);
-            return true;
+            return device.Write(deviceFile);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace SBACnet_Datatype
             this.pa_Seperator_001 = new System.Windows.Forms.Panel();
             this.cbBoxes = new CheckBox[names.Length];
             this.SuspendLayout();
-            int rows = (names.Length + 1 - 1) / 1;
+            int rows = names.Length;
             for (int i = 0; i < names.Length; i++)
             {
                 this.cbBoxes[i] = new CheckBox();
@@ -45,7 +45,7 @@ namespace SBACnet_Datatype
                 this.cbBoxes[i].Tag = i.ToString();
                 this.Controls.Add(this.cbBoxes[i]);
             }
-            int width = 1 * 200 + 8, y = 16 + rows * 22;
+            int width = 208, y = 16 + rows * 22;
             // 
             // pa_Seperator_001
             // 

@@ -131,7 +131,7 @@ namespace ElveRo.PG5.Build
         }
 
         /// <summary>
-        /// Keeps the symbols that pass <paramref name="filter"/>, sorted; returns their count.
+        /// Keeps the symbols that pass <paramref name="filter"/>, sorted by name; returns their count.
         /// </summary>
         public static int PcdDataListBuild(HPCDDATALIST list, ref PCDDATAFILTER filter, PCDSORTBY sortBy)
         {
@@ -146,9 +146,7 @@ namespace ElveRo.PG5.Build
             uint types = filter.typeFlags;
             IEnumerable<PCDSYM2> kept = data.All.Where(s => regex.IsMatch(s.SymbolName)
                 && (types == 0 || (types & (1u << s.Type)) != 0));
-            kept = sortBy == PCDSORTBY.SYMBOL
-                ? kept.OrderBy(s => s.SymbolName, StringComparer.OrdinalIgnoreCase)
-                : kept.OrderBy(s => s.Value);
+            kept = kept.OrderBy(s => s.SymbolName, StringComparer.OrdinalIgnoreCase);
             data.Built = kept.ToList();
             return data.Built.Count;
         }
