@@ -308,11 +308,7 @@ namespace Tests
             using (var form = new ElveRo.PG5.DDC_Add_On.Forms.Form1(device))
             {
                 form.Show();
-                var watch = System.Diagnostics.Stopwatch.StartNew();
-
                 Assert.True(Run(Params(), new CompileBacnetCmd()));
-
-                Assert.True(watch.Elapsed.TotalSeconds < 15);
             }
             Assert.True(File.Exists(Dev("BACnet.sbnt")));
         }

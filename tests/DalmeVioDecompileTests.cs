@@ -49,21 +49,17 @@ namespace Tests
             Assert.Contains("object-name = \"Setpoint\"", lines);
         }
 
-        [Fact]
-        public void OneMissingPersistenceFileUsesTheOther()
+        [Theory]
+        [InlineData(".sbfp", "cov-increment = 1.5 || WP", "# SRAM")]
+        [InlineData(".sbnp", "last-restart-reason = 3 # SRAM", "cov-increment = 1.5 || WP")]
+        public void OneMissingPersistenceFileUsesTheOther(string missing, string kept, string lost)
         {
             string basePath;
             string dir = Persisted(out basePath);
-            File.Delete(basePath + ".sbfp");
+            File.Delete(basePath + missing);
             string bnt = Decompile(basePath, dir, 0);
-            Assert.Contains("cov-increment = 1.5 || WP", bnt);
-            Assert.DoesNotContain("# SRAM", bnt);
-
-            dir = Persisted(out basePath);
-            File.Delete(basePath + ".sbnp");
-            bnt = Decompile(basePath, dir, 0);
-            Assert.Contains("last-restart-reason = 3 # SRAM", bnt);
-            Assert.Contains("cov-increment = 0.5", bnt);
+            Assert.Contains(kept, bnt);
+            Assert.DoesNotContain(lost, bnt);
         }
 
         [Fact]

@@ -96,6 +96,24 @@ namespace Tests
         }
 
         /// <summary>
+        /// Opens a copy of the example, selects the tree node (a device or a server object) whose
+        /// tag <paramref name="node"/> picks and then the property named <paramref name="property"/>.
+        /// </summary>
+        private static frmPCD3Main OpenAt(Func<object, bool> node, string property = null)
+        {
+            var main = Open(CopyExample());
+            var tree = Field<TreeView>(main, "tv_Device");
+            var list = Field<ListView>(main, "lv_Properties");
+            Assert.NotEqual(IntPtr.Zero, list.Handle);
+            var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Concat(server.Nodes.Cast<TreeNode>()).First(n => node(n.Tag));
+            main.UpdateProps();
+            foreach (ListViewItem item in list.Items)
+                item.Selected = item.Text == property;
+            return main;
+        }
+
+        /// <summary>
         /// Runs <paramref name="action"/>; each modal dialog it opens is handed to
         /// <paramref name="onDialog"/> (which answers it) and is listed in the result.
         /// </summary>
@@ -205,9 +223,10 @@ namespace Tests
                 string dir = Path.GetDirectoryName(prj);
                 Assert.True(File.Exists(prj + ".bak"));
                 Assert.Contains("Temp.Outside = Controller1.bnt: [AI 1]: present-value", File.ReadAllLines(Path.ChangeExtension(prj, ".xref")));
-                Assert.True(File.Exists(Path.Combine(dir, "Controller1.txt")));
-                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V2_2_EDE.csv")));
-                Assert.True(File.Exists(Path.Combine(dir, "doc", "Controller1-Controller1_V1_EDE.csv")));
+                Assert.Contains("begin object:analog-input(2);analog-input(2);Supply temp", File.ReadAllLines(Path.Combine(dir, "Controller1.txt")));
+                // EDE columns object-name, object-type, object-instance
+                foreach (string ede in new[] { "Controller1-Controller1_V2_2_EDE.csv", "Controller1-Controller1_V1_EDE.csv" })
+                    Assert.Contains(File.ReadAllLines(Path.Combine(dir, "doc", ede)), l => l.Split(';').Skip(2).Take(3).SequenceEqual(new[] { "Supply temp", "0", "2" }));
 
                 // the written project reads back to the same configuration
                 var again = Open(prj);
@@ -233,10 +252,7 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
+                var main = OpenAt(t => t is PCD3Device d && d.IsServer());
                 Action<Form> fill = f =>
                 {
                     var dlg = f as frmNewObject;
@@ -384,11 +400,7 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
-                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 1");
+                var main = OpenAt(t => t is PCD3Object o && o.GetAddr() == "AI 1");
                 Answer(() => Call(main, "mi_Mask_New_Click", null, EventArgs.Empty), f =>
                 {
                     var dlg = f as frmSaveTemplate;
@@ -473,17 +485,11 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
+                var main = OpenAt(t => t is PCD3Object o && o.GetAddr() == "AI 2", "Present Value");
                 var tree = Field<TreeView>(main, "tv_Device");
                 var list = Field<ListView>(main, "lv_Properties");
-                Assert.NotEqual(IntPtr.Zero, list.Handle);
                 var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
                 var ai2 = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AI 2");
-                tree.SelectedNode = server.Nodes.Cast<TreeNode>().Single(n => n.Tag == ai2);
-                main.UpdateProps();
-                foreach (ListViewItem item in list.Items)
-                    item.Selected = item.Text == "Present Value";
                 // the toolbar button deletes in the pane that has the focus (a window message sets it)
                 Action<Control, int> focus = (c, msg) => Call(c, "WndProc", Message.Create(c.Handle, msg, IntPtr.Zero, IntPtr.Zero));
                 Action delete = () => Call(main, "tb_Main_ButtonClick", null, new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, "tb_DelElem")));
@@ -593,11 +599,7 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
-                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "BO 1");
+                var main = OpenAt(t => t is PCD3Object o && o.GetAddr() == "BO 1");
                 Answer(() => Call(main, "mi_DevObj_Prop_Click", null, EventArgs.Empty), f =>
                 {
                     var dlg = f as frmEditObject;
@@ -615,16 +617,7 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
-                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "AI 2");
-                var list = Field<ListView>(main, "lv_Properties");
-                Assert.NotEqual(IntPtr.Zero, list.Handle);
-                main.UpdateProps();
-                foreach (ListViewItem item in list.Items)
-                    item.Selected = item.Text == "Present Value";
+                var main = OpenAt(t => t is PCD3Object o && o.GetAddr() == "AI 2", "Present Value");
                 var seen = Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
                 {
                     if (!(f is frmEditProperty))
@@ -664,15 +657,7 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                var list = Field<ListView>(main, "lv_Properties");
-                Assert.NotEqual(IntPtr.Zero, list.Handle);
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => !((PCD3Device)n.Tag).IsServer());
-                main.UpdateProps();
-                foreach (ListViewItem item in list.Items)
-                    item.Selected = item.Text == "Description";
+                var main = OpenAt(t => t is PCD3Device d && !d.IsServer(), "Description");
                 Answer(() => Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty), f =>
                 {
                     if (!(f is EditSimpleText))
@@ -773,16 +758,9 @@ namespace Tests
         {
             Ui(() =>
             {
-                string prj = CopyExample();
-                var main = Open(prj);
-                var tree = Field<TreeView>(main, "tv_Device");
-                var list = Field<ListView>(main, "lv_Properties");
-                Assert.NotEqual(IntPtr.Zero, list.Handle);
-                var server = tree.Nodes.Cast<TreeNode>().Single(n => ((PCD3Device)n.Tag).IsServer());
-                tree.SelectedNode = server.Nodes.Cast<TreeNode>().First(n => ((PCD3Object)n.Tag).GetAddr() == "SC-A 1");
-                main.UpdateProps();
-                foreach (ListViewItem item in list.Items)
-                    item.Selected = item.Text == "Weekly Schedule";
+                var main = OpenAt(t => t is PCD3Object o && o.GetAddr() == "SC-A 1", "Weekly Schedule");
+                var sc = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "SC-A 1");
+                sc.GetProperty("weekly-schedule").oValue = "(((08:00:00.00,21.5)),(),(),(),(),(),())";
                 var seen = new List<string>();
                 bool editorDone = false;
                 var timer = new Timer { Interval = 100 };
@@ -800,14 +778,20 @@ namespace Tests
                     else
                     {
                         editorDone = true;
-                        f.BeginInvoke((Action)(() => Press(f, "OK")));
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            // Ctrl+X cuts Monday's entries
+                            var week = AllControls(f).OfType<ListView>().Single();
+                            week.Items[0].Selected = true;
+                            Call(week, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.X));
+                            Press(f, "OK");
+                        }));
                     }
                 };
                 timer.Start();
                 Call(main, "lv_Properties_DoubleClick", null, EventArgs.Empty);
                 timer.Dispose();
                 Assert.Equal(3, seen.Count);
-                var sc = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "SC-A 1");
                 Assert.Equal("((),(),(),(),(),(),())", Value(sc, "weekly-schedule"));
             });
         }

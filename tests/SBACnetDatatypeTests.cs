@@ -29,8 +29,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Edits the value; returns what comes back (null when Edit returns false). The texts of
-        /// the message boxes shown go to messages.
+        /// Edits the value; returns the value read back afterwards (null when Edit's answer is not
+        /// that of the button pressed: true for OK, false for Cancel). The texts of the message
+        /// boxes shown go to messages.
         /// </summary>
         private static string Edit(DataType type, string value, List<string> messages = null, Action<DatatypeBaseForm> act = null, bool ok = true)
         {
@@ -65,7 +66,7 @@ namespace Tests
                     timer.Start();
                     DatatypeInterface di = new DatatypeInterface("");
                     di.SetPropertyValue(value);
-                    if (di.Edit(type, null, false, Choice, ""))
+                    if (di.Edit(type, null, false, Choice, "") == ok)
                         result = di.GetPropertyValue();
                     timer.Dispose();
                     // disposed here, not by the finalizer (Mono lays out the owner from there)
@@ -85,18 +86,29 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(DataType.BACnetDateTime, "((?,05-03-2024),(12:05:30.00))")]
-        [InlineData(DataType.BACnetWeeklyScheduleBinary, "(((08:00:00.00,1),(17:00:00.00,0)),(),(),(),(),(),((09:30:00.00,1)))")]
-        [InlineData(DataType.BACnetDevObjReference, "((analog-input,1),(device,5))")]
-        [InlineData(DataType.BACnetPriorityArrayAnalog, "(NULL,NULL,NULL,NULL,NULL,NULL,NULL,(5),NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL)")]
-        [InlineData(DataType.BACnetStatusFlags, "(1,0,0,1)")]
-        [InlineData(DataType.BACnetDestinationList, "(((1,1,1,1,1,0,0),(08:00:00.00),(17:00:00.00),([0] (device,5)),1,T,(1,1,1)))")]
-        [InlineData(DataType.BACnetCOVSubscriptionList, "(((([0] (device,5)),1),((analog-input,1),present-value),T,300,0.5),((([0] (device,6)),2),((analog-input,2),present-value),F,0))")]
-        [InlineData(DataType.BACnetCharStringArray, "(\"a\",\"b\")")]
-        [InlineData(DataType.TrendlogBuffer, "SL0FLASH:/logs")]
-        public void EditorGivesBackItsValueOnOk(DataType type, string value)
+        [InlineData(DataType.BACnetDateTime, "((Tue,05-03-2024),(12:05:30.00))", "((2,05-03-2024),(12:05:30.00))")]
+        [InlineData(DataType.BACnetWeeklyScheduleBinary, "(((08:00:00.00,1),(17:00:00.00,0)),(),((09:30:00.00,1)))", "(((08:00:00.00,1),(17:00:00.00,0)),(),((09:30:00.00,1)),(),(),(),())")]
+        [InlineData(DataType.BACnetDevObjReference, "(analog-input,1),(device,5)", "((analog-input,1),(device,5))")]
+        [InlineData(DataType.BACnetPriorityArrayAnalog, "(NULL,NULL,NULL,NULL,NULL,NULL,NULL,5,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL)", "(NULL,NULL,NULL,NULL,NULL,NULL,NULL,(5),NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL)")]
+        [InlineData(DataType.BACnetStatusFlags, "(T,F,f,t)", "(1,0,0,1)")]
+        [InlineData(DataType.BACnetCharStringArray, "(\"a\", b)", "(\"a\",\"b\")")]
+        [InlineData(DataType.TrendlogBuffer, "sl0flash:\\logs", "SL0FLASH:/logs")]
+        [InlineData(DataType.BACnetNullableSchedValue, "[4]21.5", "[4] 21.5")]
+        public void EditorGivesBackItsValueOnOk(DataType type, string value, string expected)
         {
-            Assert.Equal(value, Edit(type, value));
+            Assert.Equal(expected, Edit(type, value));
+        }
+
+        [Theory]
+        [InlineData(DataType.BACnetDestinationList, "(((1,1,1,1,1,0,0),(08:00:00.00),(17:00:00.00),([0] (device,5)),1,T,(1,1,1)),((0,0,0,0,0,1,1),(00:00:00.00),(23:59:59.99),([0] (device,6)),2,F,(1,0,0)))", "(((0,0,0,0,0,1,1),(00:00:00.00),(23:59:59.99),([0] (device,6)),2,F,(1,0,0)))")]
+        [InlineData(DataType.BACnetCOVSubscriptionList, "(((([0] (device,5)),1),((analog-input,1),present-value),T,300,0.5),((([0] (device,6)),2),((analog-input,2),present-value),F,0))", "(((([0] (device,6)),2),((analog-input,2),present-value),F,0))")]
+        public void ListEditorDeletesTheSelectedElement(DataType type, string value, string expected)
+        {
+            Assert.Equal(expected, Edit(type, value, act: dlg =>
+            {
+                dlg.Controls.OfType<ListView>().Single().Items[0].Selected = true;
+                dlg.Controls.OfType<Button>().Single(b => b.Name == "bu_Del").PerformClick();
+            }));
         }
 
         /// <summary>
@@ -129,7 +141,7 @@ namespace Tests
         [Fact]
         public void CancelLeavesTheValueUnchanged()
         {
-            Assert.Null(Edit(DataType.BACnetStatusFlags, "(1,0,0,1)", ok: false));
+            Assert.Equal("(1,0,0,1)", Edit(DataType.BACnetStatusFlags, "(1,0,0,1)", act: dlg => dlg.Controls.OfType<CheckBox>().First().Checked = false, ok: false));
         }
 
         [Fact]

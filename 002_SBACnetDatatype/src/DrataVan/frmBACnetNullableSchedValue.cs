@@ -50,7 +50,7 @@ namespace SBACnet_Datatype
 			// "12".
 			if( p2 > 0 && (p1 < 0 || (p2 < p1)))
 			{
-				sType = sProperty.Substring( 0, p2-1).TrimStart( new char[] { '[' }).Trim();
+				sType = sProperty.Substring( 0, p2).TrimStart( new char[] { '[' }).Trim();
 				s = sProperty.Substring( p2+1).Trim();
 
 			}
