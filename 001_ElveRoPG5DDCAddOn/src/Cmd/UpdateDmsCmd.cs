@@ -3,6 +3,7 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Text.RegularExpressions;
     using Bacnet;
     using Bacnet.Types;
     using Cmd.Params;
@@ -65,6 +66,14 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
 
             var bacnetReplaceMap = BacnetObjsToReplace();
 
+            var escapedKeys = new List<string>();
+            foreach (var key in bacnetReplaceMap.Keys)
+            {
+                escapedKeys.Add(Regex.Escape(key));
+            }
+
+            var bacnetPattern = string.Join("|", escapedKeys.ToArray());
+
             var dms = new List<string>();
             
             // Read and written with the system ANSI code page, so the template's encoding is kept
@@ -93,11 +102,11 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
                                         .Replace("//Replace-BMO//", this.bmo)
                                         .Replace("//Replace-BMO-Name//", this.bmoName);
 
-                // Every line gets all id replacements; replacement order follows the dictionary's
-                // enumeration order.
-                foreach (var bacnetReplacePair in bacnetReplaceMap)
+                // Every line gets all id replacements in a single pass, so replaced text is not
+                // replaced again.
+                if (bacnetReplaceMap.Count > 0)
                 {
-                    normalised = normalised.Replace(bacnetReplacePair.Key, bacnetReplacePair.Value);
+                    normalised = Regex.Replace(normalised, bacnetPattern, m => bacnetReplaceMap[m.Value]);
                 }
 
                 dms.Add(normalised);
