@@ -486,7 +486,7 @@ namespace SBACnet_Datatype
             nudValInt.Show();
             tbValue.Hide();
             cbbValue.Hide();
-            nudValInt.Minimum = 1;
+            nudValInt.Minimum = 0;
             nudValInt.Maximum = System.Convert.ToDecimal(uint.MaxValue);
             nudValInt.DecimalPlaces = 0;
             activeControl = nudValInt;
@@ -625,7 +625,7 @@ namespace SBACnet_Datatype
                         {
                             // A tag of 0 marks a null value. When the property has a concrete
                             // type, the combo shows that type rather than Null.
-                            if (iType == 0 && prop.vType != bacnet.ValueType.Null)
+                            if (iType == 0 && prop != null && prop.vType != bacnet.ValueType.Null)
                                 cbbType.SelectedIndex = (int)prop.vType;
                             else
                                 cbbType.SelectedIndex = iType;
@@ -634,9 +634,10 @@ namespace SBACnet_Datatype
                 }
                 else
                 {
-                    // With no "[n]" tag, the type comes from the selected property. prop is
-                    // dereferenced here before the null check further down.
-                    cbbType.SelectedIndex = (int)prop.vType;
+                    // With no "[n]" tag, the type comes from the selected property, if there is
+                    // one.
+                    if (prop != null)
+                        cbbType.SelectedIndex = (int)prop.vType;
                 }
 
                 // iScanId now points at the priority field, and each later field follows in fixed
@@ -674,8 +675,8 @@ namespace SBACnet_Datatype
                                 nudValInt.Value = Convert.ToDecimal(uValue); 
                             else
                             {
-                                // The unsigned control's minimum is 1 (set by SetValueUnsigned),
-                                // so it falls back to the minimum rather than to 0.
+                                // The unsigned control falls back to its minimum, as set by
+                                // SetValueUnsigned.
                                 nudValInt.Value = nudValInt.Minimum;
                                 cbToNull.Checked = true;
                             }
@@ -807,7 +808,11 @@ namespace SBACnet_Datatype
             }
             else
             {
-                if (cbbType.SelectedItem.ToString() == bacnet.ValueType.Real.ToString() ||
+                if (cbbType.SelectedItem == null)
+                {
+                    sProperty += tbValue.Text.Trim();
+                }
+                else if (cbbType.SelectedItem.ToString() == bacnet.ValueType.Real.ToString() ||
                     cbbType.SelectedItem.ToString() == bacnet.ValueType.Double.ToString() ||
                     cbbType.SelectedItem.ToString() == bacnet.ValueType.Signed.ToString() ||
                     cbbType.SelectedItem.ToString() == bacnet.ValueType.Unsigned.ToString())
