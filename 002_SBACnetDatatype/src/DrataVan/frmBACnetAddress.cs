@@ -36,9 +36,9 @@ namespace SBACnet_Datatype
                 return true;
             }
 
-            // Only a pair is accepted, and only its second entry is read. It is split on ';' into
-            // the network number and the MAC string. Any other shape leaves both controls at their
-            // designer defaults.
+            // Only a pair is accepted. Its second entry is split on ';' into the network number and
+            // the MAC string; without a ';' the first entry is the network number and the second
+            // the MAC string. Any other shape leaves both controls at their designer defaults.
             string[] sEntryList = ScanSequence(sProperty);
             if (sEntryList != null && sEntryList.Length == 2)
             {
@@ -53,6 +53,13 @@ namespace SBACnet_Datatype
                     nudRecAddress.Value = IsNumeric(sTempList[0]) ? int.Parse(sTempList[0]) : 0;
 
                     ctrlMAC.PropertyString = sTempList[1];
+                }
+                else if (sTempList.Length == 1)
+                {
+                    string sNetNo = DeleteUnusedBrackets(sEntryList[0]);
+                    nudRecAddress.Value = IsNumeric(sNetNo) ? int.Parse(sNetNo) : 0;
+
+                    ctrlMAC.PropertyString = sTempList[0];
                 }
             }
             
