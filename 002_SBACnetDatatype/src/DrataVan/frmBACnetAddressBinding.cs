@@ -55,7 +55,7 @@ namespace SBACnet_Datatype
             // device instance:
             strs = ScanSequence(sProperty);
             // Only a two-part sequence is read. The second element of the first part is the device
-            // instance. The second part is split on ';' into network number and MAC string. A
+            // instance. The second part is split at the first ',' or ';' into network number and MAC string. A
             // non-numeric number becomes 0.
             if (strs != null && strs.Length == 2)
             {
@@ -66,7 +66,7 @@ namespace SBACnet_Datatype
                     nudDevInst.Value = IsNumeric(strs1[1]) ? Int32.Parse(strs1[1]) : 0;
                 }
                 str = DeleteUnusedBrackets(strs[1]);
-                strs1 = str.Split(';');
+                strs1 = str.Split(new char[] { ',', ';' }, 2);
                 if (strs1 != null && strs1.Length == 2)
                 {
                     nudRecAddress.Value = IsNumeric(strs1[0]) ? Int32.Parse(strs1[0]) : 0;
