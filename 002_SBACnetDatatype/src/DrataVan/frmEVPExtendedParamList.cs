@@ -73,9 +73,8 @@ namespace SBACnet_Datatype
 			nudFloatValue = new ExtNumericUpDown();
 			nudFloatValue.DecimalPlaces = 4;
 			nudFloatValue.Maximum = new decimal(new int[] {4194302, 0, 0, 0});
-			// A zero lo word with the top flags word set to int.MinValue gives a negative zero
-			// bound, so the real editor's minimum is effectively 0.
-			nudFloatValue.Minimum = new decimal(new int[] {0, 0, 0, System.Int32.MinValue});
+			// The real editor's range is symmetric, so negative values can be shown.
+			nudFloatValue.Minimum = new decimal(new int[] {4194302, 0, 0, System.Int32.MinValue});
 			nudFloatValue.TextChanged += new System.EventHandler(nudValueChanged);
 			tbTextValue = new TextBox();
 			tbTextValue.TextChanged += new System.EventHandler(tbTextChanged);
@@ -455,13 +454,19 @@ namespace SBACnet_Datatype
 									nudFloatValue.Value = 0;
 									log.Error("dataGrid_MouseUp", fex);
 								}
+								catch (ArgumentOutOfRangeException aex)
+								{
+									nudFloatValue.Value = 0;
+									log.Error("dataGrid_MouseUp", aex);
+								}
 								dataValue.TextBox.Controls.Add(nudFloatValue);
 								break;
 							case 2: // unsigned
 							case 9: // enumerated
 								// Non-numeric text falls back to 0 instead of throwing in
 								// int.Parse.
-								nudUnsValue.Value = (IsNumeric(sVal) ? int.Parse(sVal) : 0);
+								int nU;
+								nudUnsValue.Value = (IsNumeric(sVal) && int.TryParse(sVal, out nU) && nU >= 0 ? nU : 0);
 								dataValue.TextBox.Controls.Add(nudUnsValue);
 								break;
 							case 1: // boolean
