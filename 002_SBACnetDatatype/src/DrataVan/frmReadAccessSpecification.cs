@@ -590,10 +590,9 @@ namespace SBACnet_Datatype
                         switch (result)
                         {
                             case DialogResult.Yes:
-                                // objOld is not updated here, so a later change away from this
-                                // object compares against the earlier object; the list is empty by
-                                // then, so no question is asked.
+                                // The list is emptied and this object becomes the accepted one.
                                 dsData.Tables["myDT"].Rows.Clear();
+                                objOld = op;
                                 break;
                             case DialogResult.No:
                                 objOld = op;
