@@ -117,7 +117,7 @@ namespace SBACnet_Datatype
 
             // Items must be added before Scan runs, because Scan selects entries by text.
             cbPath.Items.AddRange(cbPathChoice);
-            cbPath.Text = cbPathChoice[7];
+            cbPath.Text = cbPathChoice[cbPathChoice.Length - 1];
 
             try
             {
