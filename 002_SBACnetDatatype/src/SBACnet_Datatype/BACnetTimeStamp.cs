@@ -215,9 +215,10 @@ namespace SBACnet_Datatype
           return true;
       }
 
-      // Outer brackets are stripped only when "(" comes before the first "[". For example, "([1]
+      // Outer brackets are stripped when "(" comes before the first "[" or there is no "[". For example, "([1]
       // 5)" becomes "[1] 5" before the tag is read.
-      if (sProperty.IndexOf("(", 0) < sProperty.IndexOf("[", 0))
+      if (sProperty.IndexOf("(", 0) < sProperty.IndexOf("[", 0) ||
+          (sProperty.IndexOf("[", 0) < 0 && sProperty.IndexOf("(", 0) >= 0))
         sProperty = DeleteUnusedBrackets(sProperty);
 
       // nothing selected
