@@ -458,7 +458,7 @@ using System;
 
              result[25] = new ObjectsProperty[]
              {
-                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(24),
+                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(25),
                  Prop(28, ValueType.CharString), Prop(111, ValueType.BitString), EventState(), Reliability(),
                  Prop(133, ValueType.Boolean), Prop(142, ValueType.Null), Prop(143, ValueType.Null),
                  Prop(144, ValueType.Boolean), Prop(126, ValueType.Unsigned), Prop(131, ValueType.Null),
@@ -473,7 +473,7 @@ using System;
 
              result[27] = new ObjectsProperty[]
              {
-                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(24),
+                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(27),
                  Prop(28, ValueType.CharString), Prop(111, ValueType.BitString), EventState(), Reliability(),
                  Prop(133, ValueType.Boolean), Prop(142, ValueType.Null), Prop(143, ValueType.Null),
                  Prop(132, ValueType.Null), Prop(197, ValueType.Unsigned), Prop(134, ValueType.Unsigned),
@@ -490,7 +490,7 @@ using System;
 
              result[29] = new ObjectsProperty[]
              {
-                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(24),
+                 Prop(75, ValueType.ObjectIdentifier), Prop(77, ValueType.CharString), ObjectType(29),
                  Prop(28, ValueType.CharString), Prop(208, ValueType.Unsigned), Prop(207, ValueType.CharString),
                  Prop(211, ValueType.Null), Prop(210, ValueType.Null), Prop(167, ValueType.Unsigned)
              };
