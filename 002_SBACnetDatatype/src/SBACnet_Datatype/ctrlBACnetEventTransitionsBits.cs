@@ -121,9 +121,9 @@ namespace SBACnet_Datatype
     /// <returns></returns>
     protected override bool ScanPropertyString()
     {
-      // A missing value, "---", or a control not yet on a form counts as empty. The check boxes
+      // A missing value or "---" counts as empty. The check boxes
       // keep their state and the string becomes "".
-      if (string.IsNullOrEmpty(sPropertyString) || sPropertyString == "---" || this.ParentForm == null)
+      if (string.IsNullOrEmpty(sPropertyString) || sPropertyString == "---")
       {
         sPropertyString = "";
         return true;
