@@ -315,7 +315,7 @@ namespace SBACnet_Datatype
 
             // eval (type, inst)
             string[] valObj = ScanSequence(DeleteUnusedBrackets(values[0]));
-            if (valObj.Length != 2)
+            if (valObj == null || valObj.Length != 2)
             {
                 MessageBox.Show(ParentForm, DtStrings.ERR_PARSE_OBJPROPREF,
                     DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -338,9 +338,17 @@ namespace SBACnet_Datatype
             cbbObject.SelectedItem = found;
             alreadyLoaded = found;
 
-            // A non-numeric instance becomes 0. A value above 4194303 is outside nudInstance's
-            // Maximum.
-            this.nudInstance.Value = (decimal) (IsNumeric(valObj[1]) ? int.Parse(valObj[1]) : 0);
+            // A non-numeric instance becomes 0. A value outside nudInstance's range is reported as
+            // a parse error.
+            int inst = 0;
+            if (IsNumeric(valObj[1]) &&
+                (!int.TryParse(valObj[1], out inst) || inst < nudInstance.Minimum || inst > nudInstance.Maximum))
+            {
+                MessageBox.Show(ParentForm, DtStrings.ERR_PARSE_OBJPROPREF,
+                    DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            this.nudInstance.Value = (decimal) inst;
 
             // eval property
             if (IsNumeric(values[1]))
@@ -396,7 +404,15 @@ namespace SBACnet_Datatype
             {
                 if (IsNumeric(values[2]))
                 {
-                    this.nudArrayIdx.Value = int.Parse(values[2]);
+                    int idx;
+                    if (!int.TryParse(values[2], out idx) ||
+                        idx < nudArrayIdx.Minimum || idx > nudArrayIdx.Maximum)
+                    {
+                        MessageBox.Show(ParentForm, DtStrings.ERR_PARSE_OBJPROPREF,
+                            DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
+                    }
+                    this.nudArrayIdx.Value = idx;
                 }
             }
             return true;
