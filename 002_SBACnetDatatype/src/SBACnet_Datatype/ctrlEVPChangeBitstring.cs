@@ -389,7 +389,7 @@ namespace SBACnet_Datatype
 			string[] boolValues = ScanSequence(DeleteUnusedBrackets(check));
 			// Tokens past nBitCount are ignored. Missing ones are filled with 1 in the mask and 0
 			// in data rows. With 4 bits, "(1,0)" gives mask 1,0,1,1 or data 1,0,0,0.
-			int maxCount = (int)nBitCount;
+			int maxCount = boolValues == null ? 0 : (int)nBitCount;
 			if(boolValues != null && boolValues.Length <= nBitCount)
 			{
 				maxCount = boolValues.Length;
