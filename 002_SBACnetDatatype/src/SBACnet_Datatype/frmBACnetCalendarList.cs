@@ -119,6 +119,11 @@ namespace SBACnet_Datatype
                         {
                             // Each entry is expected as "[n](...)". The tag before the first "("
                             // picks the kind, and the rest is the value shown in the Entry column.
+                            if (sProperty2.IndexOf("(") < 0)
+                            {
+                                stringList = null;
+                                break;
+                            }
                             string type = sProperty2.Substring(0, sProperty2.IndexOf("("));
                             string subtype = form.DeleteUnusedBrackets(sProperty2.Substring(sProperty2.IndexOf("(")));
                             type = type.Trim();
