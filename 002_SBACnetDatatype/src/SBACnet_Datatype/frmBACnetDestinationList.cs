@@ -285,6 +285,7 @@ namespace SBACnet_Datatype
             catch (Exception ex)
             {
                 log.Error("frmBACnetDestinationList_Load", ex);
+                bu_OK.Enabled = false;
             }
         }
 
@@ -334,9 +335,9 @@ namespace SBACnet_Datatype
                 if (str != null && string.Compare(str, "") != 0)
                 {
                     string[] sequence = ScanSequence(str);
-                    // The check only rules out fewer than two fields, yet six subitems are written
+                    // A result without exactly seven fields is ignored, as six subitems are written
                     // below; the row must already have seven columns.
-                    if (sequence == null || sequence.Length < 2)
+                    if (sequence == null || sequence.Length != 7)
                         return;
 
                     ListViewItem item = lv_List.SelectedItems[0];
