@@ -189,7 +189,7 @@ namespace SBACnet_Datatype {
 					}
 					else {
 
-						if (IsNumeric(sDevice[1])) nudDevInst.Value = int.Parse(sDevice[1]);
+						if (IsNumeric(sDevice[1])) SetDeviceInstance(sDevice[1]);
 					}
 				}
 				else {
@@ -205,7 +205,7 @@ namespace SBACnet_Datatype {
 						}
 						else {
 
-							if (IsNumeric(sDevice[1])) nudDevInst.Value = int.Parse(sDevice[1]);
+							if (IsNumeric(sDevice[1])) SetDeviceInstance(sDevice[1]);
 						}
 					}
 				}
@@ -213,6 +213,16 @@ namespace SBACnet_Datatype {
 		
 			ctrlObjPropReference.PropertyString = sPassProp;
 			return true;
+		}
+
+		/// <summary>
+		/// Shows a stored device instance, widening the box's maximum when the instance lies above it.
+		/// </summary>
+		private void SetDeviceInstance(string sInst) {
+
+			int iInst = int.Parse(sInst);
+			if (iInst > nudDevInst.Maximum) nudDevInst.Maximum = iInst;
+			nudDevInst.Value = iInst;
 		}
 
 		/// <summary>
