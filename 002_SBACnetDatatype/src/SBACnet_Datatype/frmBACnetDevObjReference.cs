@@ -209,7 +209,13 @@ namespace SBACnet_Datatype {
 							if (parser2.Length != 2)
 								MessageBox.Show(this, Strings.DtStrings.ERR_PARSE_DEVICE_ENTRY, Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							else {
-								if (IsNumeric(parser2[1])) nudDevInst.Value = int.Parse(parser2[1]);
+								if (IsNumeric(parser2[1])) {
+									int devInst;
+									if (int.TryParse(parser2[1], out devInst) && devInst >= nudDevInst.Minimum && devInst <= nudDevInst.Maximum)
+										nudDevInst.Value = devInst;
+									else
+										MessageBox.Show(this, Strings.DtStrings.ERR_PARSE_DEVICE_ENTRY, Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
+								}
 							}
 						}
 					}
