@@ -1556,9 +1556,12 @@ namespace SBACnet_Datatype {
 
       // Output shape is "([type] (params))". For example, buffer ready with threshold 5 and
       // previous count 0 gives "([10] (5,0))".
+      ObjectPropertyType eventType = cbbEventType.SelectedItem as ObjectPropertyType;
+      if (eventType == null)
+        return false;
+
       sProperty = "(";
 
-      ObjectPropertyType eventType = (ObjectPropertyType)cbbEventType.SelectedItem;
       sProperty += "[" + Convert.ToString(eventType.type) + "] ";
 
       sProperty += "(";
