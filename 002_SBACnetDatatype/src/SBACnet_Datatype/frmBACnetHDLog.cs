@@ -340,7 +340,12 @@ namespace SBACnet_Datatype
 
         private void bu_OK_Click(object sender, EventArgs e)
         {
-            BuildPropertyString();
+            if (!BuildPropertyString())
+            {
+                // Keep the dialog open so the entries can be corrected.
+                DialogResult = DialogResult.None;
+                return;
+            }
             // The designer gives bu_OK a Cancel result, and this runs after it, so OK is set here.
             DialogResult = DialogResult.OK;
         }
@@ -352,7 +357,18 @@ namespace SBACnet_Datatype
             if (m.Success)
             {
                 // A component above 255 makes FromArgb throw.
-                colorDialog1.Color = Color.FromArgb(Int32.Parse(m.Groups[1].Value), Int32.Parse(m.Groups[2].Value), Int32.Parse(m.Groups[3].Value));
+                try
+                {
+                    colorDialog1.Color = Color.FromArgb(Int32.Parse(m.Groups[1].Value), Int32.Parse(m.Groups[2].Value), Int32.Parse(m.Groups[3].Value));
+                }
+                catch (ArgumentException ex)
+                {
+                    log.Error("button1_Click", ex);
+                }
+                catch (OverflowException ex)
+                {
+                    log.Error("button1_Click", ex);
+                }
             }
             if (colorDialog1.ShowDialog() == DialogResult.OK)
             {
