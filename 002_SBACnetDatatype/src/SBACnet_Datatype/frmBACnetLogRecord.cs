@@ -280,7 +280,7 @@ namespace SBACnet_Datatype
             0,
             0});
       this.nudFloatValue.Minimum = new decimal(new int[] {
-            1,
+            4194302,
             0,
             0,
             -2147483648});
@@ -499,10 +499,15 @@ namespace SBACnet_Datatype
                 {
                   // The text always uses '.', which is swapped for the local separator before the
                   // culture-dependent conversion; "21.5" becomes "21,5" where the separator is a
-                  // comma. Only a FormatException is handled here.
+                  // comma. A FormatException or a value outside the control's range is handled here.
                   nudFloatValue.Value = Convert.ToDecimal(ppval.Replace(".", decimalSep));
                 }
                 catch (FormatException ex)
+                {
+                  nudFloatValue.Value = 0;
+                  log.Error("ScanPropertyString", ex);
+                }
+                catch (ArgumentOutOfRangeException ex)
                 {
                   nudFloatValue.Value = 0;
                   log.Error("ScanPropertyString", ex);
