@@ -181,9 +181,11 @@ namespace SBACnet_Datatype
 
             foreach (string sObjPair in sObjPairs)
             {
-                // Trim removes every leading and trailing bracket, so "((A)" becomes "A" and
-                // "(B))" becomes "B". SplitToListItem then wraps each one in a single pair again.
-                string sSinglePair = sObjPair.Trim(new char[] { '(', ')' }); 
+                // Every leading bracket and only the unbalanced trailing brackets are removed, so
+                // "((A)" becomes "A" and "(B))" becomes "B". SplitToListItem then wraps each one in a single pair again.
+                string sSinglePair = sObjPair.TrimStart('(');
+                int iExcess = sSinglePair.Count(c => c == ')') - sSinglePair.Count(c => c == '(');
+                while (iExcess-- > 0 && sSinglePair.EndsWith(")")) sSinglePair = sSinglePair.Substring(0, sSinglePair.Length - 1);
                 SplitToListItem(sSinglePair);
             }
 
