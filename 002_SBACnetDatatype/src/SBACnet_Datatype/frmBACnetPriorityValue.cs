@@ -322,7 +322,7 @@ namespace SBACnet_Datatype
 				    // The radio button is checked before the value is assigned, so its
 				    // CheckedChanged handler has already enabled nudReal.
 				    rbReal.Checked = true;
-				    nudReal.Value = decimal.Parse(this.sProperty);
+				    nudReal.Value = decimal.Parse(this.sProperty, System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else if (nType == (UInt32)BacnetType.PROP_TYPE_BINARY)
 				{
