@@ -44,7 +44,7 @@ namespace SBACnet_Datatype
 
 
 				string strMacNetAddr = DeleteUnusedBrackets(strArray[2]); //MAC-Net-Address
-				string[] strMNAddr = strMacNetAddr.Split(';');
+				string[] strMNAddr = strMacNetAddr.Split(',', ';');
 				if (strMNAddr != null && strMNAddr.Length == 2) {
 
 					nudRecAddress.Value = IsNumeric(strMNAddr[0]) ? int.Parse(strMNAddr[0]) : 0;
