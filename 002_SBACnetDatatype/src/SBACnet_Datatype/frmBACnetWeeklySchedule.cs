@@ -576,6 +576,9 @@ namespace SBACnet_Datatype {
 								retval = null;
 								break;
 							}
+						} else {
+							retval = null;
+							break;
 						}
 					}
 				} else { // current selection only
