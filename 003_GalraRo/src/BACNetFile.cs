@@ -1219,7 +1219,7 @@ namespace GalraRo
 			else
 			{
 				char[] c = "#".ToCharArray();
-				string[] sSplit = sLine.Split(c, 2);
+				string[] sSplit = { sLine.Substring(0, FindCommentStart(sLine, c[0])) };
 	
 				//if only a comment found .. exit
 				if (sSplit.Length <= 0)
@@ -1228,6 +1228,29 @@ namespace GalraRo
 				return sSplit[0].Trim();
 			}
 		}	
+
+
+		/// <summary>Position of the first comment char outside quotes, or the line length if none.</summary>
+		private static int FindCommentStart(string sLine, char cComment)
+		{
+			char q = '\0';
+			for (int i = 0; i < sLine.Length; i++)
+			{
+				char ch = sLine[i];
+				if (q == '\0')
+				{
+					if (ch == '"' || ch == '\'') q = ch;
+					else if (ch == cComment) return i;
+				}
+				else if (ch == q) q = '\0';
+			}
+			if (q != '\0')
+			{
+				int first = sLine.IndexOf(cComment);
+				if (first >= 0) return first;
+			}
+			return sLine.Length;
+		}
 
 
 		/// <summary>Cut the string to address and port if it is possible.</summary>
