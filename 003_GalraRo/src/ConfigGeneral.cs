@@ -42,7 +42,7 @@ namespace GalraRo
         {
             // Any value other than "hex", compared case-insensitively, counts as decimal,
             // including a missing entry.
-            get { return !(string.Compare(_ini["MainConfig"]["Ports"], "hex", StringComparison.OrdinalIgnoreCase) == 0); }
+            get { return string.Compare(_ini["MainConfig"]["Ports"], "hex", StringComparison.OrdinalIgnoreCase) == 0; }
             set 
             {
                 var mode = value ? "hex" : "dec";
