@@ -37,7 +37,7 @@ namespace GalraRo.FileHandler
 		{
 			string r = patternClean.Replace(propertyValue, string.Empty);
 			//remove first and last () if necessary
-			if(r.StartsWith("(") && r.EndsWith(")")) {
+			if(r.StartsWith("(((") && r.EndsWith(")")) {
 				r = r.Substring(1, r.Length-2);
 			}
 			string[] refs = splitter.Split(r);
@@ -156,6 +156,9 @@ namespace GalraRo.FileHandler
 			if(!uint.TryParse(sObjType, out type)) {
 				if(BACnetObjectMap.LongName2Id.ContainsKey(sObjType)) {
 					type = BACnetObjectMap.LongName2Id[sObjType];
+				} else {
+					log.ErrorFormat("{0} is not a valid object type", sObjType);
+					return null;
 				}
 			}
 			if(BACnetObjectMap.Id2ShortName.ContainsKey(type)) {
