@@ -116,6 +116,7 @@ namespace GalraRo
                                                 StringBuilder sb = new StringBuilder();
                                                 for (int i = 1; i < parts.Length; i++)
                                                 {
+                                                    if (i > 1) sb.Append('=');
                                                     sb.Append(parts[i]);
                                                 }
                                                 // e.g. "Port = 5 ; note" gives "5 ". The space
