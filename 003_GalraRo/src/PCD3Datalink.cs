@@ -78,9 +78,9 @@ namespace GalraRo
 		/// </summary>
 		public void SetConType(int nIndex)
 		{
-			// The index is ignored, so the connection type always becomes 3, which GetConType
-			// reports as index 2.
-			ptp.port.nConType = 3;
+			// Index 0 gives type 1 and index 1 gives type 2; anything else gives type 3, which
+			// GetConType reports as index 2.
+			ptp.port.nConType = (nIndex == 0 || nIndex == 1) ? nIndex + 1 : 3;
 		}
 
 		/// <summary>
