@@ -360,12 +360,13 @@ namespace GalraRo
 
         public void DelFlag(String Flag)
 		{
-            // Matches the name exactly, including case.
+            // Flag names are compared ignoring case.
             for (int i = 0; i < FlagList.Count; i++)
-				if (FlagList[i].ToString() == Flag)
+				if (String.Compare(FlagList[i].ToString(), Flag, StringComparison.OrdinalIgnoreCase) == 0)
 				{
 					FlagList.RemoveAt(i);
 					FlagValueList.RemoveAt(i);
+					i--;
 				}
 		}
         public void DelFlag(EnumFlag Flag)
