@@ -72,7 +72,7 @@ namespace GalraRo
                 if (!File.Exists(path))
                     throw new System.DllNotFoundException(string.Format("{0} not found!", dll));
 
-                System.Environment.CurrentDirectory = Path.GetDirectoryName(path);
+                System.Environment.CurrentDirectory = Path.GetDirectoryName(Path.GetFullPath(path));
 
                 retVal = GlobalAddMolecule(pszName);
             }
@@ -108,7 +108,7 @@ namespace GalraRo
                 if (!File.Exists(path))
                     throw new System.DllNotFoundException(string.Format("{0} not found!", dll));
 
-                System.Environment.CurrentDirectory = Path.GetDirectoryName(path);
+                System.Environment.CurrentDirectory = Path.GetDirectoryName(Path.GetFullPath(path));
 
                 retVal = GlobalGetMoleculeName(molecule, pszString, maxLen);
             }
@@ -141,7 +141,7 @@ namespace GalraRo
                 if (!File.Exists(path))
                     throw new System.DllNotFoundException(string.Format("{0} not found!", dll));
 
-                System.Environment.CurrentDirectory = Path.GetDirectoryName(path);
+                System.Environment.CurrentDirectory = Path.GetDirectoryName(Path.GetFullPath(path));
 
                 GlobalDeleteMolecule(molecule);
             }
