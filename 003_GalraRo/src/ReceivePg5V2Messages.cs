@@ -40,7 +40,7 @@ namespace GalraRo
 		internal static uint ShutdownMessage { get; private set; }
 		internal static string WindowName { get; private set; }
 
-		private StringBuilder sb = new StringBuilder(256);
+		private StringBuilder sb = new StringBuilder(1024);
 
 		/// <summary>
 		/// RegisterWindowMessage returns the same id for the same name in every process, which is
@@ -154,8 +154,9 @@ namespace GalraRo
 					Pg5Api.PgGlobalDeleteMolecule((ushort)(int)m.WParam);
 					log.DebugFormat("Receive Saia52.CommandLine {0}", sb);
 					//We need to allow the call to complate its execution or LaunchCommandLine will go wrong!!
+					string cmdLine = sb.ToString();
 					Main.m_context.Post(
-						dummy => Main.CommandLine_ReceivedMessage(sb.ToString()), null);
+						dummy => Main.CommandLine_ReceivedMessage(cmdLine), null);
 					// The sender uses PostMessage, so this return value is never read.
 					m.Result = (IntPtr)12336; // whatever return value...
 				}
