@@ -214,12 +214,19 @@ namespace GalraRo
               }
               foreach (PCD3Object o in pcd3Device.ObjList)
               {
+                int typeId;
+                ObjectPropertyType objType = int.TryParse (this.GetObjectId (o.sShortcut), out typeId) ? BACnetObjects.GetObject (typeId) : null;
+                if (objType == null)
+                {
+                  log.WarnFormat ("Export: unknown object type {0}", o.sShortcut);
+                  continue;
+                }
                 string objLine = "";
                 // A blank line separates each object block from the one before it.
                 sw.WriteLine (objLine);
                 string objId = Convert.ToString (o.nID);
                 string objName = o.sName;
-                string objShortcut = BACnetObjects.GetObject (int.Parse (this.GetObjectId (o.sShortcut))).name;
+                string objShortcut = objType.name;
                 objLine = "begin object:" + objShortcut + "(" + objId + ");" + objShortcut + "(" + objId + ");" + objName;
 
                 sw.WriteLine (objLine);
