@@ -232,7 +232,7 @@ namespace GalraRo
 							// Devices are merged only when MergeDatalink agrees. A false result
 							// from either step restores the old project.
 							bMerged = MergeDatalink(pcd3Conf.pcd3Datalink, orgDatalink);
-							if(bMerged) MergeDevices(pcd3Conf.DeviceList, orgDevList);
+							if(bMerged) bMerged = MergeDevices(pcd3Conf.DeviceList, orgDevList);
 						}
 						// If something went wrong, recover and clean up
 						catch(Exception ex)
@@ -843,7 +843,7 @@ namespace GalraRo
 						    	{
 						    		// Note: TAB as symbol in Uploaded file do not contain indices, but the setting will add more than two together
 						        	var match = tabMarcher.Match(newProp.oValue as string ?? string.Empty);
-                                    if (match.Success)
+                                    if (match.Success && orgStr.Contains(","))
                                     {
                                         var o = orgStr.Split(',');
 						        		var tmp = o.Select(x => x.Trim()).ToArray();
