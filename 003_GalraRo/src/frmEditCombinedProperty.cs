@@ -898,9 +898,18 @@ namespace GalraRo
 
         private void bu_OK_Click(object sender, System.EventArgs e)
         {
-            // OK writes the flags first and the value afterwards. If a reference box is empty, the
-            // method returns early, but the flags are already changed on the property objects and
-            // the dialog stays open.
+            // OK writes the flags first and the value afterwards. Empty address or symbol boxes are
+            // refused before anything is written.
+            if (rb_Addr.Checked)
+            {
+                if (tb_Addr.Text == "") { MessageBox.Show(this, PcdStrings.ED_PROP_CORR_ADDRESS, pcd3Prop_1.sName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
+                if (tb_Addr2.Text == "") { MessageBox.Show(this, PcdStrings.ED_PROP_CORR_ADDRESS, pcd3Prop_2.sName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
+            }
+            else if (rb_Symbol.Checked)
+            {
+                if (tb_Symbol.Text == "") { MessageBox.Show(this, PcdStrings.ED_PROP_CORR_SYMBOL, pcd3Prop_1.sName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
+                if (tb_Symbol2.Text == "") { MessageBox.Show(this, PcdStrings.ED_PROP_CORR_SYMBOL, pcd3Prop_2.sName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
+            }
             String sWertanzahl;
             if (cb_Persistent.Enabled)
             {
@@ -1006,8 +1015,7 @@ namespace GalraRo
             }
             else if (rb_Addr.Checked)
             {
-                // For property 1 the value is written before property 2 is checked. An empty
-                // second box therefore still leaves property 1 changed.
+                // Both address boxes were already checked at the start, so neither is empty here.
                 if (tb_Addr.Text == "") { MessageBox.Show(this, PcdStrings.ED_PROP_CORR_ADDRESS, pcd3Prop_1.sName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); return; }
                 pcd3Prop_1.oValue = pcd3Prop_1.ExpandString(tb_Addr.Text, EnumFormat.ADDRESS);
 
