@@ -391,19 +391,20 @@ namespace GalraRo
                 if(tb_Name.Text == "" && rb_Server.Checked)
                 {
                     MessageBox.Show(this, Strings.PcdStrings.ERR_ENTER_DEV_NAME, sError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
                 else
                 {
                     DialogResult = DialogResult.OK;
                 }
-                // These steps run even when the empty-name error was shown. They change
-                // _devSelf.sID and the standard before the dialog has been accepted.
-                if (_devSelf != null && !_devSelf.IsServer())
+                // These steps run only once the name check has passed and the dialog is accepted.
+                if (_devSelf == null ? !rb_Server.Checked : !_devSelf.IsServer())
                 {
                     DeviceName = rb_devNam.Checked ? tb_Name.Text : string.Empty;
                     // An empty sID marks a client bound by ID. frmNewDevice_Load reads it back to
                     // pick which reference radio starts checked.
-                    _devSelf.sID = rb_devNam.Checked ? tb_Name.Text : string.Empty;
+                    if (_devSelf != null)
+                        _devSelf.sID = rb_devNam.Checked ? tb_Name.Text : string.Empty;
                 }
                 else
                 {
@@ -411,7 +412,7 @@ namespace GalraRo
                 }
 
                 // This writes the selected standard into pcd3Config.Standard as a side effect, so
-                // it runs on every accepted or rejected attempt that passes the duplicate check.
+                // it runs only on an accepted attempt.
                 Check_standard_change();
             }
         }
@@ -475,7 +476,7 @@ namespace GalraRo
                 }
             }
 
-            cb_Mask.Enabled = false;
+            cb_Mask.Enabled = !bEditDev;
 
             // When editing, the preset list is left empty and disabled, so an existing device's
             // preset cannot be changed.
