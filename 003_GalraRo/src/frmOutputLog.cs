@@ -229,10 +229,10 @@ namespace GalraRo
                 // associated program.
                 string sFileName = m.Groups[0].Value;
                 // extension
-                string ext = System.IO.Path.GetExtension(sFileName.Trim('"'));
+                string ext = System.IO.Path.GetExtension(sFileName.Trim('"').TrimEnd('.', ' '));
                 // Extensions that would run a program or script are left unopened. The comparison
                 // ignores case.
-                if(!(new string[] {".exe",".com",".bat",".cmd" }.Contains(ext.ToLower())))
+                if(!(new string[] {".exe",".com",".bat",".cmd",".pif",".scr",".msi",".vbs",".vbe",".js",".jse",".wsf",".wsh",".hta" }.Contains(ext.ToLower())))
                 System.Diagnostics.Process.Start(sFileName);
             }
             catch (System.Exception)
