@@ -166,8 +166,8 @@ namespace GalraRo
 		/// <summary>
 		/// Checks whether a split compiler message belongs to the open project. It returns 2, the
 		/// index of the header token, on a match and -1 otherwise. For ",prj.bnt,[L5,0]:..." token
-		/// 1 is ",prj.bnt,[L5,0]". The project check therefore compares FileName against that whole
-		/// token, case-insensitively, using EndsWith.
+		/// 1 is ",prj.bnt,[L5,0]". The project check therefore compares FileName against the file
+		/// name field of that token, case-insensitively, using EndsWith.
 		/// </summary>
 		private int SetMessage_GetIdx(string[] sSplit, bool byErrMess)
 		{
@@ -191,6 +191,9 @@ namespace GalraRo
 				string sPrjName = "_";
 				if(!string.IsNullOrEmpty(sSplit[idx - 1]))
 					sPrjName = sSplit[idx - 1].Trim();
+				string[] sFields = sPrjName.Split(',');
+				if(sFields.Length > 1 && sFields[1].Trim() != "")
+					sPrjName = sFields[1].Trim();
 				if(!pcd3Config.FileName.Trim().ToLower().EndsWith(sPrjName.ToLower()))
 				{
 					idx = -1;
@@ -355,7 +358,7 @@ namespace GalraRo
 			{
 				_path = main.pcd3Config.sPrjFile;
 				if(String.IsNullOrEmpty(_path)) return;
-				var dir = Path.GetDirectoryName(_path);
+				var dir = Path.GetDirectoryName(Path.GetFullPath(_path));
 				if(String.IsNullOrEmpty(dir))return;
 				// The settings belong to the project folder, so each project keeps its own layout.
 				_path = Path.Combine(dir, "Bnt_Settings.ini");
@@ -538,6 +541,7 @@ namespace GalraRo
 			{
 				get
 				{
+					if(_ini == null) return new bool[0];
 					var s = _ini["DialogSettings"]["ExpandedNodes"];
 					if(String.IsNullOrEmpty(s)) return new bool[0];
 					List<bool> list = new List<bool>();
@@ -555,13 +559,13 @@ namespace GalraRo
 
 			public string SelectedNode
 			{
-				get { return _ini["DialogSettings"]["SelectedNode"] ?? ""; }
+				get { return _ini == null ? "" : (_ini["DialogSettings"]["SelectedNode"] ?? ""); }
 				set { _ini["DialogSettings"]["SelectedNode"] = value; }
 			}
 
 			public string SelectedEntry
 			{
-				get { return _ini["DialogSettings"]["SelectedEntry"] ?? ""; }
+				get { return _ini == null ? "" : (_ini["DialogSettings"]["SelectedEntry"] ?? ""); }
 				set { _ini["DialogSettings"]["SelectedEntry"] = value; }
 			}
 		}
@@ -2589,8 +2593,7 @@ namespace GalraRo
 					{
 						// child
 						var cObj = (PCD3Object)frmNew.cb_ObjType.SelectedItem;
-						// With no type selected, Yes continues the loop. obj is then still null,
-						// or it is the previous object, when the existence check below runs.
+						// With no type selected, Yes skips this instance and continues the loop.
 						if(cObj == null)
 						{
 							if(MessageBox.Show(this, GalraRo.Strings.PcdStrings.
@@ -2601,6 +2604,7 @@ namespace GalraRo
 							{
 								break;
 							}
+							continue;
 						}
 						else
 						{
@@ -3008,8 +3012,11 @@ namespace GalraRo
 					String iBntStandardBnp = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmEdit.PreviousStandard.ToString(), null);
 					// Changing the standard saves under the old definitions, reloads the
 					// definitions file, and reopens the project. Properties not defined in the new
-					// standard are dropped. The edited ID and name are then applied to the dev
-					// captured before the reload.
+					// standard are dropped. The edited ID and name are applied before the save, so
+					// the reloaded project keeps them.
+					dev.nID = Int32.Parse(frmEdit.ud_ID.Text);
+
+					dev.sName = frmEdit.tb_Name.Text;
 					if (iStandardBnp != iBntStandardBnp)
 					{
 						var serverDevice = pcd3Config.GetServerDevice();
@@ -3049,11 +3056,11 @@ namespace GalraRo
 						}
 						
 						RestoreTreeViewState();
+						// The reload made new device objects, so the character set below goes to
+						// the reloaded server.
+						dev = pcd3Config.GetServerDevice() ?? dev;
 					}
 
-					dev.nID = Int32.Parse(frmEdit.ud_ID.Text);
-
-					dev.sName = frmEdit.tb_Name.Text;
 					p.Text = dev.BuildNodeName(mi_SortByName.Checked);
 
 					// changing character set of server?
@@ -3529,7 +3536,7 @@ namespace GalraRo
 			}
 			var cpFile = new BACNetFile(pcd3Config);
 			bool bRetVal = cpFile.Import(this, sFileName, true);
-			// A failed import still returns true after this point.
+			// A failed import returns false.
 			if(bRetVal)
 			{
 				if (cpFile.sError.Count != 0)
@@ -3541,6 +3548,8 @@ namespace GalraRo
 				UpdateProps();
 				UpdateWndText();
 			}
+			else
+				return false;
 
 			// Check for server presence
 			bool hasServer = pcd3Config.DeviceList.Cast<PCD3Device>().Any(dev => dev.IsServer());
@@ -4075,6 +4084,7 @@ namespace GalraRo
 					if(dev.nID.ToString() == sHdr[0].Trim()) pDev = dev;
 				}
 				
+				if(pDev == null) return null;
 				if(sHdr[1] == pcd3Config.DefaultClientDevice.sShortcut)
 				{
 					return pDev;
