@@ -69,9 +69,10 @@ namespace SolviNor
                     {0, "idle"},
                     {1, "preparing-for-backup"},
                     {2, "preparing-for-restore"},
-                    {3, "performing-a-restore"},
-                    {4, "backup-failure"},
-                    {5, "restore-failure"},
+                    {3, "performing-a-backup"},
+                    {4, "performing-a-restore"},
+                    {5, "backup-failure"},
+                    {6, "restore-failure"},
                 };
 
         public static readonly Dictionary<string, uint> BACnetBackupStateRev =
