@@ -185,7 +185,7 @@ namespace DalmeVio
             {
                 // Each slot becomes "value,scale"; e.g. entry 3 with value 21.5 and no scale gives
                 // slot 3 as "21.5,1.00", the rest stay NULL.
-                string scale = prop.Flags.ScaleFlag.HasValue ? prop.Flags.ScaleFlag.Value.ToString() : "1.00";
+                string scale = prop.Flags.ScaleFlag.HasValue ? prop.Flags.ScaleFlag.Value.ToString(CultureInfo.InvariantCulture) : "1.00";
                 values[prop.Instance - 1] = prop.Value + "," + scale;
             }
 
