@@ -83,12 +83,14 @@ namespace DalmeVio
                 try
                 {
                     // If the flag text cannot be parsed, the error is logged and the property is
-                    // left with no Value.
+                    // left empty (not added) with no Value and default flags.
                     Flags = new Flags(keyValueSplit[1]);
                 }
                 catch (Exception ex)
                 {
                     log.ErrorFormat("{0} {1}:{2}", ex.Message, parentObject.ObjectInfo.ShortName, name);
+                    Flags = new Flags();
+                    IsEmpty = true;
                     return;
                 }
                 Value = keyValueSplit[0].Trim();
