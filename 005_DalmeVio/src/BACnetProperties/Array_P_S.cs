@@ -577,6 +577,11 @@ namespace DalmeVio.BACnetProperties
             // The annotations are read against the subordinate-list of the same object, so that
             // property's value determines how many strings are expected.
             BACnetBntProperty subordinateList = PropertyValue.getProperty(bntObject, (uint)BacPropertyId.SUBORDINATE_LIST);
+            if (subordinateList == null)
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, Msg3));
+                return ret + 1;
+            }
             BntDevObjRef[] subList = BntDevObjListParser.Parse(subordinateList.Value);
             // A subordinate-list that cannot be parsed stops the check at once, because there is
             // no element count to compare against.
