@@ -34,7 +34,7 @@ namespace DalmeVio.BACnetProperties
 			/*********** PROPERTY ACCESS TYPE ***********/
 			if (!PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty)) return 1;
 
-            // Errors from the value checks below are counted here, yet the method still returns 0
+            // Errors from the value checks below are counted here, and the method returns that count
             // after reporting them.
             int errCount = 0;
             const string Msg1 = "property contains invalid value: \"{0}\"";
@@ -54,6 +54,7 @@ namespace DalmeVio.BACnetProperties
             {
                 strReport.AddSpmReportError(bntObject.FileName, bntObject.ToString(), Name, err);
                 errCount++;
+                return errCount;
             }
             // Every entry must be a structured-view or a life-safety-zone; the loop stops at the
             // first other entry, so the report carries at most one such error.
@@ -67,7 +68,7 @@ namespace DalmeVio.BACnetProperties
                     break;
                 }
             }
-            return 0;
+            return errCount;
         }
 
         public override void CompileSrv(BACnetBntObject bntObject, BACnetBntProperty bntProperty, BacServerObjectBlock objectBlock, List<string> output)
