@@ -130,9 +130,12 @@ namespace DalmeVio.BACnetProperties._utils
 					var mediaaddress = MediaProcessSc.MediaAddress;
 					var Dbmediaaddress = MediaFeedback.MediaAddress;
 					var scalefactor = 1m;
-					// If the scale text does not parse, TryParse writes 0 into scalefactor. The
-					// starting value of 1 is then lost.
-					Decimal.TryParse(mediaparameters[2], out scalefactor);
+					// If the scale text does not parse, the slot is reported as an error and the
+					// mapping stops.
+					if (!Decimal.TryParse(mediaparameters[2], out scalefactor)) {
+						output.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, string.Format("Invalid scale value: \"{0}\"", mediaparameters[2])));
+						return false;
+					}
 					string errmsg;
 					// The feedback media is always checked as a non-scalar mapping, whatever the
 					// object type.
@@ -622,11 +625,11 @@ namespace DalmeVio.BACnetProperties._utils
 			}
 			string strerror;
 			string[] strarray;
-			// The parse result is not used to stop compilation, so the code below uses whatever
-			// strarray the parser produced.
+			// A failed parse is reported and stops compilation of this property.
 			if (!BntStringArrayParser.TryParse(bntProperty.Value, out strarray, -1, out strerror, notEmpty)) {
 				output.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, strerror));
 				// validation failed
+				return;
 			}
 			var sval = new BacString[strarray.Length];
 			for (var i = 0; i < strarray.Length; i++) {
