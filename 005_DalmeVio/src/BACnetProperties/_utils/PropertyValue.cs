@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using SolviNor;
 using DalmeVio.BACnetObjects;
 
@@ -203,7 +204,7 @@ namespace DalmeVio.BACnetProperties._utils
         {
 			errorReport = string.Empty;
 			float iValue;
-			if (float.TryParse(prop.Value, out iValue))
+			if (float.TryParse(prop.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out iValue))
 				return iValue;
 
 			errorReport = String.Format(INVALID_VALUE, prop.Name, prop.Value);
