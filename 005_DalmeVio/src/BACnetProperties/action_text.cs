@@ -42,11 +42,11 @@ namespace DalmeVio.BACnetProperties
             // verify action and action text has the same number of actions
             var bntActionList = PropertyValue.getProperty(bntObject, (uint)BacPropertyEnum.BACnetPropertyIdentifierEnum.action);
             string strErrorMsg;
-            var value = Parser.BntActionListParser.Parse(bntActionList.Value, out strErrorMsg);
+            var value = bntActionList == null ? null : Parser.BntActionListParser.Parse(bntActionList.Value, out strErrorMsg);
             var strList = Parser.BntStringArrayParser.Parse(bntProperty.Value, -1, true);
             // A count mismatch is reported in addition to any invalid-string error. Both can add
             // up to 2 errors.
-            if (strList.Length != value.Length)
+            if (value == null || strList.Length != value.Length)
             {
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, msg2));
                 ++errCount;
