@@ -28,7 +28,7 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyCheck.VerifyMustBeWritable(bntObject, ref strReport, bntProperty)) ++errCount;
 
             // media only is present, check only if present_value is mapped
-            if (PropertyValue.isMedia(bntProperty)) return 0;
+            if (PropertyValue.isMedia(bntProperty)) return errCount;
 
             // verify real
             string strErrorMsg;
