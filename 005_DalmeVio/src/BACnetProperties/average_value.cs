@@ -35,9 +35,9 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyV.GetReal(bntProperty, out errorMsg).HasValue)
             {
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, errorMsg));
-                return 1;
+                return errorCount + 1;
             }
-            return 0;
+            return errorCount;
         }
 
         public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
