@@ -27,9 +27,9 @@ namespace DalmeVio.BACnetProperties
         {
             BACnetBntProperty bntProperty = PropertyV.getProperty(bntObject, Id);
             if (!PropertyCheck.VerifyIsRequired(bntObject, ref strReport, bntProperty, Name)) return 1;
-            // This call fails the check when the verify succeeds, which is the opposite of the
+            // This call fails the check when the verify fails, like the
             // other read-only checks.
-            if (PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty)) return 1;
+            if (!PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty)) return 1;
             if (PropertyV.isMedia(bntProperty)) return 0;
             string errorMsg;
             if (!PropertyV.GetReal(bntProperty, out errorMsg).HasValue)
