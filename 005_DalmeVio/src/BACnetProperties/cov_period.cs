@@ -31,9 +31,9 @@ namespace DalmeVio.BACnetProperties
             // The period is checked against the object's change-of-value support, and a failure
             // adds one error.
             if (!PropertyCheck.VerifyIsRequiredIfSupportCov(bntObject, ref strReport, property, Name)) errorCount++;
-            // A mapped value counts as an error here, and is still passed on to the uint parse
+            // A mapped value is valid here, and is not passed on to the uint parse
             // below.
-            if (PropertyV.isMedia(property)) errorCount++;
+            if (PropertyV.isMedia(property)) return errorCount;
             string errorMsg;
             if (!PropertyV.GetUint(property, out errorMsg).HasValue)
             {
