@@ -32,9 +32,8 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyCheck.VerifyOptionalUnlessPresent(bntObject, bntProperty, "derivative-constant", ref strReport, Name)) return 1;
             if (bntProperty == null || bntProperty.IsEmpty) return 0;
             int errorCount = 0;
-            // The error is counted when the read-only verify succeeds, which inverts the sense
-            // used in most other properties.
-            if (PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
+            // The error is counted when the read-only verify fails, as in most other properties.
+            if (!PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
                 errorCount++;
             if (!PropertyCheck.VerifyIsNotMapped(bntObject, ref strReport, bntProperty)) errorCount++;
             uint unitId;
