@@ -70,9 +70,9 @@ namespace DalmeVio.BACnetProperties
                 return 1;
             }
 
-            // This class fails when VerifyMustBeReadonly returns true. event_message_texts fails
-            // when it returns false, so the two classes give opposite results for the same value.
-            if (PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
+            // This class fails when VerifyMustBeReadonly returns false, as event_message_texts does,
+            // so the two classes give the same result for the same value.
+            if (!PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
             {
                 return 1;
             }
