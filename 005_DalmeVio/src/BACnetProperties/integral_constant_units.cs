@@ -42,8 +42,8 @@ namespace DalmeVio.BACnetProperties
 
             var errorCount = 0;
 
-            // Unlike the other checks, a true result here counts as an error.
-            if (PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
+            // As with the other checks, a false result here counts as an error.
+            if (!PropertyCheck.VerifyMustBeReadonly(bntObject, ref strReport, bntProperty))
             {
                 errorCount++;
             }
