@@ -383,10 +383,12 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyCheck.VerifyIsNotMapped(bntObject, ref strReport, prop))
                 return 1;
 
-            // An invalid reference returns 1 but adds no report line, so the error count and the
-            // report can disagree.
+            // An invalid reference is reported and counts as one error.
             if (!BntObjPropRefParser.IsValid(prop.Value, true))
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, string.Format(Msg1, prop.Value)));
                 return 1;
+            }
 
             return 0;
         }

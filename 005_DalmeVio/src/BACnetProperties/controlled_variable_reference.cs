@@ -30,9 +30,12 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyCheck.VerifyIsRequired(bntObject, ref strReport, property, Name)) return 1;
             // The reference is fixed at compile time, so a mapped value is rejected.
             if (!PropertyCheck.VerifyIsNotMapped(bntObject, ref strReport, property)) return 1;
-            // An invalid reference returns one error without adding its own line here, so any
-            // report text has to come from the parser.
-            if (!BntObjPropRefParser.IsValid(property.Value, false)) return 1;
+            // An invalid reference is reported and counts as one error.
+            if (!BntObjPropRefParser.IsValid(property.Value, false))
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, string.Format(Msg1, property.Value)));
+                return 1;
+            }
             return 0;
         }
 

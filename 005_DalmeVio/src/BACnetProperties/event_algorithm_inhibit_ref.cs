@@ -41,10 +41,10 @@ namespace DalmeVio.BACnetProperties
                 return 1;
             }
 
-            // false is passed to the parser; on failure nothing is added to the report, only the
-            // count.
+            // false is passed to the parser; a failure is reported and counts as one error.
             if (!BntObjPropRefParser.IsValid(bntProperty.Value, false))
             {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, string.Format("Property contain invalid value {0}", bntProperty.Value)));
                 return 1;
             }
 

@@ -38,9 +38,10 @@ namespace DalmeVio.BACnetProperties
                 return 1;
             }
 
-            // A value that fails here counts as an error but adds no line to strReport.
+            // A value that fails here counts as an error and adds a line to strReport.
             if (!BntObjPropRefParser.IsValid(bntProperty.Value, false))
             {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, string.Format(Msg1, bntProperty.Value)));
                 return 1;
             }
             return 0;
