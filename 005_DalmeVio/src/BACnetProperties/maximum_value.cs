@@ -93,8 +93,8 @@ namespace DalmeVio.BACnetProperties
 
         public override void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
         {
-            // Server mapping uses Write direction, unlike the Read direction of maximum-output.
-            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.Write, symbolTable, mappingList, output);
+            // Server mapping uses Read direction, like maximum-output.
+            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.Read, symbolTable, mappingList, output);
         }
     }
 }

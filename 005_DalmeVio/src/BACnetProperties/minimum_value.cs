@@ -81,8 +81,8 @@ namespace DalmeVio.BACnetProperties
 
         public override void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
         {
-            // IN direction: controller memory feeds the server object's value.
-            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.IN, symbolTable, mappingList, output);
+            // Read direction, like maximum-value: controller memory feeds the server object's value.
+            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.Read, symbolTable, mappingList, output);
         }
     }
 }
