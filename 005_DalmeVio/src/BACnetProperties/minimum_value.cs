@@ -51,9 +51,9 @@ namespace DalmeVio.BACnetProperties
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, descr));
                 return 1;
             }
-            // Returns 0 rather than nb, so a read-only error found earlier does not count once a
-            // real value has been accepted.
-            return 0;
+            // Returns nb, so a read-only error found earlier still counts once a real value has
+            // been accepted.
+            return nb;
         }
 
         public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
