@@ -28,14 +28,13 @@ namespace DalmeVio.BACnetProperties
 
             if (bntProperty == null)
             {
-                // With no interval, only the case where exactly one of the two references exists
+                // With no interval, any case where at least one of the two references exists
                 // is reported.
                 if (noMasterReference && noSlaveReference)
                     return 0;
 
-                // If both references exist, this branch does not return and execution continues
-                // below with a null property.
-                if (noMasterReference || noSlaveReference)
+                // Reached when one or both references exist; the check ends here with a report.
+                if (!noMasterReference || !noSlaveReference)
                 {
                     strReport.Add(Saia.SpmReport.ErrorStr(bntObject.FileName
                                                          , bntObject.ToString()
