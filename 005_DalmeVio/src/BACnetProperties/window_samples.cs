@@ -61,7 +61,7 @@ namespace DalmeVio.BACnetProperties
                 return 1;
             }
 
-            return 0;
+            return issue;
         }
 
 
