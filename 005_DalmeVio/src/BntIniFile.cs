@@ -67,6 +67,7 @@ namespace DalmeVio
 							if (s.StartsWith("#@"))
 							{
 								m_sLine = m_sLine.Substring(index + 1);
+								index = 0;
 							} // property
 							else
 							{ // comment
