@@ -366,12 +366,12 @@ namespace DalmeVio.Decompiler {
             // The value is seconds since 1970-01-01 UTC shown in the local time zone, so output
             // depends on the machine's time zone.
             timeSinceEpoch = timeSinceEpoch.AddSeconds(v1).ToLocalTime();
-            var weekdayNumber = (int)timeSinceEpoch.DayOfWeek;
-            // The ")," inside the pattern closes the date group; "hh" is a 12-hour clock with no
-            // AM/PM marker, so 13:05 prints as 01:05.
-            var dateAndTimeAsString = timeSinceEpoch.ToString("dd-MM-yyyy),hh:mm:ss.f");
+            var weekdayNumber = timeSinceEpoch.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)timeSinceEpoch.DayOfWeek;
+            // The ")," inside the pattern closes the date group; "HH" is a 24-hour clock, so
+            // 13:05 prints as 13:05.
+            var dateAndTimeAsString = timeSinceEpoch.ToString("dd-MM-yyyy),HH:mm:ss.f");
 
-            // DayOfWeek counts Sunday as 0, so a Monday stamp starts "((1,".
+            // BACnet counts Monday as 1 through Sunday as 7, so a Monday stamp starts "((1,".
             return string.Format("(({0},{1})", weekdayNumber, dateAndTimeAsString);
         }
 
