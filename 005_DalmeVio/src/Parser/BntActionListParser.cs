@@ -134,7 +134,7 @@ namespace DalmeVio.Parser
 
                     // Property fields are split on every comma, so the tagged value must not
                     // contain a comma or the count of seven fails.
-                    string[] subExpr6 = splitter4.Split(subExpr3[m]);
+                    string[] subExpr6 = splitter4.Split(SolviNor.Utils.RemoveOuterParenthesis(subExpr3[m]));
                     if (subExpr6.Length != 7)
                     {
                         result = new BacActionRefEntry[0][];
@@ -152,8 +152,11 @@ namespace DalmeVio.Parser
                     }
 
                     BacTaggedValue tv;
-                    // The result of this call is not added to fail; its message can overwrite err.
-                    BntTaggedValueParser.TryParse(subExpr6[2], out tv, out err);
+                    // A failure of this call is added to fail; its message can overwrite err.
+                    if (!BntTaggedValueParser.TryParse(subExpr6[2], out tv, out err))
+                    {
+                        fail++;
+                    }
                     entry.taggedValue = tv;
 
                     if (!entry.setPrio(subExpr6[3]))
