@@ -86,12 +86,19 @@ namespace DalmeVio.Parser
                     return null;
                 }
 
+                ushort network;
+                uint deviceId;
+                if (!ushort.TryParse(patternExea.Groups[3].Value, out network) || !uint.TryParse(patternExea.Groups[2].Value, out deviceId))
+                {
+                    return null;
+                }
+
                 var b = new BACnetAddressBinding
                         {
                             DeviceName = patternExea.Groups[1].Value,
-                            DeviceId = uint.Parse(patternExea.Groups[2].Value),
+                            DeviceId = deviceId,
                             Mac = Utils.StringToByteArray(patternExea.Groups[4].Value),
-                            Network = ushort.Parse(patternExea.Groups[3].Value)
+                            Network = network
                         };
                 ret[i++] = b;
             }
