@@ -63,10 +63,15 @@ namespace DalmeVio.Parser
                 return null;
             }
 
-            // ushort.Parse throws on a network number above 65535, even though the regex accepted
-            // it.
+            // A network number above 65535 is accepted by the regex, so it is rejected here.
+            ushort network;
+            if (!ushort.TryParse(patternExea.Groups[1].Value, out network))
+            {
+                return null;
+            }
+
             return new BacAddressEntry(
-                ushort.Parse(patternExea.Groups[1].Value),
+                network,
                 DalmeVio.Utils.StringToByteArray(patternExea.Groups[2].Value));
         }
 
