@@ -24,9 +24,9 @@ namespace DalmeVio.Parser
         private static readonly Regex weekdayEx = new Regex("\\((?<M>\\?|\\d+|[A-Z a-z]+)-(?<WoM>\\?|\\d+)-(?<DoW>\\?|\\d+|[A-Za-z]+)\\)");
 
         /// <summary>
-        /// Returns null only when the outer parentheses are missing. An entry that fails to match
-        /// ends the parse early and returns the entries collected so far, so the bad entry is left
-        /// out without an error.
+        /// Returns null when the outer parentheses are missing or an entry does not have the
+        /// "([op] body)" form. An entry whose body fails to match ends the parse early and returns
+        /// the entries collected so far, so the bad entry is left out without an error.
         /// </summary>
         public static BACnetCalendarEntry[] Parse(string expr)
         {
@@ -49,7 +49,7 @@ namespace DalmeVio.Parser
             {
                 if (!m.Success)
                 {
-                    return ret.ToArray();
+                    return null;
                 }
 
                 int type = -1;
