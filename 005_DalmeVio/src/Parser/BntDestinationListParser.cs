@@ -85,7 +85,7 @@ namespace DalmeVio.Parser
             {
                 Match match = patternEx.Match(d);
                 // A null return means the whole list is rejected; there is never a partial result.
-                if (!match.Success || match.Groups.Count != 24) return null;
+                if (!match.Success || match.Groups.Count != 24 || !match.Groups[1].Success) return null;
 
                 BACnetDestination destination = new BACnetDestination();
                 destination.ValidDays = new byte[] {
@@ -122,11 +122,15 @@ namespace DalmeVio.Parser
                 {
                     case BacTypes.BaCnetRecipient.RecipientTypeEnum.Device:
                         destination.Recipient.ObjName = match.Groups[17].Value;
-                        destination.Recipient.ObjInst = UInt32.Parse(match.Groups[18].Value);
+                        uint objInst;
+                        if (!UInt32.TryParse(match.Groups[18].Value, out objInst)) return null;
+                        destination.Recipient.ObjInst = objInst;
                         break;
 
                     case BacTypes.BaCnetRecipient.RecipientTypeEnum.Address:
-                        destination.Recipient.Network = UInt16.Parse(match.Groups[17].Value);
+                        ushort network;
+                        if (!UInt16.TryParse(match.Groups[17].Value, out network)) return null;
+                        destination.Recipient.Network = network;
                         // An empty MAC marks the recipient as local.
                         if (string.IsNullOrWhiteSpace(match.Groups[18].Value))
                         {
@@ -140,7 +144,9 @@ namespace DalmeVio.Parser
                         break;
                 }
 
-                destination.ProcessId = UInt32.Parse(match.Groups[19].Value);
+                uint processId;
+                if (!UInt32.TryParse(match.Groups[19].Value, out processId)) return null;
+                destination.ProcessId = processId;
                 destination.IssueConfNotification = match.Groups[20].Value == "1" ? true : false;
                 destination.Transitions = new byte[] { 
                     Byte.Parse(match.Groups[21].Value),
