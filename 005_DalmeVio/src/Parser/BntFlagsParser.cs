@@ -86,8 +86,8 @@ namespace DalmeVio.Parser
             Group valueGroup = match.Groups["value"];
             if (!valueGroup.Success) return true;
 
-            // Unlike the scale parser, this parse uses the current culture.
-            if (!Decimal.TryParse(valueGroup.Value, out value) || value == 0)
+            // Like the scale parser, this parse uses the invariant culture.
+            if (!Decimal.TryParse(valueGroup.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value) || value == 0)
                 throw new BACnetProperties._utils.BaCnetPropertyException("Incorrect Persistance Value");
 
             return true;
@@ -136,7 +136,7 @@ namespace DalmeVio.Parser
 
             Group valueGroup = match.Groups["value"];
 
-            if (!Decimal.TryParse(valueGroup.Value, out value) || value == 0)
+            if (!Decimal.TryParse(valueGroup.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value) || value == 0)
                 throw new BACnetProperties._utils.BaCnetPropertyException("Incorrect ClientCOV Value");
 
             return true;
@@ -150,7 +150,7 @@ namespace DalmeVio.Parser
 
             Group valueGroup = match.Groups["value"];
 
-            if (!Decimal.TryParse(valueGroup.Value, out value) || value == 0)
+            if (!Decimal.TryParse(valueGroup.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value) || value == 0)
                 throw new BACnetProperties._utils.BaCnetPropertyException("Incorrect ClientThreshold Value");
 
             return true;
