@@ -1,5 +1,5 @@
 using System;
-
+using System.Globalization;
 using System.Text.RegularExpressions;
 using DalmeVio.Parser.BacTypes;
 using SolviNor;
@@ -57,14 +57,14 @@ namespace DalmeVio.Parser {
 
 				decimal? r1 = null;
 				if (m.Groups[7].Success) {
-					if (decimal.TryParse(m.Groups[7].Value, out dtmp)) {
+					if (decimal.TryParse(m.Groups[7].Value, NumberStyles.Number, CultureInfo.InvariantCulture, out dtmp)) {
 						r1 = dtmp;
 					}
 				}
 
 				decimal? r2 = null;
 				if (m.Groups[7].Success) {
-					if (decimal.TryParse(m.Groups[8].Value, out dtmp)) {
+					if (decimal.TryParse(m.Groups[8].Value, NumberStyles.Number, CultureInfo.InvariantCulture, out dtmp)) {
 						r2 = dtmp;
 					}
 				}
