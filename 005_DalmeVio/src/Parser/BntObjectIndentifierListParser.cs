@@ -70,9 +70,12 @@ namespace DalmeVio.Parser {
 					return null;
 				}
 
-				// Group 2 may be empty or non-numeric, and uint.Parse throws instead of returning
-				// null.
-				var value = new BntObjectIndentifier(m.Groups[1].Value, uint.Parse(m.Groups[2].Value));
+				// Group 2 may be empty or non-numeric, and such an entry makes the whole list
+				// invalid.
+				if (!uint.TryParse(m.Groups[2].Value, out var number)) {
+					return null;
+				}
+				var value = new BntObjectIndentifier(m.Groups[1].Value, number);
 				list[i++] = value;
 			}
 
