@@ -80,17 +80,23 @@ namespace DalmeVio.Parser
 					return null;
 
 				var r = new BacTypes.BaCnetRecipient();
-				// Only 0 or 1 can reach here; the regex guarantees byte.Parse succeeds, but
-				// uint/ushort.Parse below can still throw on non-numeric or oversized text.
+				// Only 0 or 1 can reach here; the regex guarantees byte.Parse succeeds, and
+				// non-numeric or oversized text below makes the whole parse return null.
 				r.RecipientType = (BacTypes.BaCnetRecipient.RecipientTypeEnum)byte.Parse(m.Groups[1].Value);
 				switch (r.RecipientType)
 				{
 					case BacTypes.BaCnetRecipient.RecipientTypeEnum.Device:
 						r.ObjName = m.Groups[2].Value;
-						r.ObjInst = uint.Parse(m.Groups[3].Value);
+						uint inst;
+						if (!uint.TryParse(m.Groups[3].Value, out inst))
+							return null;
+						r.ObjInst = inst;
 						break;
 					case BacTypes.BaCnetRecipient.RecipientTypeEnum.Address:
-						r.Network = ushort.Parse(m.Groups[2].Value);
+						ushort network;
+						if (!ushort.TryParse(m.Groups[2].Value, out network))
+							return null;
+						r.Network = network;
 						// An address entry with an empty MAC, e.g. "[1](5,)", is a local-network
 						// broadcast.
 						if (string.IsNullOrWhiteSpace(m.Groups[3].Value))
