@@ -106,12 +106,13 @@ namespace DalmeVio.Parser {
           String cEntry = string.Format("({0})", eventValue_Period[0]);
           BACnetCalendarEntry[] entries;
 
-          // If the calendar entry does not parse, this leaves pDateRangeCalendarEntry null and
-          // still succeeds.
+          // If the calendar entry does not parse, the special event fails to parse.
           if (BntCalendarEntryListParser.TryParse(cEntry, out entries, out err))
             pDateRangeCalendarEntry = new BacCalendarEntry((int)entries[0].Entry, entries[0].Day, entries[0].Month, 
               entries[0].Year, entries[0].DayOfWeek, entries[0].Day2, entries[0].Month2, entries[0].Year2, 
               entries[0].DayOfWeek2, entries[0].WeekOfMonth);
+          else
+            return false;
           break;
 
         case BacSpecialEventEntry.EntryType.ET_schedule:
