@@ -158,6 +158,12 @@ namespace DalmeVio.Parser
             int cnt = 0;
             foreach (var r in result)
             {
+                if (r == null)
+                {
+                    cnt++;
+                    continue;
+                }
+
                 // Range checks: none entries always pass, sequence must be 0 to 65536, time fields
                 // follow clock limits, and dateTime falls through to the combined check below.
                 switch (r.Entry)
