@@ -349,7 +349,7 @@ namespace DalmeVio
                 if (!options.HasOption("test") && firmwareVersions.Length > 0)
                 {
                     System.Version firmwareVersion = System.Version.Parse(firmwareVersions[0]);
-                    if (firmwareVersion.Major < 1 || (firmwareVersion.Major == 1 && firmwareVersion.Minor < 27))
+                    if (firmwareVersion.Major < 1 || (firmwareVersion.Major == 1 && firmwareVersion.Minor < 28))
                     {
                         string error = "Error: Target FW version must be at least 1.28";
                         SpmReport.DisplayFormattedMessage(error, log);
@@ -787,6 +787,7 @@ namespace DalmeVio
                         string failure = string.Format("Writing to blockfile failed: {0}", error.Message);
                         UserLog.Write(log, failure);
                         log.Error(failure);
+                        messages = messages.Concat(new[] { "Error: " + failure }).ToArray();
                     }
 
                     if (!serverBlock.Write(writer, ref error))
@@ -794,6 +795,7 @@ namespace DalmeVio
                         string failure = string.Format("Writing to server blockfile failed: {0}", error.Message);
                         UserLog.Write(log, failure);
                         log.Error(failure);
+                        messages = messages.Concat(new[] { "Error: " + failure }).ToArray();
                     }
                     else
                     {
@@ -809,6 +811,7 @@ namespace DalmeVio
                             string failure = string.Format("Writing to client blockfile failed: {0}", error.Message);
                             UserLog.Write(log, failure);
                             log.Error(failure);
+                            messages = messages.Concat(new[] { "Error: " + failure }).ToArray();
                         }
                         else
                         {
@@ -872,6 +875,7 @@ namespace DalmeVio
                             string failure = string.Format("Writing to mapfile failed: {0}", error.Message);
                             UserLog.Write(log, failure);
                             log.Error(failure);
+                            messages = messages.Concat(new[] { "Error: " + failure }).ToArray();
                         }
                         else
                         {
