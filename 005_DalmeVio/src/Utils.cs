@@ -252,6 +252,9 @@ namespace DalmeVio
         /// </summary>
         public static byte[] StringToByteArray(string hex)
         {
+            if (hex.Length > 2 && hex.StartsWith("X'", StringComparison.InvariantCultureIgnoreCase) && hex.EndsWith("'"))
+                hex = hex.Substring(0, hex.Length - 1);
+
             if (hex.StartsWith("0x", StringComparison.InvariantCultureIgnoreCase) ||
                 hex.StartsWith("X'", StringComparison.InvariantCultureIgnoreCase))
                 hex = hex.Substring(2);
