@@ -81,7 +81,7 @@ namespace DrasaNo.BACEncoder
 
         /// <summary>
         /// Each record is 12 bytes: a 1-byte tag, 3 pad bytes and 8 data bytes. For none, the
-        /// switch writes nothing, so only 4 bytes are produced.
+        /// 8 data bytes are all zero.
         /// </summary>
         public static byte[] BacEncode(BacCalendarEntry entry)
         {
@@ -115,6 +115,10 @@ namespace DrasaNo.BACEncoder
                         retStreamWriter.Write((byte)entry.Month2);
                         retStreamWriter.Write((byte)entry.Day2);
                         retStreamWriter.Write((byte)entry.DayOfWeek2);
+                        break;
+
+                    case EntryType.none:
+                        retStreamWriter.Write(new byte[8]);
                         break;
 
                     case EntryType.weekNDay:
