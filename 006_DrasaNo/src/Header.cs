@@ -74,9 +74,9 @@ namespace DrasaNo
             }
             catch (IOException e)
             {
-                Utils.ThrowOrReturn(ref exp, e, "Read header failed", log);
+                return Utils.ThrowOrReturn(ref exp, e, "Read header failed", log);
             }
-            // This returns true even after a handled read failure, so callers rely on check() to
+            // A handled read failure returns above; callers still rely on check() to
             // reject bad headers.
             return true;
         }
