@@ -77,9 +77,9 @@ namespace DrasaNo.Mapping
             catch (IOException e)
             {
                 Utils.ThrowOrReturn(ref retException, e, "Write failed", log);
+                return false;
             }
-            // Returns true even when an IOException was handed to ThrowOrReturn, so callers cannot
-            // use the result to detect failure.
+            // Reached only when every field was written without an IOException.
             return true;
         }
 
