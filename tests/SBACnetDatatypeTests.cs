@@ -130,6 +130,18 @@ namespace Tests
             dlg.Controls.OfType<Button>().Single(b => b.Name == button).PerformClick();
         }
 
+        [Theory]
+        [InlineData(DataType.BACnetAddressBindingList, "(((device,5),(1,0xC0A80001BAC0)))")]
+        [InlineData(DataType.BACnetLogRecordList, "((((2,05-03-2024),(12:05:30.00)),([2] -5.5),(0,0,0,0)))")]
+        public void ListEditorKeepsAnElementEditedWithOk(DataType type, string value)
+        {
+            Assert.Equal(value, Edit(type, value, act: dlg =>
+            {
+                dlg.Controls.OfType<ListView>().Single().Items[0].Selected = true;
+                ClickAndOkTheSubEditor(dlg, "bu_Edit");
+            }));
+        }
+
         [Fact]
         public void ExceptionScheduleAddsASpecialEvent()
         {
