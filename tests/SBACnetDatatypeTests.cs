@@ -31,9 +31,9 @@ namespace Tests
         /// <summary>
         /// Edits the value; returns the value read back afterwards (null when Edit's answer is not
         /// that of the button pressed: true for OK, false for Cancel). The texts of the message
-        /// boxes shown go to messages.
+        /// boxes shown go to messages; choice replaces the configurator's value lists.
         /// </summary>
-        private static string Edit(DataType type, string value, List<string> messages = null, Action<DatatypeBaseForm> act = null, bool ok = true)
+        private static string Edit(DataType type, string value, List<string> messages = null, Action<DatatypeBaseForm> act = null, bool ok = true, DatatypeInterface.GetValueChoice choice = null)
         {
             string result = null;
             Exception error = null;
@@ -66,7 +66,7 @@ namespace Tests
                     timer.Start();
                     DatatypeInterface di = new DatatypeInterface("");
                     di.SetPropertyValue(value);
-                    if (di.Edit(type, null, false, Choice, "") == ok)
+                    if (di.Edit(type, null, false, choice ?? Choice, "") == ok)
                         result = di.GetPropertyValue();
                     timer.Dispose();
                     // disposed here, not by the finalizer (Mono lays out the owner from there)
@@ -140,6 +140,13 @@ namespace Tests
                 dlg.Controls.OfType<ListView>().Single().Items[0].Selected = true;
                 ClickAndOkTheSubEditor(dlg, "bu_Edit");
             }));
+        }
+
+        [Fact]
+        public void TrendlogBufferOpensWithTheShippedFileSystemList()
+        {
+            // the three file systems of GalraRourator.bnp's FileSystem list
+            Assert.Equal("SL0FLASH:/logs", Edit(DataType.TrendlogBuffer, "SL0FLASH:/logs", choice: (shortcut, name) => new[] { "INTFS", "SL0FLASH", "M1FLASH" }));
         }
 
         [Fact]
