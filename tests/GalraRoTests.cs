@@ -238,6 +238,18 @@ namespace Tests
         }
 
         [Fact]
+        public void OpenKeepsHashInAQuotedValue()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                File.WriteAllText(prj, File.ReadAllText(prj).Replace("object-name = Outside temp", "object-name = Outside temp\ndescription = \"Sensor #1\" # north wall"));
+                var ai = Server(Open(prj)).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                Assert.Equal("\"Sensor #1\"", Value(ai, "description"));
+            });
+        }
+
+        [Fact]
         public void MissingProjectFileIsNotOpened()
         {
             Ui(() =>
