@@ -316,6 +316,28 @@ namespace Tests
         }
 
         [Fact]
+        public void MergeAnsweredNoKeepsTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
+                File.WriteAllText(other, File.ReadAllText(prj).Replace("[DE 1001]", "[DE 1002]").Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\n\n[BO 1]"));
+                var main = Open(prj, "/MERGE=" + other);
+                // No to the other server instance aborts the merge
+                Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                    else
+                        Press(f, "No");
+                });
+                Assert.Equal(1001, Server(main).nID);
+                Assert.DoesNotContain(Server(main).ObjList.Cast<PCD3Object>(), o => o.GetAddr() == "AV 4");
+            });
+        }
+
+        [Fact]
         public void EdeImportCreatesClientDeviceAndSymbols()
         {
             Ui(() =>
