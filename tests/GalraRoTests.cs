@@ -629,6 +629,27 @@ namespace Tests
         }
 
         [Fact]
+        public void NewClientDeviceBoundByNameKeepsTheName()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                Answer(() => Call(main, "NewDevice", false), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Remote VAV";
+                    Field<RadioButton>(dlg, "rb_devNam").Checked = true;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => d.sName == "Remote VAV");
+                Assert.Equal("Remote VAV", dev.sID);
+                Assert.Equal(0, dev.nID);
+            });
+        }
+
+        [Fact]
         public void ObjectPropertiesRenameTheObject()
         {
             Ui(() =>
