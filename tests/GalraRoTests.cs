@@ -650,6 +650,44 @@ namespace Tests
         }
 
         [Fact]
+        public void DevicePropertiesWithAnotherStandardKeepTheNewName()
+        {
+            Ui(() =>
+            {
+                var main = OpenAt(t => t is PCD3Device d && d.IsServer());
+                bool filled = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
+                    var dlg = f as frmNewDevice;
+                    if (f == null || filled && dlg != null)
+                        return;
+                    if (dlg == null)
+                    {
+                        Press(f, "OK");
+                        return;
+                    }
+                    filled = true;
+                    // the other standard warns in a message box of the dialog's own loop
+                    dlg.BeginInvoke((Action)(() =>
+                    {
+                        dlg.tb_Name.Text = "Controller9";
+                        dlg.cb_CharSet.SelectedItem = dlg.cb_CharSet.Items.Cast<PCD3Config.ChoiceValueType>().Single(c => c.sWriteVal == "UTF-8");
+                        dlg.cb_Standard.SelectedItem = dlg.cb_Standard.Items.Cast<PCD3Config.ChoiceValueType>().Single(c => c.sWriteVal == "2010");
+                        Press(dlg, "OK");
+                    }));
+                };
+                timer.Start();
+                Call(main, "mi_DevObj_Prop_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Equal("2010", Server(main).Standard);
+                Assert.Equal("Controller9", Server(main).sName);
+                Assert.Equal("UTF-8", Server(main).CharacterSet);
+            });
+        }
+
+        [Fact]
         public void ObjectPropertiesRenameTheObject()
         {
             Ui(() =>
