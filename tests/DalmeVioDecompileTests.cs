@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using DrasaNo;
@@ -95,6 +96,23 @@ namespace Tests
             Assert.Contains("cov-increment = 1.5 || WP", bnt);
             Assert.DoesNotContain("RoomTemperature", bnt);
             Assert.DoesNotContain("database-revision = 7", bnt);
+        }
+
+        [Fact]
+        public void TimeStampShowsBacnetWeekdayAnd24HourClock()
+        {
+            string basePath;
+            string dir = Persisted(out basePath);
+            // AI 2 (not in the original, so appended) with its first event time stamp set:
+            // 2021-01-03 15:30:00 UTC, a Sunday afternoon.
+            const uint stamp = 1609687800;
+            P.WriteSram(basePath + ".sbfp", 1001, P.SramRecord(P.ObjectId(0, 2), 2, 0, stamp, 0, 0));
+            string bnt = Decompile(basePath, dir, 0);
+
+            // Shown in local time; BACnet numbers Monday 1 to Sunday 7.
+            DateTime local = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(stamp).ToLocalTime();
+            int weekday = ((int)local.DayOfWeek + 6) % 7 + 1;
+            Assert.Contains(string.Format("event-time-stamps = (([2] (({0},{1:dd-MM-yyyy}),{1:HH:mm:ss}.0)),", weekday, local), bnt);
         }
 
         [Fact]
