@@ -173,6 +173,7 @@ namespace Tests
         [Theory]
         [InlineData("Device1.5hw", "RF64K=1", "RF64K=0", "16 bits Register and Flag addressing")]
         [InlineData("Device1.5hw", "ChkFwVer=1.28.0", "ChkFwVer=1.26.5", "Target FW version must be at least")]
+        [InlineData("Device1.5hw", "ChkFwVer=1.28.0", "ChkFwVer=1.27.9", "Target FW version must be at least 1.28")]
         [InlineData("PCD.SCFG", "NCEnable=1", "NCEnable=0", "BACnet must be enabled")]
         [InlineData("Device1.5hw", "BacnetSRamSize=65536", "BacnetSRamSize=64", "Requires 100 bytes but has only 64")]
         public void GateRefusesCompile(string file, string from, string to, string message)
@@ -213,6 +214,48 @@ namespace Tests
             Assert.Contains("cannot be downloaded", output);
             Assert.False(File.Exists(Path.Combine(dir, "Device1WithAVeryLongName.sbnt")));
             Assert.True(File.Exists(Path.Combine(dir, "Device1WithAVeryLongName.badspcd")));
+        }
+
+        [Fact]
+        public void CheckReportsInvalidLoopReferences()
+        {
+            string dir = CopyExample((name, text) => name != "Device1.bnt" ? text : text
+                + "\n[LO 1]\nobject-name = \"Loop\"\nmanipulated-variable-reference = garbage\n"
+                + "controlled-variable-reference = garbage\nsetpoint-reference = garbage\n");
+            string output;
+            Compile(dir, out output, "-check");
+            foreach (string property in new[] { "manipulated-variable-reference", "controlled-variable-reference", "setpoint-reference" })
+            {
+                Assert.Contains("Error: " + Path.Combine(dir, "Device1.bnt") + " [LO 1] " + property + ": Property contain invalid value garbage", output);
+            }
+        }
+
+        [Fact]
+        public void CheckAcceptsMappedCovPeriod()
+        {
+            string dir = CopyExample((name, text) => name != "Device1.bnt" ? text : text
+                + "\n[PC 1]\nobject-name = \"Pulse\"\ncov-period = $(R 310) || W\n");
+            string output;
+            Compile(dir, out output, "-check");
+            Assert.Contains("[PC 1] present-value: property must be defined", output);
+            Assert.DoesNotContain("[PC 1] cov-period", output);
+        }
+
+        [Fact]
+        public void AveragingMinimumAndMaximumMapFromController()
+        {
+            string dir = CopyExample((name, text) => name != "Device1.bnt" ? text : text
+                + "\n[AG 1]\nobject-name = \"Avg\"\nminimum-value = $(R 300) || R\nmaximum-value = $(R 302) || R\n");
+            string output;
+            Compile(dir, out output, "-fc");
+            var records = ReadRecords(File.ReadAllBytes(Path.Combine(dir, "Device1.sbnt")));
+
+            // Mapping record tail: direction byte, two zero bytes, media word, 4-byte scale.
+            var directions = records.Where(r => r.Item1.RecType == RecType.BACNET_PROPERTY_MAPPING)
+                .Select(r => r.Item2.Skip(r.Item2.Length - 11).Take(7).ToArray())
+                .Where(t => t[3] == (byte)PcdMediaType.REGISTER && ((t[4] << 16) | (t[5] << 8) | t[6]) >= 300)
+                .Select(t => (PcdDataDirection)t[0]).ToArray();
+            Assert.Equal(new[] { PcdDataDirection.OUTPUT, PcdDataDirection.OUTPUT }, directions);
         }
 
         [Fact]
