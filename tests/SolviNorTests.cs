@@ -57,6 +57,14 @@ namespace Tests
         }
 
         [Fact]
+        public void BackupStateNamesFollowTheStandardCodes()
+        {
+            Assert.Equal("performing-a-backup", BacPropertyEnum.GetEnumvalue(3, BacPropertyEnum.BACnetBackupState));
+            Assert.Equal(4u, BacPropertyEnum.BACnetBackupStateRev["performing-a-restore"]);
+            Assert.Equal(6u, BacPropertyEnum.BACnetBackupStateRev["restore-failure"]);
+        }
+
+        [Fact]
         public void ExpressionUtilitiesStripAndSplit()
         {
             Assert.Equal("a,(b)", "(( a, (b) ))".CleanSpaces().ReduceParenthesis());
