@@ -211,6 +211,18 @@ namespace Tests
         }
 
         [Fact]
+        public void UpdateDmsReplacesEachIdOnceWhenNewIdsAreOldIdsOfOthers()
+        {
+            Dev("DDC_AddOn.ddc", "[IndexTable]\nAI,3=AI,7\nAI,7=AI,9\n");
+            Dev("DDC_BACnet.dms", "obj (analog-input,3) (analog-input,7)\n");
+            var param = Params();
+
+            Assert.True(Run(param, new UpdateDmsCmd(param)));
+
+            Assert.Equal(new[] { "obj (analog-input,7) (analog-input,9)" }, File.ReadAllLines(Dev("Dev_BACnet.dms")));
+        }
+
+        [Fact]
         public void UpdateAlarmingCopiesTheAlarmTextsOfEachList()
         {
             Dev("DDC_Alarming.csv", "A.Alarm.L1.MyName_1;Pump fault\nA.Alarm.L2.MyName_1;Filter\n");
