@@ -266,5 +266,23 @@ namespace Tests
             Assert.Equal(1, Compile(dir, out output, "-check"));
             Assert.Contains("[BV 1] present-value: symbol PumpOff not found in Device1.pcd", output);
         }
+
+        #region Action list parser
+
+        /// <summary>
+        /// The property fields may be given in their own parentheses; a tagged value that does
+        /// not parse makes the whole list invalid.
+        /// </summary>
+        [Theory]
+        [InlineData("((((analog-output,1),(present-value,-,[4] 10,-,-,F,T))))", true)]
+        [InlineData("((((analog-output,1),present-value,-,[4] ten,-,-,F,T)))", false)]
+        public void ActionListParserChecksEveryField(string expr, bool valid)
+        {
+            DrasaNo.BACEncoder.BacActionRefEntry[][] result;
+            string err;
+            Assert.Equal(valid, DalmeVio.Parser.BntActionListParser.TryParse(expr, out result, out err));
+        }
+
+        #endregion
     }
 }
