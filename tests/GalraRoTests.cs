@@ -238,6 +238,18 @@ namespace Tests
         }
 
         [Fact]
+        public void OpenKeepsHashInAQuotedValue()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                File.WriteAllText(prj, File.ReadAllText(prj).Replace("object-name = Outside temp", "object-name = Outside temp\ndescription = \"Sensor #1\" # north wall"));
+                var ai = Server(Open(prj)).ObjList.Cast<PCD3Object>().First(o => o.GetAddr() == "AI 1");
+                Assert.Equal("\"Sensor #1\"", Value(ai, "description"));
+            });
+        }
+
+        [Fact]
         public void MissingProjectFileIsNotOpened()
         {
             Ui(() =>
@@ -300,6 +312,28 @@ namespace Tests
                 var av = Server(main).ObjList.Cast<PCD3Object>().Single(o => o.GetAddr() == "AV 4");
                 Assert.Equal("21.5", Value(av, "present-value"));
                 Assert.Equal(5, Server(main).ObjList.Count);
+            });
+        }
+
+        [Fact]
+        public void MergeAnsweredNoKeepsTheProject()
+        {
+            Ui(() =>
+            {
+                string prj = CopyExample();
+                string other = Path.Combine(Path.GetDirectoryName(prj), "Other.bnt");
+                File.WriteAllText(other, File.ReadAllText(prj).Replace("[DE 1001]", "[DE 1002]").Replace("[BO 1]", "[AV 4]\nobject-name = Setpoint\n\n[BO 1]"));
+                var main = Open(prj, "/MERGE=" + other);
+                // No to the other server instance aborts the merge
+                Answer(() => new UploadMerge(main.pcd3Config).Run(main), f =>
+                {
+                    if (f is UploadMergeRecipients)
+                        f.DialogResult = DialogResult.OK;
+                    else
+                        Press(f, "No");
+                });
+                Assert.Equal(1001, Server(main).nID);
+                Assert.DoesNotContain(Server(main).ObjList.Cast<PCD3Object>(), o => o.GetAddr() == "AV 4");
             });
         }
 
@@ -591,6 +625,65 @@ namespace Tests
                 var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => d.sName == "Remote VAV");
                 Assert.False(dev.IsServer());
                 Assert.Equal(3002, dev.nID);
+            });
+        }
+
+        [Fact]
+        public void NewClientDeviceBoundByNameKeepsTheName()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                Answer(() => Call(main, "NewDevice", false), f =>
+                {
+                    var dlg = f as frmNewDevice;
+                    if (dlg == null)
+                        return;
+                    dlg.tb_Name.Text = "Remote VAV";
+                    Field<RadioButton>(dlg, "rb_devNam").Checked = true;
+                    Press(dlg, "OK");
+                });
+                var dev = main.pcd3Config.DeviceList.Cast<PCD3Device>().Single(d => d.sName == "Remote VAV");
+                Assert.Equal("Remote VAV", dev.sID);
+                Assert.Equal(0, dev.nID);
+            });
+        }
+
+        [Fact]
+        public void DevicePropertiesWithAnotherStandardKeepTheNewName()
+        {
+            Ui(() =>
+            {
+                var main = OpenAt(t => t is PCD3Device d && d.IsServer());
+                bool filled = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
+                    var dlg = f as frmNewDevice;
+                    if (f == null || filled && dlg != null)
+                        return;
+                    if (dlg == null)
+                    {
+                        Press(f, "OK");
+                        return;
+                    }
+                    filled = true;
+                    // the other standard warns in a message box of the dialog's own loop
+                    dlg.BeginInvoke((Action)(() =>
+                    {
+                        dlg.tb_Name.Text = "Controller9";
+                        dlg.cb_CharSet.SelectedItem = dlg.cb_CharSet.Items.Cast<PCD3Config.ChoiceValueType>().Single(c => c.sWriteVal == "UTF-8");
+                        dlg.cb_Standard.SelectedItem = dlg.cb_Standard.Items.Cast<PCD3Config.ChoiceValueType>().Single(c => c.sWriteVal == "2010");
+                        Press(dlg, "OK");
+                    }));
+                };
+                timer.Start();
+                Call(main, "mi_DevObj_Prop_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                Assert.Equal("2010", Server(main).Standard);
+                Assert.Equal("Controller9", Server(main).sName);
+                Assert.Equal("UTF-8", Server(main).CharacterSet);
             });
         }
 

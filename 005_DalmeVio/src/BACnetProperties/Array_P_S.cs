@@ -383,10 +383,12 @@ namespace DalmeVio.BACnetProperties
             if (!PropertyCheck.VerifyIsNotMapped(bntObject, ref strReport, prop))
                 return 1;
 
-            // An invalid reference returns 1 but adds no report line, so the error count and the
-            // report can disagree.
+            // An invalid reference is reported and counts as one error.
             if (!BntObjPropRefParser.IsValid(prop.Value, true))
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, string.Format(Msg1, prop.Value)));
                 return 1;
+            }
 
             return 0;
         }
@@ -577,6 +579,11 @@ namespace DalmeVio.BACnetProperties
             // The annotations are read against the subordinate-list of the same object, so that
             // property's value determines how many strings are expected.
             BACnetBntProperty subordinateList = PropertyValue.getProperty(bntObject, (uint)BacPropertyId.SUBORDINATE_LIST);
+            if (subordinateList == null)
+            {
+                strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, Msg3));
+                return ret + 1;
+            }
             BntDevObjRef[] subList = BntDevObjListParser.Parse(subordinateList.Value);
             // A subordinate-list that cannot be parsed stops the check at once, because there is
             // no element count to compare against.

@@ -51,9 +51,9 @@ namespace DalmeVio.BACnetProperties
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, descr));
                 return 1;
             }
-            // Returns 0 rather than nb, so a read-only error found earlier does not count once a
-            // real value has been accepted.
-            return 0;
+            // Returns nb, so a read-only error found earlier still counts once a real value has
+            // been accepted.
+            return nb;
         }
 
         public override int CheckCli(List<BACnetBntObject> allBntobjects, BACnetBntObject bntObject, List<string> strReport)
@@ -81,8 +81,8 @@ namespace DalmeVio.BACnetProperties
 
         public override void Map(BACnetBntObject bntObject, uint serverDeviceInstanceNumber, uint clientDeviceInstanceNumber, BACnetBntProperty bntProperty, SymbolTable symbolTable, List<BaseMapping> mappingList, List<string> output)
         {
-            // IN direction: controller memory feeds the server object's value.
-            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.IN, symbolTable, mappingList, output);
+            // Read direction, like maximum-value: controller memory feeds the server object's value.
+            PropertyUtils.MappingRealValue(Parent.DataEncoder, bntObject, serverDeviceInstanceNumber, bntProperty, PcdDataDirection.Read, symbolTable, mappingList, output);
         }
     }
 }
