@@ -1,55 +1,70 @@
-// Stand-in for the maker's ElveRo.PG5.CSV.CSVReader (saialib52.dll): reads records of
-// separator-delimited fields from a text reader. A field may be enclosed in quote characters;
-// inside it the separator and line breaks are plain text and a doubled quote stands for one.
-// The enclosing quotes are removed; white space outside quotes stays in the field.
-using System.IO;
+// Stand-in for the maker's ElveRo.PG5.CSV.CSV (saialib52.dll), the part the configurator calls:
+// splitting one separated line into fields and joining fields into one line, with quoting.
+using System.Collections.Generic;
+using System.Text;
 
 namespace ElveRo.PG5.CSV
 {
-    /// <summary>
-    /// Reads one CSV record after another.
-    /// </summary>
-    public class CSVReader
+    public static partial class CSV
     {
-        private readonly TextReader reader;
-        private readonly char separator;
-        private readonly char quote;
-        private readonly bool skipEmptyLines;
-
         /// <summary>
-        /// Reads from <paramref name="reader"/>; <paramref name="skipEmptyLines"/> passes over
-        /// blank lines instead of returning them as a record of one empty field.
+        /// Splits one line at <paramref name="separator"/>. A field that starts with
+        /// <paramref name="quote"/> runs to the closing quote; a doubled quote inside it stands for
+        /// one quote character.
         /// </summary>
-        public CSVReader(TextReader reader, char separator, char quote, bool skipEmptyLines)
+        public static string[] ParseLine(string line, char separator, char quote)
         {
-            this.reader = reader;
-            this.separator = separator;
-            this.quote = quote;
-            this.skipEmptyLines = skipEmptyLines;
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool inQuotes = false;
+            line = line ?? string.Empty;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (inQuotes)
+                {
+                    if (c != quote)
+                        field.Append(c);
+                    else if (i + 1 < line.Length && line[i + 1] == quote)
+                        field.Append(line[++i]);
+                    else
+                        inQuotes = false;
+                }
+                else if (c == quote)
+                    inQuotes = true;
+                else if (c == separator)
+                {
+                    fields.Add(field.ToString());
+                    field.Length = 0;
+                }
+                else
+                    field.Append(c);
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
         }
 
         /// <summary>
-        /// The fields of the next record, or null at the end of the text.
+        /// Joins <paramref name="fields"/> with <paramref name="separator"/>. A field holding the
+        /// separator, the quote or a line break is quoted (every field when
+        /// <paramref name="quoteAll"/> is set); a null field is empty.
         /// </summary>
-        public string[] NextLine()
+        public static string Output(IEnumerable<string> fields, char separator, char quote, bool quoteAll)
         {
-            string line = reader.ReadLine();
-            while (line != null && skipEmptyLines && line.Trim().Length == 0)
+            StringBuilder line = new StringBuilder();
+            bool first = true;
+            foreach (string f in fields)
             {
-                line = reader.ReadLine();
+                if (!first)
+                    line.Append(separator);
+                first = false;
+                string s = f ?? string.Empty;
+                if (quoteAll || s.IndexOf(separator) >= 0 || s.IndexOf(quote) >= 0 || s.IndexOfAny(new[] { '\r', '\n' }) >= 0)
+                    line.Append(quote).Append(s.Replace(quote.ToString(), new string(quote, 2))).Append(quote);
+                else
+                    line.Append(s);
             }
-            if (line == null)
-            {
-                return null;
-            }
-
-            // A quoted field goes on in the next line while a quote is left open.
-            string record = line;
-            while (record.Split(quote).Length % 2 == 0 && (line = reader.ReadLine()) != null)
-            {
-                record += "\n" + line;
-            }
-            return CSV.ParseLine(record, separator, quote);
+            return line.ToString();
         }
     }
 }
