@@ -1272,14 +1272,14 @@ namespace GalraRo
 
 			if (sSplit.GetLength(0) == 2)
 			{
-				string fablablub = sSplit[1].ToLower();
+				string portText = sSplit[1].ToLower();
 				// A port written as "0x..." is converted from hex to decimal text; Export writes
 				// ports in this form. A port of a single character throws at index 1.
-				if (fablablub[0] =='0' && fablablub[1]=='x')
+				if (portText[0] =='0' && portText[1]=='x')
 				{
-					fablablub = fablablub.Remove(0,2);
-					int cmd = System.Convert.ToInt32(fablablub,16);
-					sSplit[1] = cmd.ToString();
+					portText = portText.Remove(0,2);
+					int port = System.Convert.ToInt32(portText,16);
+					sSplit[1] = port.ToString();
 				}
 			}
 

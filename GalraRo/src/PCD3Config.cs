@@ -52,10 +52,10 @@ namespace GalraRo
         internal ArrayList FilterList = new ArrayList();
         internal List<string> sUpload = new List<string>();
         internal string sDisassembler = "";
-        private bool ei;
-        private bool ej;
-        private uint ek;
-        private string el;
+        private bool bKeepOriginalNameFromBnt;
+        private bool bKeepTempFiles;
+        private uint nStandard;
+        private string sMergeProject;
 
         #endregion
 
@@ -170,26 +170,26 @@ namespace GalraRo
 
         internal bool KeepOriginalNameFromBnt
         {
-            get => ei;
-            set => ei = value;
+            get => bKeepOriginalNameFromBnt;
+            set => bKeepOriginalNameFromBnt = value;
         }
 
         internal bool KeepTempFiles
         {
-            get => ej;
-            set => ej = value;
+            get => bKeepTempFiles;
+            set => bKeepTempFiles = value;
         }
 
         public uint Standard
         {
-            get => ek;
-            set => ek = value;
+            get => nStandard;
+            set => nStandard = value;
         }
 
         public string MergeProject
         {
-            get => el;
-            set => el = value;
+            get => sMergeProject;
+            set => sMergeProject = value;
         }
 
         #endregion

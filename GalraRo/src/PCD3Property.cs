@@ -19,17 +19,17 @@ namespace GalraRo
         /// </summary>
         public PCD3Property CloneProp()
         {
-            PCD3Property dolly = null;
-            dolly = (PCD3Property)this.MemberwiseClone();
+            PCD3Property clone = null;
+            clone = (PCD3Property)this.MemberwiseClone();
 
             // Clone Collections
-            dolly.FlagList = (System.Collections.ArrayList)this.FlagList.Clone();
+            clone.FlagList = (System.Collections.ArrayList)this.FlagList.Clone();
             // FlagValueList must be cloned together with FlagList because the two are parallel
             // lists read by the same index.
-            dolly.FlagValueList = (System.Collections.ArrayList)this.FlagValueList.Clone();
-            dolly.DefinitionList = (System.Collections.ArrayList)this.DefinitionList.Clone();
-            dolly.GroupList = (System.Collections.ArrayList)this.GroupList.Clone();
-            return dolly;
+            clone.FlagValueList = (System.Collections.ArrayList)this.FlagValueList.Clone();
+            clone.DefinitionList = (System.Collections.ArrayList)this.DefinitionList.Clone();
+            clone.GroupList = (System.Collections.ArrayList)this.GroupList.Clone();
+            return clone;
         }
 
         #region Public vars

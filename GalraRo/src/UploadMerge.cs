@@ -721,10 +721,10 @@ namespace GalraRo
 
         private void MergeProperties(ArrayList newProps, ArrayList orgProps)
         {
-            // symMatcher matches a single symbol reference such as "$(R 12)". tabMarcher matches a
+            // symMatcher matches a single symbol reference such as "$(R 12)". symPairMatcher matches a
             // pair such as "$(R 1), $(F 2)". The type letter is not case-sensitive.
             var symMatcher = new Regex(@"\$\(([RF])\s*(\d+)\)", RegexOptions.IgnoreCase);
-            var tabMarcher = new Regex(@"\$\(([RF])\s*(\d+)\)\s*,\s*\$\(([RF])\s*(\d+)\)", RegexOptions.IgnoreCase);
+            var symPairMatcher = new Regex(@"\$\(([RF])\s*(\d+)\)\s*,\s*\$\(([RF])\s*(\d+)\)", RegexOptions.IgnoreCase);
 		    for (int i = 0; i < newProps.Count; i++)
             {
                 var newProp = newProps[i] as PCD3Property;
@@ -842,7 +842,7 @@ namespace GalraRo
 						    	else
 						    	{
 						    		// Note: TAB as symbol in Uploaded file do not contain indices, but the setting will add more than two together
-						        	var match = tabMarcher.Match(newProp.oValue as string ?? string.Empty);
+						        	var match = symPairMatcher.Match(newProp.oValue as string ?? string.Empty);
                                     if (match.Success && orgStr.Contains(","))
                                     {
                                         var o = orgStr.Split(',');

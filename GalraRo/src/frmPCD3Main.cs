@@ -3008,8 +3008,8 @@ namespace GalraRo
 
 				if(frmEdit.ShowDialog(this) == DialogResult.OK)
 				{
-					String iStandardBnp = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmEdit.CurrentStandard.ToString(), null);
-					String iBntStandardBnp = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmEdit.PreviousStandard.ToString(), null);
+					String standardBnpPath = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmEdit.CurrentStandard.ToString(), null);
+					String previousStandardBnpPath = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmEdit.PreviousStandard.ToString(), null);
 					// Changing the standard saves under the old definitions, reloads the
 					// definitions file, and reopens the project. Properties not defined in the new
 					// standard are dropped. The edited ID and name are applied before the save, so
@@ -3017,7 +3017,7 @@ namespace GalraRo
 					dev.nID = Int32.Parse(frmEdit.ud_ID.Text);
 
 					dev.sName = frmEdit.tb_Name.Text;
-					if (iStandardBnp != iBntStandardBnp)
+					if (standardBnpPath != previousStandardBnpPath)
 					{
 						var serverDevice = pcd3Config.GetServerDevice();
 						serverDevice.Standard = frmEdit.CurrentStandard.ToString();
@@ -3033,12 +3033,12 @@ namespace GalraRo
 						}
 						// The reason for this is to get the OBJ_DEV node the way we want it before doing
 						// an import, which will remove any properties not defined in the previous (or current) standard.
-						log.InfoFormat("Change of standard file from {0} to {1}", iBntStandardBnp, iStandardBnp);
-						if(!pcd3Config.ReadConfigXML(iStandardBnp))
+						log.InfoFormat("Change of standard file from {0} to {1}", previousStandardBnpPath, standardBnpPath);
+						if(!pcd3Config.ReadConfigXML(standardBnpPath))
 						{
 							MessageBox.Show(this, String.Format(
 								GalraRo.Strings.PcdStrings.NO_CONFIG_READ,
-								Path.GetFileName(iStandardBnp)));
+								Path.GetFileName(standardBnpPath)));
 							this.Close();
 							return;
 						}
@@ -3628,12 +3628,12 @@ namespace GalraRo
 
 				if(frmDev.PreviousStandard != frmDev.CurrentStandard)
 				{
-					String iStandardBnp = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmDev.CurrentStandard.ToString(), null);
-					if(!pcd3Config.ReadConfigXML(iStandardBnp))
+					String standardBnpPath = SolviNor.BnpUtils.GetBnpFilePathFromStandard(frmDev.CurrentStandard.ToString(), null);
+					if(!pcd3Config.ReadConfigXML(standardBnpPath))
 					{
 						MessageBox.Show(this, String.Format(
 							GalraRo.Strings.PcdStrings.NO_CONFIG_READ,
-							Path.GetFileName(iStandardBnp)));
+							Path.GetFileName(standardBnpPath)));
 						this.Close();
 						return;
 					}

@@ -575,7 +575,7 @@ namespace DalmeVio.BACnetProperties
             }
             
             // čítanie z atribútu subordinate-list
-            string[] strides = BntStringArrayParser.Parse(prop.Value, -1, false);
+            string[] annotations = BntStringArrayParser.Parse(prop.Value, -1, false);
             // The annotations are read against the subordinate-list of the same object, so that
             // property's value determines how many strings are expected.
             BACnetBntProperty subordinateList = PropertyValue.getProperty(bntObject, (uint)BacPropertyId.SUBORDINATE_LIST);
@@ -597,7 +597,7 @@ namespace DalmeVio.BACnetProperties
             // Each string pairs with the subordinate-list element at the same position, so three
             // references need exactly three strings. A missing or extra string is reported, and
             // the error count can then reach two.
-            if (strides.Length != subList.Length)
+            if (annotations.Length != subList.Length)
             {
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), Name, Msg3));
                 ret++;

@@ -32,8 +32,8 @@ namespace DalmeVio.BACnetProperties
 
             // verify real
             string strErrorMsg;
-            var digital = PropertyValue.GetReal(bntProperty, out strErrorMsg);
-            if (!digital.HasValue)
+            var realValue = PropertyValue.GetReal(bntProperty, out strErrorMsg);
+            if (!realValue.HasValue)
             {
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, strErrorMsg));
                 ++errCount;

@@ -39,8 +39,8 @@ namespace DalmeVio.BACnetProperties {
             string[] CheckUnsignedOn = { "AC" };
             if (CheckUnsignedOn.Contains(bntObject.ObjectInfo.ShortName)) {
                 // The parsed value is discarded; only whether it parses matters at this stage.
-                uint? realValue = PropertyValue.GetUint(bntProperty, out errorMsg);
-                if (!realValue.HasValue) {
+                uint? unsignedValue = PropertyValue.GetUint(bntProperty, out errorMsg);
+                if (!unsignedValue.HasValue) {
                     strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, errorMsg));
                     return 1;
                 }

@@ -79,26 +79,26 @@ namespace DalmeVio.Parser
 
                         break;
                     case 1:
-                        Match rage = rangeEx.Match(end2);
-                        if (!rage.Success && rage.Groups.Count != 9)
+                        Match rangeMatch = rangeEx.Match(end2);
+                        if (!rangeMatch.Success && rangeMatch.Groups.Count != 9)
                         {
                             return ret.ToArray();
                         }
 
-                        dow = ValidNames.GetIndex(ValidNames.DayOfWeek, rage.Groups["DoW"].Value);
-                        m2 = ValidNames.GetIndex(ValidNames.Month, rage.Groups["M"].Value);
-                        int dow2 = ValidNames.GetIndex(ValidNames.DayOfWeek, rage.Groups["DoW2"].Value);
-                        int m3 = ValidNames.GetIndex(ValidNames.Month, rage.Groups["M2"].Value);
+                        dow = ValidNames.GetIndex(ValidNames.DayOfWeek, rangeMatch.Groups["DoW"].Value);
+                        m2 = ValidNames.GetIndex(ValidNames.Month, rangeMatch.Groups["M"].Value);
+                        int dow2 = ValidNames.GetIndex(ValidNames.DayOfWeek, rangeMatch.Groups["DoW2"].Value);
+                        int m3 = ValidNames.GetIndex(ValidNames.Month, rangeMatch.Groups["M2"].Value);
 
                         ret.Add(
                             new BACnetCalendarEntry(
-                                int.Parse(rage.Groups["D"].Value == "?" ? "-1" : rage.Groups["D"].Value),
+                                int.Parse(rangeMatch.Groups["D"].Value == "?" ? "-1" : rangeMatch.Groups["D"].Value),
                                 m2,
-                                int.Parse(rage.Groups["Y"].Value == "?" ? "-1" : rage.Groups["Y"].Value),
+                                int.Parse(rangeMatch.Groups["Y"].Value == "?" ? "-1" : rangeMatch.Groups["Y"].Value),
                                 dow,
-                                int.Parse(rage.Groups["D2"].Value == "?" ? "-1" : rage.Groups["D2"].Value),
+                                int.Parse(rangeMatch.Groups["D2"].Value == "?" ? "-1" : rangeMatch.Groups["D2"].Value),
                                 m3,
-                                int.Parse(rage.Groups["Y2"].Value == "?" ? "-1" : rage.Groups["Y2"].Value),
+                                int.Parse(rangeMatch.Groups["Y2"].Value == "?" ? "-1" : rangeMatch.Groups["Y2"].Value),
                                 dow2));
                         break;
                     case 2:

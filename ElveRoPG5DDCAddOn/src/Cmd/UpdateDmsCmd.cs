@@ -154,15 +154,15 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
 
                 // The family is looked up from the new id's type, and both the key and the value
                 // use that family.
-                var oldFamilyname = this.types.GetFullFamilyname(newId.Type);
+                var familyName = this.types.GetFullFamilyname(newId.Type);
 
-                if (string.IsNullOrEmpty(oldFamilyname))
+                if (string.IsNullOrEmpty(familyName))
                 {
                     continue;
                 }
 
-                var key = string.Format("({0},{1})", oldFamilyname, oldId.Index);
-                var val = string.Format("({0},{1})", oldFamilyname, newId.Index);
+                var key = string.Format("({0},{1})", familyName, oldId.Index);
+                var val = string.Format("({0},{1})", familyName, newId.Index);
 
                 // Add throws if two relations give the same family and old index.
                 result.Add(key, val);

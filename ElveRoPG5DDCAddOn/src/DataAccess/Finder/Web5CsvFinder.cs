@@ -17,7 +17,7 @@ namespace ElveRo.PG5.DDC_Add_On.DataAccess.Finder
 				return devicePath;
 			}
 
-			string soc = devicePath;
+			string result = devicePath;
 			var files = Directory.GetFiles(webPath);
 
 			foreach (var file in files)
@@ -33,11 +33,11 @@ namespace ElveRo.PG5.DDC_Add_On.DataAccess.Finder
 				var ext = Path.GetExtension(file);
 				if (ext != null && ext.ToLower().Equals(".csv"))
 				{
-					soc = file;
+					result = file;
 				}
 			}
 
-			return soc;
+			return result;
 		}
 	}
 }
