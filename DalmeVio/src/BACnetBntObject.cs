@@ -110,10 +110,10 @@ namespace DalmeVio
         /// </summary>
         public void Add(BACnetBntProperty bntProperty)
         {
-            if (bntProperty.Id == 87)
+            if (bntProperty.Id == (uint)BacPropertyId.PRIORITY_ARRAY)
             {
                 // Always add the priority-array property with value NULL during creation of the first element 
-                if (BntProperties.Count(x => x.Id == 87) == 0)
+                if (BntProperties.Count(x => x.Id == (uint)BacPropertyId.PRIORITY_ARRAY) == 0)
                 {
                     // The first 87 entry seen creates a placeholder with instance -1 so later
                     // lookups by id find exactly one priority-array property.
@@ -161,7 +161,7 @@ namespace DalmeVio
             }
 
             // Find priority-array property
-            var prioProp = BntProperties.FirstOrDefault(x => x.Id == 87);
+            var prioProp = BntProperties.FirstOrDefault(x => x.Id == (uint)BacPropertyId.PRIORITY_ARRAY);
 
             // Relies on Add having created the placeholder before the first indexed entry.
             if (prioProp == null || prioProp.IsEmpty)

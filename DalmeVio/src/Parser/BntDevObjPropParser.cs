@@ -109,7 +109,7 @@ namespace DalmeVio.Parser
 
                     // Object type 8 is the only device type accepted for the optional device
                     // reference.
-                    if (devtype != 8)
+                    if (devtype != (uint)BACnetEnums.BACnetObjectTypeEnum.OBJECT_DEVICE)
                     {
                         err = string.Format("Parsing {0} failed (must be device)", expr);
                         return false;

@@ -257,7 +257,7 @@ namespace DalmeVio.BACnetProperties._utils
 			Regex expr;
 			// Property 87 may hold a media reference anywhere in its text; all other properties
 			// must consist of the reference alone, e.g. "$(x)".
-			if (prop.Id == 87)
+			if (prop.Id == (uint)BacPropertyId.PRIORITY_ARRAY)
 			{
 				expr = new Regex("[$%&]\\(.+\\)");
 			}
