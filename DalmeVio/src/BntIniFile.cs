@@ -153,7 +153,7 @@ namespace DalmeVio
 							} // invalid line
 							// The search starts at the first non-blank character, so a key may not
 							// contain "=" but a value may.
-							int nIndexEqual = (int)m_sLine.IndexOf('=', index);
+							int nIndexEqual = m_sLine.IndexOf('=', index);
 							if (nIndexEqual == -1)
 							{ // invalid line
 								m_invalidLines++;
@@ -201,9 +201,9 @@ namespace DalmeVio
 					for (int i = 0; i < m_listSections.Count; i++)
 					{
 						m_sbTemp.Length = 0;
-						m_sbTemp.Append((char)('['));
+						m_sbTemp.Append('[');
 						m_sbTemp.Append(m_listSections[i].sSection);
-						m_sbTemp.Append((char)(']'));
+						m_sbTemp.Append(']');
 						sw.WriteLine(m_sbTemp.ToString());
 						List<ENTRYVALUE> list = m_listSections[i].listEntries;
 						for (int j = 0; j < list.Count; j++)
@@ -219,7 +219,7 @@ namespace DalmeVio
 							{
 								m_sbTemp.Append(list[j].sEntry);
 							}
-							m_sbTemp.Append((char)('='));
+							m_sbTemp.Append('=');
 							m_sbTemp.Append(list[j].sValue);
 							sw.WriteLine(m_sbTemp.ToString());
 						}

@@ -325,7 +325,7 @@ namespace DrasaNo
                         // Packs the type into the top 10 bits and the instance into the low 22
                         // bits. For example, type 2 with instance 5 gives 0x00800005. An instance
                         // above 22 bits would spill into the type bits.
-                        var encObjId = ((UInt32)this.Object_type << 22 | this.Object_identifier);
+                        var encObjId = (this.Object_type << 22 | this.Object_identifier);
                         memwriter.Write(Utils.Swap(encObjId));
                     }
                     else

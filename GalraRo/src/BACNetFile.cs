@@ -593,16 +593,14 @@ namespace GalraRo
 		///<summary>Messagetext for Version 1 to Version 2.</summary>
 		private string MessageVersion1to2()
 		{
-			string mmessage = PcdStrings.BNT_DEPRECATED_V1;
-			return mmessage;
+			return PcdStrings.BNT_DEPRECATED_V1;
 		}
 
 
 		///<summary>Messagetext for Version 2 to Version 3.</summary>
 		private string MessageVersion2to3()
 		{
-			string mmessage = PcdStrings.BNT_DEPRECATED_V2;
-			return mmessage;
+			return PcdStrings.BNT_DEPRECATED_V2;
 		}
 
 

@@ -103,9 +103,7 @@ namespace GalraRo
 			}
 
 
-			bool retOk = false;
-
-			return retOk;
+			return false;
 		}
 	}
 }

@@ -238,7 +238,7 @@ namespace GalraRo
                 m_DialogParam.dwOptionsFlags = PCDBFSDLG2FLG.VIEWFLAT | PCDBFSDLG2FLG.SELECTSYMBOL | PCDBFSDLG2FLG.RETURNARRAYSIZE;
                 // SYMBOL is always added, so plain symbols are offered on top of the caller's type
                 // bits.
-                m_DialogParam.dwTypeFlags = (PCDTYPEFLAG)((uint)nFlags | (uint)PCDTYPEFLAG.SYMBOL);
+                m_DialogParam.dwTypeFlags = (PCDTYPEFLAG)(nFlags | (uint)PCDTYPEFLAG.SYMBOL);
                 m_DialogParam.pszCurrentSymbol = symbol;
                 bReturnValue = PcdBrowseForSymbolDlg2(0, ref m_DialogParam);
                 sSymbol = new StringBuilder(m_DialogParam.szSymbol);

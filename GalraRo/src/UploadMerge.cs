@@ -924,7 +924,7 @@ namespace GalraRo
 
 		private PCD3Property GetProperty(string sDefinition, ArrayList props)
 		{
-			return props.Cast<PCD3Property>().FirstOrDefault( prop => prop.DefinitionList.Cast<string>().Any(sDef => sDef == (string)sDefinition));
+			return props.Cast<PCD3Property>().FirstOrDefault( prop => prop.DefinitionList.Cast<string>().Any(sDef => sDef == sDefinition));
 
 		}
 

@@ -40,7 +40,7 @@ namespace DalmeVio.BACnetProperties
             }
 
             // verify action and action text has the same number of actions
-            var bntActionList = PropertyValue.getProperty(bntObject, (uint)BacPropertyEnum.BACnetPropertyIdentifierEnum.action);
+            var bntActionList = PropertyValue.getProperty(bntObject, BacPropertyEnum.BACnetPropertyIdentifierEnum.action);
             string strErrorMsg;
             var value = bntActionList == null ? null : Parser.BntActionListParser.Parse(bntActionList.Value, out strErrorMsg);
             var strList = Parser.BntStringArrayParser.Parse(bntProperty.Value, -1, true);

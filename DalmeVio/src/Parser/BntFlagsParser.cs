@@ -39,14 +39,12 @@ namespace DalmeVio.Parser
 
         public static bool IsReadonly(string expression)
         {
-            bool result = readEx.IsMatch(expression);
-            return result;
+            return readEx.IsMatch(expression);
         }
 
         public static bool IsWritable(string expression)
         {
-            bool result = writeEx.IsMatch(expression);
-            return result;
+            return writeEx.IsMatch(expression);
         }
 
         /// <summary>

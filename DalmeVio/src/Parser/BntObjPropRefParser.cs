@@ -34,8 +34,7 @@ namespace DalmeVio.Parser {
 				expr = expr.Substring(1, expr.Length - 2);
 			}
 
-			var result = patternEx.IsMatch(expr);
-			return result;
+			return patternEx.IsMatch(expr);
 		}
 
 		public static BntObjPropRef Parse(string expr, bool canBeEmpty = false) {

@@ -49,7 +49,7 @@ namespace DrasaNo.BACEncoder
                         }
                         else
                         {
-                            bw.Write((int)0);
+                            bw.Write(0);
                         }
                     }
 

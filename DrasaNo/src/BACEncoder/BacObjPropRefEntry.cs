@@ -53,7 +53,7 @@ namespace DrasaNo.BACEncoder
                     }
                     else
                     {
-                        bw.Write((int)0);
+                        bw.Write(0);
                     }
 
                     bw.Flush();

@@ -50,8 +50,7 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
             _exePath = Path.Combine(saiaFolder, CmdLineApp);
             _args = string.Format(CmdLineArgs, _param.BacnetBntFile, saia5pcfile);
 
-            TaskResult taskResult = ExecuteCmdLine();
-            return taskResult;
+            return ExecuteCmdLine();
         }
 
         private TaskResult ExecuteCmdLine()

@@ -295,8 +295,7 @@ namespace GalraRo.FileHandler
 			List<string> l = ElveRo.PG5.CSV.CSV.ParseLine(str, EDESep[0],'"').ToList();
 			int c = l.Count;
 			for(;c<t ;c++) l.Add("");
-			string erg = ElveRo.PG5.CSV.CSV.Output(l, EDESep[0], '"', false);
-			return erg;
+			return ElveRo.PG5.CSV.CSV.Output(l, EDESep[0], '"', false);
 		}
 
 		/// <summary>
@@ -411,9 +410,7 @@ namespace GalraRo.FileHandler
 			s_arrPost[9] = (shortcut != pcd3Config.DefaultServerDevice.sShortcut && bCommandable) ? "Y" : "N";
 			
 			FillLineFromProps(s_arrPost, propList, stateTexts, shortcut, fields);
-			string s = ElveRo.PG5.CSV.CSV.Output(s_arrPost,EDESep[0],'"',false);
-			
-			return s;
+			return ElveRo.PG5.CSV.CSV.Output(s_arrPost,EDESep[0],'"',false);
 		}
 		private void FillLineFromProps(string[] strPosts,ArrayList propList,ArrayList stateTexts,string shortcut,string[] fields)
 		{
@@ -425,7 +422,7 @@ namespace GalraRo.FileHandler
 
 				// Placeholder values "---" and empty values, symbol references and address
 				// properties are never exported.
-				if(i == -1 || ((string)pro.oValue.ToString()) == "---" || ((string)pro.oValue.ToString()) == ""  || pro.IsSymbol || pro.IsAddress) continue;
+				if(i == -1 || pro.oValue.ToString() == "---" || pro.oValue.ToString() == ""  || pro.IsSymbol || pro.IsAddress) continue;
 				
 				switch(pro.edeField)
 				{

@@ -602,7 +602,7 @@ namespace SBACnet_Datatype {
 									int idx;
 									if (currSelCount > 0) {
 										foreach (int i in this.lv_Week.SelectedIndices) {
-											idx = (int)i;
+											idx = i;
 											selectIdx.Add(idx);
 											if (idx > maxSelIndex) maxSelIndex = idx;
 										}

@@ -28,9 +28,9 @@ namespace DalmeVio.BACnetProperties._utils
     /// </summary>
     internal FlagParam(BACnetBntProperty bntProperty)
     {
-      PollInterval = (UInt32)(bntProperty.Flags.PollingFlag.HasValue ? Convert.ToUInt32(bntProperty.Flags.PollingFlag.Value) : 0);
+      PollInterval = (bntProperty.Flags.PollingFlag.HasValue ? Convert.ToUInt32(bntProperty.Flags.PollingFlag.Value) : 0);
       // UInt32.MaxValue is used as the value when no COV flag is given.
-      SubscriptionInterval = (UInt32)(bntProperty.Flags.CovFlag.HasValue ? Convert.ToUInt32(bntProperty.Flags.CovFlag.Value) : UInt32.MaxValue);
+      SubscriptionInterval = (bntProperty.Flags.CovFlag.HasValue ? Convert.ToUInt32(bntProperty.Flags.CovFlag.Value) : UInt32.MaxValue);
       PlcIncrement = (bntProperty.Flags.ThresholdFlag.HasValue ? Convert.ToSingle(bntProperty.Flags.ThresholdFlag.Value) : 0.0f);
       HasPlcIncrement = (bntProperty.Flags.ThresholdFlag.HasValue ? (Byte)1 : (Byte)0);
       EnableWrite = (bntProperty.Flags.WritableFlag ? (Byte)1 : (Byte)0);

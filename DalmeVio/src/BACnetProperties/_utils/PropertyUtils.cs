@@ -1378,7 +1378,7 @@ namespace DalmeVio.BACnetProperties._utils
 			}
 			// A null val is passed through as a null float, so the ClientCov block can carry "no
 			// increment" as well as a number.
-			var block = new BacServerPropertyBlock(dataEncoder, bntProperty.Id, BacDataType.ClientCov, SetFlags(bntProperty), (float?)val, 0, BacDataType.ClientCov);
+			var block = new BacServerPropertyBlock(dataEncoder, bntProperty.Id, BacDataType.ClientCov, SetFlags(bntProperty), val, 0, BacDataType.ClientCov);
 			objectBlock.AddBlock(block);
 		}
 
