@@ -763,7 +763,7 @@ namespace GalraRo
                     // culture before parsing. For example, "2.5" becomes "2,5" under a German
                     // locale.
                     try { dec = decimal.Parse(pcd3Prop_1.GetFlagValue(EnumFlag.Persistent).ToString().Replace(".", SystemTools.decimalSep)); }
-                    catch (Exception nume) { eReader = nume; log.Error("frmEditCombinedProperty_Load", eReader); dec = 512; }
+                    catch (Exception ex) { eReader = ex; log.Error("frmEditCombinedProperty_Load", eReader); dec = 512; }
                     nudPersBytes.Value = dec;
                 }
             }
@@ -784,7 +784,7 @@ namespace GalraRo
             {
                 dec = 1;
                 try { dec = decimal.Parse(pcd3Prop_1.GetFlagValue(EnumFlag.Scale).ToString().Replace(".", SystemTools.decimalSep)); }
-                catch (Exception nume) { eReader = nume; string ss = eReader.Message; dec = 1; }
+                catch (Exception ex) { eReader = ex; string ss = eReader.Message; dec = 1; }
                 nudScale.Value = dec;
             }
 
@@ -809,7 +809,7 @@ namespace GalraRo
                     cb_Persistent2.Checked = true;
                     dec = 1;
                     try { dec = decimal.Parse(pcd3Prop_2.GetFlagValue(EnumFlag.Persistent).ToString().Replace(".", SystemTools.decimalSep)); }
-                    catch (Exception nume) { eReader = nume; log.Error("frmEditCombinedProperty_Load", eReader); dec = 512; }
+                    catch (Exception ex) { eReader = ex; log.Error("frmEditCombinedProperty_Load", eReader); dec = 512; }
                     nudPersBytes2.Value = dec;
                 }
             }
@@ -830,7 +830,7 @@ namespace GalraRo
             {
                 dec = 1;
                 try { dec = decimal.Parse(pcd3Prop_2.GetFlagValue(EnumFlag.Scale).ToString().Replace(".", SystemTools.decimalSep)); }
-                catch (Exception nume) { eReader = nume; log.Error("frmEditCombinedProperty_Load", eReader); dec = 1; }
+                catch (Exception ex) { eReader = ex; log.Error("frmEditCombinedProperty_Load", eReader); dec = 1; }
                 nudScale2.Value = dec;
             }
             //**************************

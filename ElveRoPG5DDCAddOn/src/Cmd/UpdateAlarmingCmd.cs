@@ -103,17 +103,17 @@ namespace ElveRo.PG5.DDC_Add_On.Cmd
                 // value and later written back as the key only.
                 string[] parts = line.Split(';');
                 string option = parts[0];
-                string theme = null;
+                string value = null;
                 if (parts.Length == NbWebParts)
                 {
-                    theme = parts[1];
+                    value = parts[1];
                 }
 
                 // Only the first line for a duplicate key is kept, so duplicates are dropped when
                 // the file is rewritten.
                 if (_sWebDict.ContainsKey(option) == false)
                 {
-                    _sWebDict.Add(option, theme);
+                    _sWebDict.Add(option, value);
                 }
             }
         }
