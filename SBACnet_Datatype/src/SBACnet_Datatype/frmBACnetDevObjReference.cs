@@ -210,11 +210,10 @@ namespace SBACnet_Datatype {
 								MessageBox.Show(this, Strings.DtStrings.ERR_PARSE_DEVICE_ENTRY, Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							else {
 								if (IsNumeric(parser2[1])) {
-									int devInst;
-									if (int.TryParse(parser2[1], out devInst) && devInst >= nudDevInst.Minimum && devInst <= nudDevInst.Maximum)
-										nudDevInst.Value = devInst;
-									else
-										MessageBox.Show(this, Strings.DtStrings.ERR_PARSE_DEVICE_ENTRY, Strings.DtStrings.WARNING_HEAD, MessageBoxButtons.OK, MessageBoxIcon.Error);
+									// A stored instance above the box's maximum, such as the wildcard, widens it.
+									int devInst = int.Parse(parser2[1]);
+									if (devInst > nudDevInst.Maximum) nudDevInst.Maximum = devInst;
+									nudDevInst.Value = devInst;
 								}
 							}
 						}
