@@ -117,8 +117,16 @@ namespace Tests
             Assert.Equal("Hallo", decoder.Decode_characterstring(text, out bufferSize, out size));
             Assert.Equal((uint)text.Length, size);
             byte[] octets = encoder.Encode(new byte[] { 1, 2, 3, 4, 5 }, 8);
-            decoder.Decode_octetstring(octets, out bufferSize, out size);
+            Assert.Equal("(1,2,3,4,5)", decoder.Decode_octetstring(octets, out bufferSize, out size));
             Assert.Equal((uint)octets.Length, size);
+
+            byte[] special = BacSpecialEventEntry.BacEncode(new BacSpecialEventEntry(BacSpecialEventEntry.EntryType.ObjectIdentifier, 16, new[] { timeValue }, null, 6, 1));
+            decoder.Decode_specialevent(special, out size);
+            Assert.Equal((uint)special.Length, size);
+            // the size of an event parameter leaves out its choice word
+            byte[] failure = BacEventParameterEntry.BacEncode(new EventParameterCommandFailure(5, new BacDevObjPropRefEntry(0, 1, 85, null, null)), encoder);
+            decoder.Decode_eventparameter(failure, out size);
+            Assert.Equal((uint)failure.Length - 4, size);
         }
 
         [Fact]

@@ -78,7 +78,7 @@ namespace DrasaNo.DataEncoding
             // The out value size is the 8 header bytes plus the content padded to a four-byte
             // boundary, so that a caller can step past this value in the block file.
             size = 8 + strlength + ((uint)(-strlength) & 0x03);
-            string octet = String.Join(",", data.Skip(8).Select(x => x.ToString()));
+            string octet = String.Join(",", data.Skip(8).Take((int)strlength).Select(x => x.ToString()));
             return "(" + octet + ")";
         }
 
@@ -568,10 +568,11 @@ namespace DrasaNo.DataEncoding
                     break;
             }
             // The choice area after the tag word has a fixed length of 12 bytes whatever the tag
-            // is, so the priority is always at offset 12 and the daily schedule at offset 16.
+            // is, so the priority is always at offset 12 and the daily schedule at offset 16. The
+            // size adds the tag word, the choice area and the priority: 4 + 12 + 4 bytes.
             priority = Utils.Swap(BitConverter.ToUInt32(data, 12));
             _event = Decode_dailySchedule(data.Skip(16).ToArray(), out size);
-            size += 16;
+            size += 20;
             return String.Format("([{0}] {1},{2},{3})", tag, text, _event, priority);
         }
 
@@ -769,7 +770,8 @@ namespace DrasaNo.DataEncoding
         {
             uint timeDelay = Utils.Swap(BitConverter.ToUInt32(data, 0));
             string feedbackRef = Decode_deviceobjectproperty(data.Skip(4).ToArray());
-            byteSize = 20;
+            // A time delay and a 20-byte device-object-property reference.
+            byteSize = 24;
             return String.Format("({0},{1})", timeDelay, feedbackRef);
         }
 
