@@ -159,6 +159,22 @@ namespace Tests
         }
 
         [Fact]
+        public void FixedIdsRewriteEachReferenceOnceWhenNewIdsAreOldIdsOfOthers()
+        {
+            Dev("DDC_AddOn.ddc", "[IndexTable]\nAI,3=AI,7\nAI,7=AI,9\n");
+            Dev("DDC_BACnet.bnt", string.Format(DdcHeader, "fix-fbox-ids = true") + "[AI 3]\n\n[AI 7]\n\n" +
+                "[LO 1]\nmanipulated-variable-reference = ((analog-input,3),present-value)\ncontrolled-variable-reference = ((analog-input,7),present-value)\n");
+            Dev("BACnet.bnt", "[header]\nstandard = 2014\n\n[DE 10]\n\n[AI 7]\n\n[AI 9]\n");
+            var param = Params();
+            param.Types.AddType("LO", "loop", "Loop");
+
+            Assert.True(Run(param, new UpdateBacnetCmd(param)));
+
+            string bnt = File.ReadAllText(Dev("BACnet.bnt")).Replace("\r", "");
+            Assert.Contains("manipulated-variable-reference = ((analog-input,7),present-value)\ncontrolled-variable-reference = ((analog-input,9),present-value)", bnt);
+        }
+
+        [Fact]
         public void WithoutReassigningNewObjectsKeepTheirDdcIds()
         {
             SerializedSettings.Instance.BacnetProps.ReassignIds = false;

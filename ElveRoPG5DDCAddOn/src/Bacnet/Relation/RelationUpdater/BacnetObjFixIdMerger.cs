@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using ElveRo.PG5.DDC_Add_On.Bacnet.Entities;
 using ElveRo.PG5.DDC_Add_On.Cmd.Params;
 using ElveRo.PG5.DDC_Add_On.Common;
@@ -210,20 +211,28 @@ namespace ElveRo.PG5.DDC_Add_On.Bacnet.Relation.RelationUpdater
         {
             // Matched pairs only. New objects are not rewritten here, so their references keep the
             // DDC names.
+            var referenceMap = new Dictionary<string, string>();
             foreach (var ddcFixed in DdcBacnetObjContent.Where(obj => obj.CorrespondingEntry is BacnetObject))
             {
                 var bntFixed = ddcFixed.CorrespondingEntry as BacnetObject;
-                ReplaceReferences(ddcFixed.GetReferenceString(), bntFixed.GetReferenceString());
+                referenceMap[ddcFixed.GetReferenceString()] = bntFixed.GetReferenceString();
             }
+            ReplaceReferences(referenceMap);
         }
 
         /// <summary>
-        /// Replace all the DDC references with the corresponding BNT references.
+        /// Replace all the DDC references with the corresponding BNT references. Every property
+        /// value gets all replacements in a single pass, so replaced text is not replaced again.
         /// </summary>
-        /// <param name="ddcFullName">Full name to replace in ref properties</param>
-        /// <param name="bntFullName">Replace for ddcFullName</param>
-        private void ReplaceReferences(string ddcFullName, string bntFullName)
+        /// <param name="referenceMap">DDC reference strings mapped to their BNT reference strings</param>
+        private void ReplaceReferences(Dictionary<string, string> referenceMap)
         {
+            if (referenceMap.Count == 0)
+            {
+                return;
+            }
+
+            var pattern = string.Join("|", referenceMap.Keys.Select(key => Regex.Escape(key)).ToArray());
             foreach (var bntobj in BntBacnetObjContent)
             {
                 // reference property
@@ -236,7 +245,7 @@ namespace ElveRo.PG5.DDC_Add_On.Bacnet.Relation.RelationUpdater
                         if (!string.IsNullOrEmpty(normalizedName))
                         {
                             // ReSharper disable once AssignNullToNotNullAttribute - already validated
-                            bntobj.Properties[normalizedName] = bntobj.Properties[normalizedName].Replace(ddcFullName, bntFullName);
+                            bntobj.Properties[normalizedName] = Regex.Replace(bntobj.Properties[normalizedName], pattern, m => referenceMap[m.Value]);
                         }
                     }
                 }
