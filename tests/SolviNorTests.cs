@@ -79,7 +79,7 @@ namespace Tests
         {
             string bnt = Path.Combine(TestFiles.NewFolder(), "none.bnt");
             Assert.Throws<FileNotFoundException>(() => BntUtils.GetStandard(bnt));
-            Assert.Empty(BntReader.Read(bnt, Encoding.UTF8));
+            Assert.Throws<FileNotFoundException>(() => BntReader.Read(bnt, Encoding.UTF8));
         }
     }
 }

@@ -31,9 +31,8 @@ namespace SolviNor
 
             var ret = new List<BntEntry>();
 
-            // Any failure, such as a missing file or a section number too large for uint, ends
-            // reading quietly. Entries read before the failure are still returned, so a partial
-            // list looks like a full one.
+            // Any failure, such as a missing file or a section number too large for uint, is
+            // passed on to the caller, so a partial list is never returned as a full one.
             try{
                 // The detect flag lets a byte order mark override the given encoding.
                 using(var sr = new StreamReader(pathName, encoding, true)){
@@ -100,7 +99,7 @@ namespace SolviNor
                     }
                 }
             }catch(System.Exception){
-                //ignore
+                throw;
             }
 
             return ret;
