@@ -486,7 +486,7 @@ namespace Tests
                 {
                     "", "[data_link 1]", "port_id = 1", "type = ip", "net_number = 5", "udp_port = 47808", "auto_connect = ",
                     "", "[bbmd]", "twohop = NO", "cnt_bbmd = 1", "addr_0 = 192.168.1.10:0xBAC0", "mask_0 = 255.255.255.255",
-                    "", "[data_link 2]", "port_id = 2", "type = ptp", "net_number = 6", "device = 1", "auto_connect = ",
+                    "", "[data_link 2]", "port_id = 2", "type = ptp", "net_number = 6", "device = 1", "baudrate = 9600", "auto_connect = ",
                     "idle_timeout = 30", "connect_timeout = 20", ""
                 }));
                 if (Program.OutputLog == null)
@@ -511,6 +511,7 @@ namespace Tests
                 Assert.Contains("addr_0 = 192.168.1.10:0xBAC0", bnt);
                 Assert.Contains("net_number = 6", bnt);
                 Assert.Contains("device = 1", bnt);
+                Assert.Contains("baudrate = 9600", bnt);
             });
         }
 

@@ -426,6 +426,31 @@ namespace GalraRo
 												case "device":
 													pcd3Config.pcd3Datalink.ptp.port.nSaiaPort	= int.Parse(dataInLine[1]);
 													break;
+												case "baudrate":
+													pcd3Config.pcd3Datalink.ptp.port.nBaudRate	= int.Parse(dataInLine[1]);
+													break;
+												case "databits":
+													pcd3Config.pcd3Datalink.ptp.port.nDataBits	= int.Parse(dataInLine[1]);
+													break;
+												case "stopbits":
+													pcd3Config.pcd3Datalink.ptp.port.nStopBits	= int.Parse(dataInLine[1]);
+													break;
+												case "parity":
+													pcd3Config.pcd3Datalink.ptp.port.cParity	= char.Parse(dataInLine[1]);
+													break;
+												case "handshake":
+													pcd3Config.pcd3Datalink.ptp.port.cHandshake	= char.Parse(dataInLine[1]);
+													break;
+												case "connection":
+													pcd3Config.pcd3Datalink.ptp.port.nConType	= int.Parse(dataInLine[1]);
+													break;
+												case "mdm_init":
+													pcd3Config.pcd3Datalink.ptp.port.sModemInit	= dataInLine[1];
+													break;
+												case "cnt_passwds":
+												case "cnt_remotes":
+													// The counts are not used; each entry line adds itself.
+													break;
 												case "auto_connect":
 													pcd3Config.pcd3Datalink.ptp.sAutoCon		= dataInLine[1];
 													break;
