@@ -250,6 +250,30 @@ namespace Tests
         }
 
         [Fact]
+        public void ProfileWithANamedObjectReadsAllObjects()
+        {
+            Ui(() =>
+            {
+                string bnp = Path.Combine(TestFiles.NewFolder(), "named.bnp");
+                File.WriteAllText(bnp, File.ReadAllText(Path.Combine(Bin, "GalraRourator_1.14.bnp")).Replace("<Object>", "<Object><Name>Object</Name>"));
+                var main = NewMain();
+                Assert.True(main.pcd3Config.ReadConfigXML(bnp));
+                Assert.Equal(9, main.pcd3Config.DefObjList.Count);
+            });
+        }
+
+        [Fact]
+        public void PresetsWithoutADevicePresetLeaveTheDevice()
+        {
+            Ui(() =>
+            {
+                var main = Open(CopyExample());
+                PCD3Config.MergeAllPcd3ObjectsFromPresets(TestFiles.NewFolder(), main.pcd3Config);
+                Assert.Equal("Controller1", Server(main).sName);
+            });
+        }
+
+        [Fact]
         public void MissingProjectFileIsNotOpened()
         {
             Ui(() =>

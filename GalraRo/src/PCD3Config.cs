@@ -355,7 +355,7 @@ namespace GalraRo
 
             try
             {
-                XmlTextReader xtr = new XmlTextReader(sXmlConfigFile);
+                using XmlTextReader xtr = new XmlTextReader(sXmlConfigFile);
                 xtr.XmlResolver = null;
                 PCD3Object currentObj = null;
                 PCD3Object currentClObj = null;
@@ -539,10 +539,10 @@ namespace GalraRo
                                         currentObj.sName = xtr.Value;
                                         currentClObj.sName = xtr.Value; // same as master object
                                     }
-                                    // This runs in every section, so a Name inside Object but
-                                    // outside a Property needs a currentProp. Otherwise it throws
-                                    // and the outer catch stops parsing.
-                                    currentProp.sName = xtr.Value;
+                                    // A Name inside Object but outside a Property names only the
+                                    // object.
+                                    if (currentProp != null)
+                                        currentProp.sName = xtr.Value;
                                     break;
                                 case "Type":
                                     if (epos == EnumXmlPos.ServerDev)
@@ -878,7 +878,7 @@ namespace GalraRo
             List<ChoiceValueType> retval = new List<ChoiceValueType>();
             try
             {
-                XmlTextReader xtr = new XmlTextReader(string.IsNullOrEmpty(sFile) ? sXmlConfigFile : sFile);
+                using XmlTextReader xtr = new XmlTextReader(string.IsNullOrEmpty(sFile) ? sXmlConfigFile : sFile);
                 xtr.XmlResolver = null;
                 ArrayList palObjShortCut = new ArrayList();
                 ArrayList palPropName = new ArrayList();
@@ -1402,11 +1402,11 @@ namespace GalraRo
         {
             PCD3Object deviceObj =  GetDevicePropertiesFromPresets(sPath, config);
             Dictionary<string, PCD3Object> projectObjects = GetAllPcd3ObjectsFromPresets(sPath, config);
-            // deviceObj can be null here. The TryGetValue below then still succeeds, and
-            // SetDefaultValue would dereference null for any property with a string value.
+            // deviceObj is null when no device preset could be read, and the device then keeps
+            // its values.
             projectObjects.Add("DE", deviceObj);
             PCD3Object fileObj;
-            if (projectObjects.TryGetValue("DE", out fileObj))
+            if (projectObjects.TryGetValue("DE", out fileObj) && fileObj != null)
             {
                 // get all properties from device
                 foreach (PCD3Property props in config.GetServerDevice().PropList.Cast<PCD3Property>())
