@@ -242,6 +242,18 @@ namespace Tests
         }
 
         [Fact]
+        public void CheckAppliesLogIntervalRuleToNamedOrMappedLoggingType()
+        {
+            string dir = CopyExample((name, text) => name != "Device1.bnt" ? text : text
+                + "\n[TR 1]\nobject-name = \"Log1\"\nlogging-type = polled\nlog-interval = 60 || R\n"
+                + "\n[TR 2]\nobject-name = \"Log2\"\nlogging-type = $(R 320)\nlog-interval = 60 || W\n");
+            string output;
+            Compile(dir, out output, "-check");
+            Assert.Contains("[TR 1] log-interval: property must be writable", output);
+            Assert.DoesNotContain("[TR 2] log-interval", output);
+        }
+
+        [Fact]
         public void AveragingMinimumAndMaximumMapFromController()
         {
             string dir = CopyExample((name, text) => name != "Device1.bnt" ? text : text

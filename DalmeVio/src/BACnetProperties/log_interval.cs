@@ -38,17 +38,17 @@ namespace DalmeVio.BACnetProperties
                 return 1;
             }
             BACnetBntProperty loggingTypeBntProperty = PropertyValue.getProperty(bntObject, "logging-type");
-            // Without a logging-type there is nothing to compare against; a missing logging-type
-            // is reported by its own check, not here.
-            if (loggingTypeBntProperty == null)
+            // Without a logging-type, or with one mapped from media, there is nothing to compare
+            // against; a missing logging-type is reported by its own check, not here.
+            if (loggingTypeBntProperty == null || PropertyValue.isMedia(loggingTypeBntProperty))
             {
                 return 0;
             }
 
             String ErrorMsg;
-            // A logging-type that is not a plain unsigned number is reported against log-interval,
-            // because the writability rule cannot be decided.
-            uint? lt = PropertyValue.GetUint(loggingTypeBntProperty, out ErrorMsg);
+            // A logging-type that is neither a name nor an unsigned number is reported against
+            // log-interval, because the writability rule cannot be decided.
+            uint? lt = PropertyValue.GetEnumOrUint(loggingTypeBntProperty, BacPropertyEnum.BaCnetLoggingTypeRev, out ErrorMsg);
             if (lt == null)
             {
                 strReport.Add(SpmReport.ErrorStr(bntObject.FileName, bntObject.ToString(), bntProperty.Name, ErrorMsg));
