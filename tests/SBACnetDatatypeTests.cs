@@ -94,6 +94,8 @@ namespace Tests
         [InlineData(DataType.BACnetCharStringArray, "(\"a\", b)", "(\"a\",\"b\")")]
         [InlineData(DataType.TrendlogBuffer, "sl0flash:\\logs", "SL0FLASH:/logs")]
         [InlineData(DataType.BACnetNullableSchedValue, "[4]21.5", "[4] 21.5")]
+        [InlineData(DataType.BACnetNullableSchedValueAnalog, "-5.5", "-5.5000")]
+        [InlineData(DataType.BACnetNullableSchedValueUnsigned, "0", "0")]
         public void EditorGivesBackItsValueOnOk(DataType type, string value, string expected)
         {
             Assert.Equal(expected, Edit(type, value));

@@ -276,6 +276,7 @@ namespace SBACnet_Datatype
 			// 
 			// cbValue
 			// 
+			this.cbValue.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbValue.FormattingEnabled = true;
 			this.cbValue.Items.AddRange(new object[] {
             "inactive",
@@ -324,15 +325,12 @@ namespace SBACnet_Datatype
 
 			try
 			{
-				// Jetzt den String scannen
-				ScanPropertyString();
-
 				// Nach TypeAny
 				switch( TypeAny)
 				{
 					// All three editors sit at the same position, so each case hides the ones its
-					// type does not use. Ranges are set here, after ScanPropertyString has already
-					// assigned the value.
+					// type does not use. Ranges are set here, before ScanPropertyString assigns the
+					// value.
 					case AnyType.Real:
 						// nudValue richtig konfigurieren
 						nudValue.Minimum = Decimal.MinValue;
@@ -350,7 +348,7 @@ namespace SBACnet_Datatype
 						break;
 					case AnyType.Unsigned:
 						// nudValue richtig konfigurieren
-						nudValue.Minimum = 1;
+						nudValue.Minimum = 0;
 						nudValue.Maximum = Convert.ToDecimal( UInt32.MaxValue);
 						nudValue.DecimalPlaces = 0;
 
@@ -374,6 +372,9 @@ namespace SBACnet_Datatype
 						nudValue.Hide();
 						break;
 				}
+
+				// Jetzt den String scannen
+				ScanPropertyString();
 			}
 			catch( Exception exc )
 			{
